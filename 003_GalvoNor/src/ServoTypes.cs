@@ -1,0 +1,9 @@
+using SDAControl;
+namespace GalvoNor
+{
+    public enum ServoTypes 
+    {
+        SDA=0,
+        SDB,
+    }
+}
