@@ -1052,6 +1052,21 @@ namespace GalvoNor
             /// </summary>
             O71 = 5
         }
+
+        /// <summary>
+        /// 暫存資料的讀寫群組
+        /// </summary>
+        public static class Address
+        {
+            /// <summary>
+            /// DSP 至 PC 的暫存資料群組
+            /// </summary>
+            public const int TmpDSPtoPC2 = 4;
+            /// <summary>
+            /// PC 至 DSP 的暫存資料群組
+            /// </summary>
+            public const int PCtoTmpDSP2 = 5;
+        }
         #endregion
     }
 }

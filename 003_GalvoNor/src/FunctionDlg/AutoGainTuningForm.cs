@@ -2,10 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using EUCommonClass;
-using GalvoNorClass;
-using GalvoNorControl;
-using GalvoNor.ControlDlg;
 using EUControl;
 
 namespace GalvoNor.FunctionDlg

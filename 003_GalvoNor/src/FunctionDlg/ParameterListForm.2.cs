@@ -12,7 +12,6 @@ using EUControl;
 using SDAClass;
 using System.Diagnostics.CodeAnalysis;
 using SDAControl;
-using Oscilloscope;
 using long_64 = System.Int64;
 using ulong_64 = System.UInt64;
 using EU_S64 = System.Int64;
@@ -2297,13 +2296,13 @@ namespace GalvoNor.FunctionDlg
             #endregion
 
             #region 初始化列印元件
-            this.printDialog1.Document = this.PrintDocument;
-            this.printPreviewDialog1.Document = this.PrintDocument;
+            this.printDialog1.Document = PrintDocument;
+            this.printPreviewDialog1.Document = PrintDocument;
             #endregion
 
-            this.PrintDocument.BeginPrint += new PrintEventHandler(this.PrintDocument_BeginPrint);
-            this.PrintDocument.PrintPage += new PrintPageEventHandler(this.PrintDocument_PrintPage);
-            this.PrintDocument.EndPrint += new PrintEventHandler(this.PrintDocument_EndPrint);
+            PrintDocument.BeginPrint += new PrintEventHandler(this.PrintDocument_BeginPrint);
+            PrintDocument.PrintPage += new PrintPageEventHandler(this.PrintDocument_PrintPage);
+            PrintDocument.EndPrint += new PrintEventHandler(this.PrintDocument_EndPrint);
 
             //指定Display參數功能所用到的委派實例
             this.parameterCommunicationDelegate = new ParameterListForm.ParameterCommunicationDelegate(this.ParameterCommunication);

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using SDAClass;
-using CIiOS;
-using GalvoNor.Device;
 using System.Drawing.Printing;
 using CustomPopManager;
-using ServoData;
 
 namespace GalvoNor.FunctionDlg
 {
@@ -152,7 +149,7 @@ namespace GalvoNor.FunctionDlg
             strB.Remove(0, strB.Length);
 
             GlobalVariable.GetPrivateProfileString("ParameterListForm", "NotShlinFile", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
-            strNotShlinFile = strB.ToString();
+            strNotCyvalorFile = strB.ToString();
             strB.Remove(0, strB.Length);
             GlobalVariable.GetPrivateProfileString("ParameterListForm", "ReadEnd", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
             strReadEnd = strB.ToString();
@@ -227,7 +224,7 @@ namespace GalvoNor.FunctionDlg
                             tbOpenFileMessage.AppendText(Environment.NewLine + strReadFailed);
                             break;
                         case 2:   //读取参数文件出错,找不到指定文件
-                            tbOpenFileMessage.AppendText(strNotShlinFile + Environment.NewLine + Environment.NewLine + strReadFailed);
+                            tbOpenFileMessage.AppendText(strNotCyvalorFile + Environment.NewLine + Environment.NewLine + strReadFailed);
                             break;
                         case 3:
                             tbOpenFileMessage.AppendText(strException + Environment.NewLine + txtBoxLines[txtBoxLines.Length - 3]

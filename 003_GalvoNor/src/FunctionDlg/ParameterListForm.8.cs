@@ -5,12 +5,9 @@ using System.Text;
 using System.Windows.Forms;
 using CustomPopManager;
 using SDAControl;
-using SDAControl.ExcelTable;
+using static SDAControl.ExcelTable;
 using SDAClass;
-using GalvoNor.FontCollections;
-using GalvoNor.Model;
 using GalvoNor.Dialog;
-using GalvoNor.Graph;
 
 namespace GalvoNor.FunctionDlg {
     internal partial class ParameterListForm : FunctionForm {
