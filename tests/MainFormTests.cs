@@ -12,7 +12,9 @@ namespace GalvoNor.Tests
     {
         private static ToolStripItem FindItem(MainForm form, string name)
         {
-            return form.MainMenuStrip.Items.Find(name, true).Single();
+            return form.MainMenuStrip.Items.Cast<ToolStripMenuItem>()
+                       .SelectMany(menu => new ToolStripItem[] { menu }.Concat(menu.DropDownItems.Cast<ToolStripItem>()))
+                       .Single(item => item.Name == name);
         }
 
         [Fact]

@@ -866,6 +866,7 @@ namespace Oscilloscope
 											}
 										}
 									}
+									finished = true;
 								}
 								catch (Exception ex)
 								{
@@ -912,6 +913,7 @@ namespace Oscilloscope
 												bmp.Save(sfdlg.FileName, System.Drawing.Imaging.ImageFormat.Png);
 												break;
 										}
+										finished = true;
 									}
 									catch (Exception ex)
 									{

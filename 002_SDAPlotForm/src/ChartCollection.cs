@@ -179,6 +179,27 @@ namespace SDAPlotForm
                 }
             }
         }
+
+        /// <summary>
+        /// 圖表的曲線數目變更時(加入、移除), 引發ChartSeriesCountChanged; 曲線內容的變更由Chart_ItemModified處理
+        /// </summary>
+        private void Chart_ListModified(object sender, ListWithEvents<Series>.ListModifiedEventArgs e)
+        {
+            if (e.Modification == ListWithEvents<Series>.ModificationType.ListItem)
+            {
+                return;
+            }
+            lock (SyncRoot)
+            {
+                Chart oldChart = (Chart)sender;
+                int index = IndexOf(oldChart);
+                if (index != -1)
+                {
+                    OnChartSeriesCountChanged(new ChartEventArgs(oldChart));
+                    OnItemModified(new ChartModifiedEventArgs(oldChart, ChartModification.SeriesCount, index));
+                }
+            }
+        }
         #endregion
 
 

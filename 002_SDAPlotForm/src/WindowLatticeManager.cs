@@ -5,15 +5,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using EUControl;
 using SDAInterface;
-using SDAInterface.Interface;
-using SDAPlotForm.Component.PlotPanel;
+using static SDAPlotForm.Component.PlotPanel;
 using SDAClass;
-using SDAClass.HandleCancel;
-using SDAClass.HandleCancel.RequestCommand;
-using SDAClass.Plot;
-using SDAClass.SimpleTypeSystem;
-using SDAClass.Statistical.Distribution;
-using SDAClass.Statistical.MultipleComparison;
 
 namespace SDAPlotForm
 {

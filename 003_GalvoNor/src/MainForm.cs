@@ -139,14 +139,17 @@ namespace GalvoNor
 
         private void miAutoGainTuning_Click(object sender, EventArgs e)
         {
+            ShowFunctionForm<AutoGainTuningForm>();
         }
 
         private void miFFT_Click(object sender, EventArgs e)
         {
+            ShowFunctionForm<FFTForm>();
         }
 
         private void miMotorResponse_Click(object sender, EventArgs e)
         {
+            ShowFunctionForm<MotorResponseSingleForm>();
         }
 
         private void miAbout_Click(object sender, EventArgs e)

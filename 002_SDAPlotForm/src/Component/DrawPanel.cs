@@ -661,7 +661,7 @@ namespace SDAPlotForm.Component
                     }
                     else
                     {
-                        for (int j = item.Count - 1, i2 = 0; i2 < j; i2++)
+                        for (int j = item.Count - 1, i2 = 0; i2 <= j; i2++)
                         {
                             point = item[i2];
                             point.Y *= -1;

@@ -30,11 +30,11 @@ namespace SDAPlotForm.Component
                     foreach (PlotPanelState tempState in listPlotPanelState)
                         if (tempState.Figure == figure)
                         {
-                            state.Identify = identify;
-                            state.Tool = tool;
-                            state.SaveDirectory = saveDirectory;
-                            state.SaveFilePath = saveFilePath;
-                            state.SaveTypeIndex = saveTypeIndex;
+                            tempState.Identify = identify;
+                            tempState.Tool = tool;
+                            tempState.SaveDirectory = saveDirectory;
+                            tempState.SaveFilePath = saveFilePath;
+                            tempState.SaveTypeIndex = saveTypeIndex;
                             break;
                         }
                 }
@@ -181,15 +181,15 @@ namespace SDAPlotForm.Component
         {
             this.BackColor = figure.BackColor;
             if (!bSuppressFigurePropertyChangedEvent)
-                if (l != null)
-                    l(this, EventArgs.Empty);
+                if (FigurePropertyChanged != null)
+                    FigurePropertyChanged(this, EventArgs.Empty);
         }
         private void figure_TextChanged(object sender, EventArgs e)
         {
             OnFigureTextChanged(EventArgs.Empty);
             if (!bSuppressFigurePropertyChangedEvent)
-                if (l != null)
-                    l(this, EventArgs.Empty);
+                if (FigurePropertyChanged != null)
+                    FigurePropertyChanged(this, EventArgs.Empty);
         }
         private void figure_CellRangeChanged(object sender, Figure.CellRangeChangedEventArgs e)
         {
@@ -207,8 +207,8 @@ namespace SDAPlotForm.Component
                 dictChart[e.Chart].UpdateLegend();
                 this.Invalidate(dictChart[e.Chart].Bounds);
                 if (!bSuppressFigurePropertyChangedEvent)
-                    if (l != null)
-                        l(this, EventArgs.Empty);
+                    if (FigurePropertyChanged != null)
+                        FigurePropertyChanged(this, EventArgs.Empty);
             }
         }
         private void figure_ChartCollectionItemPropertyChanged(object sender, ChartCollection.ChartPropertyChangedEventArgs e)
@@ -311,8 +311,8 @@ namespace SDAPlotForm.Component
                     break;
             }
             if (!bSuppressFigurePropertyChangedEvent)
-                if (l != null)
-                    l(this, EventArgs.Empty);
+                if (FigurePropertyChanged != null)
+                    FigurePropertyChanged(this, EventArgs.Empty);
         }
         private void figure_ChartCollectionItemSeriesCountChanged(object sender, ChartCollection.ChartEventArgs e)
         {
@@ -432,8 +432,8 @@ namespace SDAPlotForm.Component
         }
         private void undoRedoManager_UndoRedoInactive(object sender, UndoRedoInactiveEventArgs e)
         {
-            if (j != null)
-                j(this, e);
+            if (UndoRedoInactive != null)
+                UndoRedoInactive(this, e);
         }
         protected override bool ProcessDialogKey(Keys keyData)
         {
@@ -551,13 +551,13 @@ namespace SDAPlotForm.Component
         }
         protected virtual void OnFigureTextChanged(EventArgs e)
         {
-            if (i != null)
-                i(this, e);
+            if (FigureTextChanged != null)
+                FigureTextChanged(this, e);
         }
         protected virtual void OnSelectedObjectChanged(SelectedObjectChangedEventArgs e)
         {
-            if (k != null)
-                k(this, e);
+            if (SelectedObjectChanged != null)
+                SelectedObjectChanged(this, e);
         }
 
         /// <summary> 語言變更 </summary>

@@ -10,9 +10,7 @@ using System.Windows.Forms;
 
 using EUClass;
 using SDAInterface;
-using EUClassExtensions;
 
-using SoundDependence = SDAClass.BasicSetting.SoundDependence;
 
 namespace SDAPlotForm.Component
 {

@@ -347,8 +347,6 @@ namespace SDAPlotForm.Component
                         break;
                     case ToolType.ZoomOut:
                         break;
-                    case ToolType.Data:
-                        break;
                 }
                 mouseMotion = MouseMotion.None;
             }

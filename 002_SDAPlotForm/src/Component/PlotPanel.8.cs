@@ -23,14 +23,6 @@ namespace SDAPlotForm.Component
             DataCursor
         }
 
-        private struct RECT
-        {
-            public int left;
-            public int top;
-            public int right;
-            public int bottom;
-        }
-
         #region inner class
         public partial class DrawPanel : IDisposable
         {

@@ -179,7 +179,7 @@ namespace GalvoNor.FunctionDlg
 					if(bRetrieveFinished)
 					{
 						PointD[] pts;
-						if(GlobalVariable.ServoType == SHMachine.SDA)
+						if(GlobalVariable.ServoType == ServoTypes.SDA)
 						{
 							pts = new PointD[BUF_SIZE_SDA];
 						}
@@ -398,7 +398,7 @@ namespace GalvoNor.FunctionDlg
                     cmdData[0] = cmdData[1] = cmdData[2] = cmdData[3] = (byte)'0';
 
                     process = 8; // Next step
-                    if (GlobalVariable.ServoType == SHMachine.SDA)
+                    if (GlobalVariable.ServoType == ServoTypes.SDA)
                     {
                         data_ch1 = new int[BUF_SIZE_SDA];
                     }
@@ -453,7 +453,7 @@ namespace GalvoNor.FunctionDlg
                     cmdData[0] = cmdData[1] = cmdData[2] = cmdData[3] = (byte)'1';
 
                     process = 10; // Next step
-                    if (GlobalVariable.ServoType == SHMachine.SDA)
+                    if (GlobalVariable.ServoType == ServoTypes.SDA)
                     {
                         data_ch2 = new int[BUF_SIZE_SDA];
                     }
