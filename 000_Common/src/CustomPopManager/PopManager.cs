@@ -185,6 +185,7 @@ namespace CustomPopManager
         {
             PlacePopPanel();
             popPanel.Visible = true;
+            popPanel.BringToFront();
         }
 
         /// <summary>

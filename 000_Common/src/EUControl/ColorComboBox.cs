@@ -36,9 +36,12 @@ namespace EUControl
             {
                 e.Graphics.FillRectangle(brush, e.Bounds);
             }
-            using (Brush brush = new SolidBrush(color.GetBrightness() > 0.5f ? Color.Black : Color.White))
+            if (color.IsNamedColor)
             {
-                e.Graphics.DrawString(color.Name, Font, brush, e.Bounds.X + 2, e.Bounds.Y + 1);
+                using (Brush brush = new SolidBrush(color.GetBrightness() > 0.5f ? Color.Black : Color.White))
+                {
+                    e.Graphics.DrawString(color.Name, Font, brush, e.Bounds.X + 2, e.Bounds.Y + 1);
+                }
             }
             if ((e.State & DrawItemState.Focus) != 0)
             {

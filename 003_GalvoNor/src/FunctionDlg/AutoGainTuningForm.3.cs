@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using EUControl;
 
 namespace GalvoNor.FunctionDlg
 {
@@ -694,7 +693,7 @@ namespace GalvoNor.FunctionDlg
             this.ntbAccTime.MaxValue = 20000;
             this.ntbAccTime.Text = "200";
             this.ntbAccTime.Validating += new System.ComponentModel.CancelEventHandler(this.Input_Validating);
-            this.label9.SetBounds(198, 8, 60, 20);
+            this.label9.SetBounds(216, 8, 50, 20);
             this.label9.Text = "ms";
             this.panel36.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel36.Controls.AddRange(new System.Windows.Forms.Control[] { this.label10, this.ntbDecTime, this.label11 });
@@ -704,7 +703,7 @@ namespace GalvoNor.FunctionDlg
             this.ntbDecTime.MaxValue = 20000;
             this.ntbDecTime.Text = "200";
             this.ntbDecTime.Validating += new System.ComponentModel.CancelEventHandler(this.Input_Validating);
-            this.label11.SetBounds(198, 8, 60, 20);
+            this.label11.SetBounds(216, 8, 50, 20);
             this.label11.Text = "ms";
             this.panel35.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel35.Controls.AddRange(new System.Windows.Forms.Control[] { this.label12, this.ntbSCurveTime, this.label13 });
@@ -714,7 +713,7 @@ namespace GalvoNor.FunctionDlg
             this.ntbSCurveTime.MaxValue = 10000;
             this.ntbSCurveTime.Text = "0";
             this.ntbSCurveTime.Validating += new System.ComponentModel.CancelEventHandler(this.Input_Validating);
-            this.label13.SetBounds(198, 8, 60, 20);
+            this.label13.SetBounds(216, 8, 50, 20);
             this.label13.Text = "ms";
             this.panel34.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel34.Controls.AddRange(new System.Windows.Forms.Control[] { this.label14, this.ntbJogSpeed, this.label15 });
@@ -724,7 +723,7 @@ namespace GalvoNor.FunctionDlg
             this.ntbJogSpeed.MaxValue = 4500;
             this.ntbJogSpeed.Text = "300";
             this.ntbJogSpeed.Validating += new System.ComponentModel.CancelEventHandler(this.Input_Validating);
-            this.label15.SetBounds(198, 8, 60, 20);
+            this.label15.SetBounds(216, 8, 50, 20);
             this.label15.Text = "rpm";
             this.label36.SetBounds(16, 200, 96, 20);
             this.label36.Text = "響應等級";

@@ -48,13 +48,28 @@ namespace GalvoNor.FunctionDlg
         }
 
         /// <summary>
-        /// 當語系改變時, 從語系檔讀取視窗標題
+        /// 當語系改變時, 從語系檔讀取視窗標題與各元件的文字 (鍵名為元件名稱)
         /// </summary>
         public virtual void LanguageChanged(string filePath)
         {
             StringBuilder sb = new StringBuilder(256);
             GlobalVariable.GetPrivateProfileString(formName, formName, Text, sb, sb.Capacity, filePath);
             Text = sb.ToString();
+            LanguageChanged(Controls, sb, filePath);
+        }
+
+        private void LanguageChanged(Control.ControlCollection controls, StringBuilder sb, string filePath)
+        {
+            foreach (Control control in controls)
+            {
+                if (control.Name != "" &&
+                    GlobalVariable.GetPrivateProfileString(formName, control.Name, control.Text, sb, sb.Capacity, filePath) &&
+                    sb.ToString() != control.Text)
+                {
+                    control.Text = sb.ToString();
+                }
+                LanguageChanged(control.Controls, sb, filePath);
+            }
         }
 
         public virtual void OnlineModeChanged(bool bOnline)

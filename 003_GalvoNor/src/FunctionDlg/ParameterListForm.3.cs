@@ -94,6 +94,7 @@ namespace GalvoNor.FunctionDlg
 
                 sf.Alignment = StringAlignment.Center;
                 sf.LineAlignment = StringAlignment.Center;
+                sf.FormatFlags = StringFormatFlags.NoClip; // Mono 列印時, 以矩形裁切的文字整個不會印出
 
                 for (int i = 0; i < strHeaders.Length; i++)
                 {
@@ -112,7 +113,7 @@ namespace GalvoNor.FunctionDlg
                 StringFormat[] sfs = new StringFormat[headRects.Length];
                 for (int i = 0; i < sfs.Length; i++)
                 {
-                    sfs[i] = new StringFormat();
+                    sfs[i] = new StringFormat(StringFormatFlags.NoClip);
                 }
                 sfs[0].Alignment = StringAlignment.Near;
                 sfs[0].LineAlignment = StringAlignment.Center;

@@ -385,6 +385,10 @@ namespace GalvoNor.FunctionDlg
             // 
             this.printDialog1.UseEXDialog = true;
             // 
+            // printPreviewDialog1
+            // 
+            this.printPreviewDialog1.ClientSize = new System.Drawing.Size(800, 600);
+            // 
             // timer1
             // 
             this.timer1.Interval = 50;

@@ -15,6 +15,18 @@ namespace GalvoNor.Properties
         }
 
         /// <summary>
+        /// 儲存設定: Mono 只寫入已讀取過的設定值 (其餘寫成空字串), 所以先讀取每一個設定
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+            {
+                object value = this[property.Name];
+            }
+            base.Save();
+        }
+
+        /// <summary>
         /// 通訊連線裝置: 0 RS232, 1 USB
         /// </summary>
         [UserScopedSetting]
