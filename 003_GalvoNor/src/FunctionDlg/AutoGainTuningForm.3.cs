@@ -632,17 +632,21 @@ namespace GalvoNor.FunctionDlg
             // groupBox1: 自動偵測
             // 
             this.groupBox1.SetBounds(4, 4, 240, 322);
+            this.groupBox1.Name = "groupBox1";
             this.groupBox1.Text = "自動偵測";
             this.groupBox1.Controls.AddRange(new System.Windows.Forms.Control[] { this.ckAutoDetect, this.label1, this.cbRigidHolding, this.label2, this.ntbBandwidth, this.label3, this.label4, this.ftbInertiaRatio, this.label5, this.btnCompute });
             this.ckAutoDetect.SetBounds(12, 22, 200, 24);
+            this.ckAutoDetect.Name = "ckAutoDetect";
             this.ckAutoDetect.Text = "啟動自動偵測";
             this.ckAutoDetect.CheckedChanged += new System.EventHandler(this.ckAutoDetect_CheckedChanged);
             this.label1.SetBounds(12, 58, 84, 20);
+            this.label1.Name = "label1";
             this.label1.Text = "剛性保持";
             this.cbRigidHolding.SetBounds(100, 56, 100, 21);
             this.cbRigidHolding.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbRigidHolding.Items.AddRange(new object[] { "低", "中", "高" });
             this.label2.SetBounds(12, 90, 84, 20);
+            this.label2.Name = "label2";
             this.label2.Text = "頻寬";
             this.ntbBandwidth.SetBounds(100, 88, 70, 21);
             this.ntbBandwidth.MinValue = 1;
@@ -653,13 +657,16 @@ namespace GalvoNor.FunctionDlg
             this.label3.SetBounds(174, 90, 50, 20);
             this.label3.Text = "Hz";
             this.label4.SetBounds(12, 122, 84, 20);
+            this.label4.Name = "label4";
             this.label4.Text = "慣量比";
             this.ftbInertiaRatio.SetBounds(100, 120, 70, 21);
             this.ftbInertiaRatio.Text = "4";
             this.ftbInertiaRatio.Leave += new System.EventHandler(this.ftbInertiaRatio_Leave);
             this.label5.SetBounds(174, 122, 50, 20);
+            this.label5.Name = "label5";
             this.label5.Text = "倍";
             this.btnCompute.SetBounds(100, 156, 100, 28);
+            this.btnCompute.Name = "btnCompute";
             this.btnCompute.Text = "計算";
             // 
             // panelAutoDetect: 自動偵測中才可操作的運轉參數、JOG與二點定位
@@ -668,9 +675,11 @@ namespace GalvoNor.FunctionDlg
             this.panelAutoDetect.Enabled = false;
             this.panelAutoDetect.Controls.AddRange(new System.Windows.Forms.Control[] { this.gbControlParameter, this.groupBox4, this.groupBox5 });
             this.gbControlParameter.SetBounds(0, 0, 300, 322);
+            this.gbControlParameter.Name = "gbControlParameter";
             this.gbControlParameter.Text = "運轉參數";
             this.gbControlParameter.Controls.AddRange(new System.Windows.Forms.Control[] { this.groupBox8, this.label36, this.cbRespond, this.btnDownload, this.btnServoOn, this.labAlarm });
             this.groupBox8.SetBounds(8, 18, 284, 170);
+            this.groupBox8.Name = "groupBox8";
             this.groupBox8.Text = "加減速與JOG";
             this.groupBox8.Controls.Add(this.tableLayoutPanel1);
             this.tableLayoutPanel1.SetBounds(6, 18, 272, 146);
@@ -688,6 +697,7 @@ namespace GalvoNor.FunctionDlg
             this.panel37.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel37.Controls.AddRange(new System.Windows.Forms.Control[] { this.label8, this.ntbAccTime, this.label9 });
             this.label8.SetBounds(0, 8, 100, 20);
+            this.label8.Name = "label8";
             this.label8.Text = "加速時間";
             this.ntbAccTime.SetBounds(104, 6, 90, 21);
             this.ntbAccTime.MaxValue = 20000;
@@ -698,6 +708,7 @@ namespace GalvoNor.FunctionDlg
             this.panel36.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel36.Controls.AddRange(new System.Windows.Forms.Control[] { this.label10, this.ntbDecTime, this.label11 });
             this.label10.SetBounds(0, 8, 100, 20);
+            this.label10.Name = "label10";
             this.label10.Text = "減速時間";
             this.ntbDecTime.SetBounds(104, 6, 90, 21);
             this.ntbDecTime.MaxValue = 20000;
@@ -708,6 +719,7 @@ namespace GalvoNor.FunctionDlg
             this.panel35.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel35.Controls.AddRange(new System.Windows.Forms.Control[] { this.label12, this.ntbSCurveTime, this.label13 });
             this.label12.SetBounds(0, 8, 100, 20);
+            this.label12.Name = "label12";
             this.label12.Text = "S曲線時間";
             this.ntbSCurveTime.SetBounds(104, 6, 90, 21);
             this.ntbSCurveTime.MaxValue = 10000;
@@ -718,6 +730,7 @@ namespace GalvoNor.FunctionDlg
             this.panel34.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panel34.Controls.AddRange(new System.Windows.Forms.Control[] { this.label14, this.ntbJogSpeed, this.label15 });
             this.label14.SetBounds(0, 8, 100, 20);
+            this.label14.Name = "label14";
             this.label14.Text = "JOG速度";
             this.ntbJogSpeed.SetBounds(104, 6, 90, 21);
             this.ntbJogSpeed.MaxValue = 4500;
@@ -726,12 +739,14 @@ namespace GalvoNor.FunctionDlg
             this.label15.SetBounds(216, 8, 50, 20);
             this.label15.Text = "rpm";
             this.label36.SetBounds(16, 200, 96, 20);
+            this.label36.Name = "label36";
             this.label36.Text = "響應等級";
             this.cbRespond.SetBounds(116, 198, 80, 21);
             this.cbRespond.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbRespond.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "14", "15" });
             this.cbRespond.SelectedIndex = 4;
             this.btnDownload.SetBounds(16, 232, 120, 32);
+            this.btnDownload.Name = "btnDownload";
             this.btnDownload.Text = "下載";
             this.btnDownload.Click += new System.EventHandler(this.btnDownload_Click);
             this.btnServoOn.SetBounds(148, 232, 140, 32);
@@ -746,6 +761,7 @@ namespace GalvoNor.FunctionDlg
             this.groupBox4.Controls.AddRange(new System.Windows.Forms.Control[] { this.btnForwardJog, this.btnReverseJog });
             this.btnForwardJog.SetBounds(16, 22, 150, 32);
             this.btnForwardJog.Enabled = false;
+            this.btnForwardJog.Name = "btnForwardJog";
             this.btnForwardJog.Text = "正轉JOG";
             this.btnForwardJog.Click += new System.EventHandler(this.btnForwardJog_Click);
             this.btnForwardJog.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btnForwardJog_MouseDown);
@@ -753,6 +769,7 @@ namespace GalvoNor.FunctionDlg
             this.btnForwardJog.MouseCaptureChanged += new System.EventHandler(this.btnJog_MouseCaptureChanged);
             this.btnReverseJog.SetBounds(180, 22, 150, 32);
             this.btnReverseJog.Enabled = false;
+            this.btnReverseJog.Name = "btnReverseJog";
             this.btnReverseJog.Text = "反轉JOG";
             this.btnReverseJog.Click += new System.EventHandler(this.btnReverseJog_Click);
             this.btnReverseJog.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btnReverseJog_MouseDown);
@@ -762,15 +779,19 @@ namespace GalvoNor.FunctionDlg
             // groupBox5: 二點定位
             // 
             this.groupBox5.SetBounds(306, 68, 425, 254);
+            this.groupBox5.Name = "groupBox5";
             this.groupBox5.Text = "二點定位";
             this.groupBox5.Controls.AddRange(new System.Windows.Forms.Control[] { this.label16, this.label17, this.panel6, this.panel7, this.panel8, this.panel1 });
             this.label16.SetBounds(112, 20, 100, 18);
+            this.label16.Name = "label16";
             this.label16.Text = "圈數";
             this.label17.SetBounds(222, 20, 100, 18);
+            this.label17.Name = "label17";
             this.label17.Text = "脈波數";
             this.panel6.SetBounds(8, 40, 410, 32);
             this.panel6.Controls.AddRange(new System.Windows.Forms.Control[] { this.btnPosition1, this.panel2, this.panel3 });
             this.btnPosition1.SetBounds(0, 1, 96, 30);
+            this.btnPosition1.Name = "btnPosition1";
             this.btnPosition1.Text = "定位點1";
             this.btnPosition1.Click += new System.EventHandler(this.btnPosition1_Click);
             this.panel2.SetBounds(104, 4, 100, 24);
@@ -788,6 +809,7 @@ namespace GalvoNor.FunctionDlg
             this.panel7.SetBounds(8, 76, 410, 32);
             this.panel7.Controls.AddRange(new System.Windows.Forms.Control[] { this.btnPosition2, this.panel4, this.panel5 });
             this.btnPosition2.SetBounds(0, 1, 96, 30);
+            this.btnPosition2.Name = "btnPosition2";
             this.btnPosition2.Text = "定位點2";
             this.btnPosition2.Click += new System.EventHandler(this.btnPosition2_Click);
             this.panel4.SetBounds(104, 4, 100, 24);
@@ -805,6 +827,7 @@ namespace GalvoNor.FunctionDlg
             this.panel8.SetBounds(8, 112, 410, 32);
             this.panel8.Controls.AddRange(new System.Windows.Forms.Control[] { this.label24, this.panel9, this.panel10 });
             this.label24.SetBounds(0, 8, 100, 20);
+            this.label24.Name = "label24";
             this.label24.Text = "目前位置";
             this.panel9.SetBounds(104, 4, 100, 24);
             this.panel9.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -821,6 +844,7 @@ namespace GalvoNor.FunctionDlg
             this.panel1.SetBounds(8, 156, 410, 40);
             this.panel1.Controls.AddRange(new System.Windows.Forms.Control[] { this.label22, this.ntbTimeCycle, this.label23, this.btnStartPosition });
             this.label22.SetBounds(0, 10, 100, 20);
+            this.label22.Name = "label22";
             this.label22.Text = "停頓時間";
             this.ntbTimeCycle.SetBounds(104, 8, 100, 21);
             this.ntbTimeCycle.MaxValue = 10000;
@@ -837,11 +861,13 @@ namespace GalvoNor.FunctionDlg
             // groupBox6: 慣量估測
             // 
             this.groupBox6.SetBounds(4, 0, 240, 272);
+            this.groupBox6.Name = "groupBox6";
             this.groupBox6.Text = "慣量估測";
             this.groupBox6.Controls.Add(this.panel11);
             this.panel11.SetBounds(12, 24, 216, 52);
             this.panel11.Controls.AddRange(new System.Windows.Forms.Control[] { this.label27, this.tbEstInertiaRatio });
             this.label27.SetBounds(0, 0, 216, 20);
+            this.label27.Name = "label27";
             this.label27.Text = "估測的慣量比";
             this.tbEstInertiaRatio.SetBounds(0, 24, 120, 21);
             this.tbEstInertiaRatio.ReadOnly = true;
@@ -849,21 +875,26 @@ namespace GalvoNor.FunctionDlg
             // groupBox3: 增益(驅動器的值與調整值)
             // 
             this.groupBox3.SetBounds(250, 0, 400, 272);
+            this.groupBox3.Name = "groupBox3";
             this.groupBox3.Text = "增益";
             this.groupBox3.Controls.AddRange(new System.Windows.Forms.Control[] { this.panel18, this.panel20, this.panel12, this.panel13, this.panel14, this.panel15, this.panel16, this.panel17, this.panel21, this.panel19, this.panel28 });
             this.panel18.SetBounds(8, 16, 384, 20);
             this.panel18.Controls.AddRange(new System.Windows.Forms.Control[] { this.label25, this.label26, this.label28 });
             this.label25.SetBounds(0, 2, 150, 18);
+            this.label25.Name = "label25";
             this.label25.Text = "參數";
             this.label26.SetBounds(156, 2, 100, 18);
+            this.label26.Name = "label26";
             this.label26.Text = "驅動器";
             this.label28.SetBounds(266, 2, 100, 18);
+            this.label28.Name = "label28";
             this.label28.Text = "調整值";
             this.panel20.SetBounds(8, 37, 384, 2);
             this.panel20.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.panel12.SetBounds(8, 40, 384, 26);
             this.panel12.Controls.AddRange(new System.Windows.Forms.Control[] { this.label6, this.panel22, this.ntbPB06 });
             this.label6.SetBounds(0, 4, 150, 20);
+            this.label6.Name = "label6";
             this.label6.Text = "PB06 負載慣量比";
             this.panel22.SetBounds(156, 1, 100, 23);
             this.panel22.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -876,6 +907,7 @@ namespace GalvoNor.FunctionDlg
             this.panel13.SetBounds(8, 66, 384, 26);
             this.panel13.Controls.AddRange(new System.Windows.Forms.Control[] { this.label7, this.panel23, this.ntbPB07 });
             this.label7.SetBounds(0, 4, 150, 20);
+            this.label7.Name = "label7";
             this.label7.Text = "PB07 位置迴路增益";
             this.panel23.SetBounds(156, 1, 100, 23);
             this.panel23.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -889,6 +921,7 @@ namespace GalvoNor.FunctionDlg
             this.panel14.SetBounds(8, 92, 384, 26);
             this.panel14.Controls.AddRange(new System.Windows.Forms.Control[] { this.label18, this.panel24, this.ntbPB05 });
             this.label18.SetBounds(0, 4, 150, 20);
+            this.label18.Name = "label18";
             this.label18.Text = "PB05 位置前饋增益";
             this.panel24.SetBounds(156, 1, 100, 23);
             this.panel24.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -901,6 +934,7 @@ namespace GalvoNor.FunctionDlg
             this.panel15.SetBounds(8, 118, 384, 26);
             this.panel15.Controls.AddRange(new System.Windows.Forms.Control[] { this.label19, this.panel25, this.ntbPB08 });
             this.label19.SetBounds(0, 4, 150, 20);
+            this.label19.Name = "label19";
             this.label19.Text = "PB08 速度迴路增益";
             this.panel25.SetBounds(156, 1, 100, 23);
             this.panel25.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -914,6 +948,7 @@ namespace GalvoNor.FunctionDlg
             this.panel16.SetBounds(8, 144, 384, 26);
             this.panel16.Controls.AddRange(new System.Windows.Forms.Control[] { this.label20, this.panel26, this.ntbPB09 });
             this.label20.SetBounds(0, 4, 150, 20);
+            this.label20.Name = "label20";
             this.label20.Text = "PB09 速度積分增益";
             this.panel26.SetBounds(156, 1, 100, 23);
             this.panel26.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -927,6 +962,7 @@ namespace GalvoNor.FunctionDlg
             this.panel17.SetBounds(8, 170, 384, 26);
             this.panel17.Controls.AddRange(new System.Windows.Forms.Control[] { this.label21, this.panel27, this.ntbPB03 });
             this.label21.SetBounds(0, 4, 150, 20);
+            this.label21.Name = "label21";
             this.label21.Text = "PB03 共振抑制低通濾波";
             this.panel27.SetBounds(156, 1, 100, 23);
             this.panel27.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -941,9 +977,11 @@ namespace GalvoNor.FunctionDlg
             this.panel19.SetBounds(8, 204, 384, 32);
             this.panel19.Controls.AddRange(new System.Windows.Forms.Control[] { this.btnUpload, this.btnWriteToDriver_Gain });
             this.btnUpload.SetBounds(156, 0, 100, 30);
+            this.btnUpload.Name = "btnUpload";
             this.btnUpload.Text = "上傳";
             this.btnUpload.Click += new System.EventHandler(this.btnUpload_Click);
             this.btnWriteToDriver_Gain.SetBounds(266, 0, 110, 30);
+            this.btnWriteToDriver_Gain.Name = "btnWriteToDriver_Gain";
             this.btnWriteToDriver_Gain.Text = "寫入驅動器";
             this.btnWriteToDriver_Gain.Click += new System.EventHandler(this.btnWriteToDriver_Gain_Click);
             this.panel28.SetBounds(8, 240, 384, 26);
@@ -954,23 +992,28 @@ namespace GalvoNor.FunctionDlg
             // groupBox7: 機械共振抑制濾波器
             // 
             this.groupBox7.SetBounds(656, 0, 330, 272);
+            this.groupBox7.Name = "groupBox7";
             this.groupBox7.Text = "共振抑制濾波器";
             this.groupBox7.Controls.AddRange(new System.Windows.Forms.Control[] { this.panel29, this.panel39, this.panel30, this.panel31, this.panel32, this.panel33, this.panel49 });
             this.panel29.SetBounds(8, 18, 314, 26);
             this.panel29.Controls.AddRange(new System.Windows.Forms.Control[] { this.label29, this.tbEstBandwidth });
             this.label29.SetBounds(0, 4, 120, 20);
+            this.label29.Name = "label29";
             this.label29.Text = "估測的頻寬";
             this.tbEstBandwidth.SetBounds(126, 2, 90, 21);
             this.tbEstBandwidth.ReadOnly = true;
             this.panel39.SetBounds(8, 50, 314, 20);
             this.panel39.Controls.AddRange(new System.Windows.Forms.Control[] { this.label34, this.label35 });
             this.label34.SetBounds(126, 2, 90, 18);
+            this.label34.Name = "label34";
             this.label34.Text = "驅動器";
             this.label35.SetBounds(222, 2, 90, 18);
+            this.label35.Name = "label35";
             this.label35.Text = "調整值";
             this.panel30.SetBounds(8, 72, 314, 26);
             this.panel30.Controls.AddRange(new System.Windows.Forms.Control[] { this.label30, this.panel40, this.ntbPB01 });
             this.label30.SetBounds(0, 4, 120, 20);
+            this.label30.Name = "label30";
             this.label30.Text = "PB01 濾波器1頻率";
             this.panel40.SetBounds(126, 1, 90, 23);
             this.panel40.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -984,6 +1027,7 @@ namespace GalvoNor.FunctionDlg
             this.panel31.SetBounds(8, 98, 314, 26);
             this.panel31.Controls.AddRange(new System.Windows.Forms.Control[] { this.label31, this.panel41, this.ntbPB02 });
             this.label31.SetBounds(0, 4, 120, 20);
+            this.label31.Name = "label31";
             this.label31.Text = "PB02 濾波器1衰減率";
             this.panel41.SetBounds(126, 1, 90, 23);
             this.panel41.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -996,6 +1040,7 @@ namespace GalvoNor.FunctionDlg
             this.panel32.SetBounds(8, 124, 314, 26);
             this.panel32.Controls.AddRange(new System.Windows.Forms.Control[] { this.label32, this.panel42, this.ntbPB21 });
             this.label32.SetBounds(0, 4, 120, 20);
+            this.label32.Name = "label32";
             this.label32.Text = "PB21 濾波器2頻率";
             this.panel42.SetBounds(126, 1, 90, 23);
             this.panel42.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -1009,6 +1054,7 @@ namespace GalvoNor.FunctionDlg
             this.panel33.SetBounds(8, 150, 314, 26);
             this.panel33.Controls.AddRange(new System.Windows.Forms.Control[] { this.label33, this.panel43, this.ntbPB22 });
             this.label33.SetBounds(0, 4, 120, 20);
+            this.label33.Name = "label33";
             this.label33.Text = "PB22 濾波器2衰減率";
             this.panel43.SetBounds(126, 1, 90, 23);
             this.panel43.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -1021,6 +1067,7 @@ namespace GalvoNor.FunctionDlg
             this.panel49.SetBounds(8, 204, 314, 32);
             this.panel49.Controls.Add(this.btnWriteToDriver_Notch);
             this.btnWriteToDriver_Notch.SetBounds(202, 0, 110, 30);
+            this.btnWriteToDriver_Notch.Name = "btnWriteToDriver_Notch";
             this.btnWriteToDriver_Notch.Text = "寫入驅動器";
             this.btnWriteToDriver_Notch.Click += new System.EventHandler(this.btnWriteToDriver_Notch_Click);
             // 
@@ -1033,16 +1080,19 @@ namespace GalvoNor.FunctionDlg
             this.panel44.Controls.Add(this.chkActivate);
             this.chkActivate.SetBounds(8, 8, 124, 40);
             this.chkActivate.Checked = true;
+            this.chkActivate.Name = "chkActivate";
             this.chkActivate.Text = "調整模式設定";
             this.panelWorkArea.SetBounds(150, 0, 836, 176);
             this.panelWorkArea.Controls.AddRange(new System.Windows.Forms.Control[] { this.groupBox2, this.panelPa03, this.panelPb06, this.panelPbs });
             this.groupBox2.SetBounds(0, 0, 240, 176);
+            this.groupBox2.Name = "groupBox2";
             this.groupBox2.Text = "調整模式";
             this.groupBox2.Controls.AddRange(new System.Windows.Forms.Control[] { this.labTunningMode, this.comAutoManualSwitch, this.comboAutoManualSwitch, this.labServoStatus });
             this.labTunningMode.SetBounds(10, 20, 220, 28);
             this.labTunningMode.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.comAutoManualSwitch.SetBounds(10, 54, 220, 28);
             this.comAutoManualSwitch.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.comAutoManualSwitch.Name = "comAutoManualSwitch";
             this.comAutoManualSwitch.Text = "自動/手動切換";
             this.comboAutoManualSwitch.SetBounds(10, 86, 220, 21);
             this.comboAutoManualSwitch.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
@@ -1055,10 +1105,12 @@ namespace GalvoNor.FunctionDlg
             this.panel46.SetBounds(4, 4, 180, 28);
             this.panel46.Controls.Add(this.captionPa03);
             this.captionPa03.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.captionPa03.Name = "captionPa03";
             this.captionPa03.Text = "PA03 自動調階應答性";
             this.panel38.SetBounds(4, 40, 180, 60);
             this.panel38.Controls.AddRange(new System.Windows.Forms.Control[] { this.texPa03Input, this.comboPa03 });
             this.texPa03Input.SetBounds(0, 4, 80, 20);
+            this.texPa03Input.Name = "texPa03Input";
             this.texPa03Input.Text = "設定值";
             this.comboPa03.SetBounds(84, 2, 90, 21);
             this.comboPa03.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
@@ -1066,6 +1118,7 @@ namespace GalvoNor.FunctionDlg
             this.panel48.SetBounds(4, 126, 180, 36);
             this.panel48.Controls.Add(this.comPa03);
             this.comPa03.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.comPa03.Name = "comPa03";
             this.comPa03.Text = "寫入PA03";
             this.comPa03.Click += new System.EventHandler(this.comPa03_Click);
             this.panelPb06.SetBounds(442, 0, 170, 176);
@@ -1076,6 +1129,7 @@ namespace GalvoNor.FunctionDlg
             this.panel53.SetBounds(6, 18, 158, 24);
             this.panel53.Controls.Add(this.captionPb06);
             this.captionPb06.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.captionPb06.Name = "captionPb06";
             this.captionPb06.Text = "負載慣量比";
             this.panel52.SetBounds(6, 46, 158, 24);
             this.panel52.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -1088,6 +1142,7 @@ namespace GalvoNor.FunctionDlg
             this.panel51.SetBounds(6, 132, 158, 36);
             this.panel51.Controls.Add(this.comPb06);
             this.comPb06.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.comPb06.Name = "comPb06";
             this.comPb06.Text = "寫入PB06";
             this.comPb06.Click += new System.EventHandler(this.comPb06_Click);
             this.panelPbs.SetBounds(616, 0, 220, 176);
@@ -1145,24 +1200,28 @@ namespace GalvoNor.FunctionDlg
             this.panel65.SetBounds(0, 0, 96, 34);
             this.panel65.Controls.Add(this.comPbs);
             this.comPbs.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.comPbs.Name = "comPbs";
             this.comPbs.Text = "寫入";
             this.comPbs.Click += new System.EventHandler(this.comPbs_Click);
             this.panel66.SetBounds(100, 0, 108, 34);
             this.panel66.Controls.Add(this.label47);
             this.label47.Dock = System.Windows.Forms.DockStyle.Fill;
             this.label47.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.label47.Name = "label47";
             this.label47.Text = "寫入PB07~PB09";
             this.panel67.SetBounds(6, 136, 208, 34);
             this.panel67.Controls.AddRange(new System.Windows.Forms.Control[] { this.panel68, this.panel69 });
             this.panel68.SetBounds(0, 0, 96, 34);
             this.panel68.Controls.Add(this.comDefault);
             this.comDefault.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.comDefault.Name = "comDefault";
             this.comDefault.Text = "預設值";
             this.comDefault.Click += new System.EventHandler(this.comDefault_Click);
             this.panel69.SetBounds(100, 0, 108, 34);
             this.panel69.Controls.Add(this.label49);
             this.label49.Dock = System.Windows.Forms.DockStyle.Fill;
             this.label49.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.label49.Name = "label49";
             this.label49.Text = "寫入出廠預設值";
             // 
             // errorProvider1、timer1(自動偵測中讀取驅動器狀態)、timerServoStatus

@@ -12,6 +12,7 @@ using EUControl;
 using SDAClass;
 using System.Diagnostics.CodeAnalysis;
 using SDAControl;
+using Oscilloscope;
 using long_64 = System.Int64;
 using ulong_64 = System.UInt64;
 using EU_S64 = System.Int64;
