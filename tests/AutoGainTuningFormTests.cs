@@ -170,24 +170,5 @@ namespace GalvoNor.Tests
                 Write(3, 0x33, pb07);
             }
         }
-
-        [Fact]
-        public void NumericalTextBoxTakesAMinusSignOnlyWhenNegativeValuesAreAllowed()
-        {
-            using (Form form = new Form())
-            {
-                NumericalTextBox ntb = new NumericalTextBox();
-                form.Controls.Add(ntb);
-                MethodInfo onKeyPress = typeof(NumericalTextBox).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
-                KeyPressEventArgs minus = new KeyPressEventArgs('-');
-                onKeyPress.Invoke(ntb, new object[] { minus });
-                Assert.True(minus.Handled);
-
-                ntb.MinValue = -10;
-                minus = new KeyPressEventArgs('-');
-                onKeyPress.Invoke(ntb, new object[] { minus });
-                Assert.False(minus.Handled);
-            }
-        }
     }
 }

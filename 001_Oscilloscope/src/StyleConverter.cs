@@ -22,10 +22,7 @@ namespace Oscilloscope
             foreach (PropertyDescriptor pd in base.GetProperties(context, value, attributes))
             {
                 String[] texts;
-                lock (propertyTexts)
-                {
-                    propertyTexts.TryGetValue(pd.Name, out texts);
-                }
+                propertyTexts.TryGetValue(pd.Name, out texts);
                 if (texts == null)
                 {
                     list.Add(pd);
@@ -53,10 +50,7 @@ namespace Oscilloscope
                 String displayName = sb.ToString();
                 sb.Remove(0, sb.Length);
                 Language.GetPrivateProfileString(applicationName, "str" + pd.Name + "Description", "", sb, sb.Capacity, filePath);
-                lock (propertyTexts)
-                {
-                    propertyTexts[pd.Name] = new String[] { displayName, sb.ToString() };
-                }
+                propertyTexts[pd.Name] = new String[] { displayName, sb.ToString() };
                 sb.Remove(0, sb.Length);
             }
         }

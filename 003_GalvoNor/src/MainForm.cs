@@ -39,28 +39,16 @@ namespace GalvoNor
             set
             {
                 continuingCommunicationFlag = value;
-                if (InvokeRequired)
+                foreach (IFunctionForm form in MdiChildren.OfType<IFunctionForm>())
                 {
-                    BeginInvoke(new MethodInvoker(NotifyContinuingCommunicationFlag));
-                }
-                else
-                {
-                    NotifyContinuingCommunicationFlag();
-                }
-            }
-        }
-
-        private void NotifyContinuingCommunicationFlag()
-        {
-            foreach (IFunctionForm form in MdiChildren.OfType<IFunctionForm>())
-            {
-                if (continuingCommunicationFlag)
-                {
-                    form.ContinuingCommunicationFlagIsSet();
-                }
-                else
-                {
-                    form.ContinuingCommunicationFlagIsCleared();
+                    if (value)
+                    {
+                        form.ContinuingCommunicationFlagIsSet();
+                    }
+                    else
+                    {
+                        form.ContinuingCommunicationFlagIsCleared();
+                    }
                 }
             }
         }

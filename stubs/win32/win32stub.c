@@ -1,6 +1,6 @@
 /*
  * 替代程式 (stand-in): libwin32stub.so 代替程式匯入的 Win32 函式 (Linux 上沒有 kernel32/user32/gdi32).
- * kernel32 GetPrivateProfileStringW (也匯出為 GetPrivateProfileString): 真的讀取 INI 檔.
+ * kernel32 GetPrivateProfileStringW (CharSet.Unicode 的匯入, Mono 在原名找不到時加上 W): 真的讀取 INI 檔.
  *   檔案為 UTF-8 (略過 BOM), 字串為 UTF-16 (Mono 以 CharSet.Unicode 傳遞, 2 bytes 一字元);
  *   區段與鍵不分大小寫, 鍵與值去除前後空白, ';' 開頭為註解; 只找第一個同名區段.
  *   傳回複製的字元數; 檔案、區段或鍵不存在時複製預設值並傳回其長度.
@@ -194,12 +194,6 @@ uint32_t GetPrivateProfileStringW(const uint16_t *section, const uint16_t *key, 
     free(k);
     free(path);
     return result;
-}
-
-uint32_t GetPrivateProfileString(const uint16_t *section, const uint16_t *key, const uint16_t *def,
-                                 uint16_t *ret, uint32_t size, const uint16_t *file)
-{
-    return GetPrivateProfileStringW(section, key, def, ret, size, file);
 }
 
 static intptr_t next_handle = 0x1000;

@@ -73,7 +73,7 @@ namespace SDAControl
             public int Width
             {
                 get { return width; }
-                set { width = Math.Max(0, value); Changed(); }
+                set { width = value; Changed(); }
             }
 
             private void Changed()
@@ -233,7 +233,7 @@ namespace SDAControl
             public int Height
             {
                 get { return height; }
-                set { height = Math.Max(1, value); owner.UpdateScrollBar(); }
+                set { height = value; owner.UpdateScrollBar(); }
             }
         }
 
@@ -259,7 +259,7 @@ namespace SDAControl
             public int Height
             {
                 get { return height; }
-                set { height = Math.Max(1, value); owner.UpdateScrollBar(); }
+                set { height = value; owner.UpdateScrollBar(); }
             }
         }
 
@@ -279,12 +279,6 @@ namespace SDAControl
             {
                 column.Owner = owner;
                 base.InsertItem(index, column);
-                owner.Invalidate();
-            }
-
-            protected override void ClearItems()
-            {
-                base.ClearItems();
                 owner.Invalidate();
             }
         }
@@ -308,13 +302,6 @@ namespace SDAControl
                 owner.UpdateScrollBar();
             }
 
-            protected override void RemoveItem(int index)
-            {
-                this[index].Owner = null;
-                base.RemoveItem(index);
-                owner.UpdateScrollBar();
-            }
-
             protected override void ClearItems()
             {
                 foreach (ExcelTableItem item in this)
@@ -327,15 +314,9 @@ namespace SDAControl
         }
         #endregion
 
-        /// <summary>
-        /// 拖曳欄寬時, 滑鼠與欄位右邊界的容許距離
-        /// </summary>
-        private const int ResizeMargin = 3;
-
         private VScrollBar vScrollBar;
         private bool gridLines;
         private Color gridLinesColor = Color.Gray;
-        private int resizingColumn = -1;
 
         /// <summary>
         /// 垂直捲軸捲動時發生
@@ -351,7 +332,6 @@ namespace SDAControl
             Items = new ExcelTableItemCollection(this);
             HeaderStyles = new HeaderStyle(this);
             RowStyles = new RowStyle(this);
-            AllowUserToResizeColumns = true;
 
             vScrollBar = new VScrollBar();
             vScrollBar.Dock = DockStyle.Right;
@@ -375,7 +355,7 @@ namespace SDAControl
         public ImageList ImageList { get; set; }
 
         /// <summary>
-        /// 使用者是否可以拖曳標題列的欄位邊界改變欄寬
+        /// 使用者是否可以拖曳標題列的欄位邊界改變欄寬 (程式只設為false, 故不提供拖曳)
         /// </summary>
         public bool AllowUserToResizeColumns { get; set; }
 
@@ -515,59 +495,10 @@ namespace SDAControl
             }
         }
 
-        /// <summary>
-        /// 傳回滑鼠在標題列上靠近哪一欄的右邊界 (沒有時為 -1)
-        /// </summary>
-        private int ColumnBorderAt(Point pt)
-        {
-            if (pt.Y >= HeaderStyles.Height)
-            {
-                return -1;
-            }
-            int right = 0;
-            for (int i = 0; i < Columns.Count; i++)
-            {
-                right += Columns[i].Width;
-                if (Math.Abs(pt.X - right) <= ResizeMargin)
-                {
-                    return i;
-                }
-            }
-            return -1;
-        }
-
         protected override void OnMouseDown(MouseEventArgs e)
         {
             Focus();
-            if (AllowUserToResizeColumns && e.Button == MouseButtons.Left)
-            {
-                resizingColumn = ColumnBorderAt(e.Location);
-            }
             base.OnMouseDown(e);
-        }
-
-        protected override void OnMouseMove(MouseEventArgs e)
-        {
-            base.OnMouseMove(e);
-            if (resizingColumn >= 0)
-            {
-                int left = 0;
-                for (int i = 0; i < resizingColumn; i++)
-                {
-                    left += Columns[i].Width;
-                }
-                Columns[resizingColumn].Width = Math.Max(ResizeMargin * 2, e.X - left);
-            }
-            else
-            {
-                Cursor = AllowUserToResizeColumns && ColumnBorderAt(e.Location) >= 0 ? Cursors.VSplit : Cursors.Default;
-            }
-        }
-
-        protected override void OnMouseUp(MouseEventArgs e)
-        {
-            base.OnMouseUp(e);
-            resizingColumn = -1;
         }
 
         protected override void OnPaint(PaintEventArgs e)

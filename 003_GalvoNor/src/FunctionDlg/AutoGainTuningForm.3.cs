@@ -248,23 +248,7 @@ namespace GalvoNor.FunctionDlg
         /// <param name="e">傳遞e參數的相關資訊。</param>
         private void btnWriteToDriver_Gain_Click(object sender, EventArgs e)
         {
-            if (this.asyncResult != null && !this.asyncResult.IsCompleted)
-            {
-                this.asyncResult.AsyncWaitHandle.WaitOne();
-            } // end of if
-            for (int index = 0; index < 6; index++)
-            {
-                long value;
-                if (long.TryParse(this.ntbComputeResults[index].Text, out value))
-                {
-                    this.setServoParameter((short)(0x0300 + this.gainParametercommand[index]), (short)value);
-                    if (!string.IsNullOrEmpty(this.errMsg))
-                    {
-                        return;
-                    } // end of if
-                } // end of if
-            } // end of for
-            this.btnUpload_Click(sender, e);
+            this.writeComputeResults(0, 6);
         }
 
         /// <summary>
@@ -274,11 +258,21 @@ namespace GalvoNor.FunctionDlg
         /// <param name="e">傳遞e參數的相關資訊。</param>
         private void btnWriteToDriver_Notch_Click(object sender, EventArgs e)
         {
+            this.writeComputeResults(6, this.ntbComputeResults.Length);
+        }
+
+        /// <summary>
+        /// 將調整值 ntbComputeResults[first] ~ ntbComputeResults[end - 1] 中有輸入者寫入驅動器後再上傳。
+        /// </summary>
+        /// <param name="first">第一個調整值的索引。</param>
+        /// <param name="end">最後一個調整值的下一個索引。</param>
+        private void writeComputeResults(int first, int end)
+        {
             if (this.asyncResult != null && !this.asyncResult.IsCompleted)
             {
                 this.asyncResult.AsyncWaitHandle.WaitOne();
             } // end of if
-            for (int index = 6; index < this.ntbComputeResults.Length; index++)
+            for (int index = first; index < end; index++)
             {
                 long value;
                 if (long.TryParse(this.ntbComputeResults[index].Text, out value))
@@ -290,7 +284,7 @@ namespace GalvoNor.FunctionDlg
                     } // end of if
                 } // end of if
             } // end of for
-            this.btnUpload_Click(sender, e);
+            this.btnUpload_Click(null, EventArgs.Empty);
         }
 
         /// <summary>
@@ -374,16 +368,7 @@ namespace GalvoNor.FunctionDlg
         /// <param name="e">傳遞e參數的相關資訊。</param>
         private void comPbs_Click(object sender, EventArgs e)
         {
-            TextBox[] inputs = new TextBox[] { this.texPb07Input, this.texPb08Input, this.texPb09Input };
-            for (int index = 0; index < inputs.Length; index++)
-            {
-                this.setServoParameter((short)(AutoGainTuningForm.ADDRESS_PB06 + 1 + index), short.Parse(inputs[index].Text));
-                if (!string.IsNullOrEmpty(this.errMsg))
-                {
-                    return;
-                } // end of if
-            } // end of for
-            this.updateWorkArea(this.getServoParameter(AutoGainTuningForm.ADDRESS_PA02));
+            this.writePb07ToPb09(new short[] { short.Parse(this.texPb07Input.Text), short.Parse(this.texPb08Input.Text), short.Parse(this.texPb09Input.Text) });
         }
 
         /// <summary>
@@ -393,10 +378,18 @@ namespace GalvoNor.FunctionDlg
         /// <param name="e">傳遞e參數的相關資訊。</param>
         private void comDefault_Click(object sender, EventArgs e)
         {
-            short[] defaults = (GlobalVariable.ServoType == ServoTypes.SDA) ? new short[] { 23, 136, 46 } : new short[] { 35, 817, 48 };
-            for (int index = 0; index < defaults.Length; index++)
+            this.writePb07ToPb09((GlobalVariable.ServoType == ServoTypes.SDA) ? new short[] { 23, 136, 46 } : new short[] { 35, 817, 48 });
+        }
+
+        /// <summary>
+        /// 將PB07~PB09的值寫入驅動器，再讀回並更新工作區域。
+        /// </summary>
+        /// <param name="values">PB07、PB08、PB09的值。</param>
+        private void writePb07ToPb09(short[] values)
+        {
+            for (int index = 0; index < values.Length; index++)
             {
-                this.setServoParameter((short)(AutoGainTuningForm.ADDRESS_PB06 + 1 + index), defaults[index]);
+                this.setServoParameter((short)(AutoGainTuningForm.ADDRESS_PB06 + 1 + index), values[index]);
                 if (!string.IsNullOrEmpty(this.errMsg))
                 {
                     return;
