@@ -1,6 +1,9 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using GalvoNor;
 using GalvoNor.Properties;
@@ -85,6 +88,30 @@ namespace GalvoNor.Tests
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SecondStartThroughTheLauncherReturnsAtOnce()
+        {
+            string dir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../003_GalvoNor/bin/Debug/net48"));
+            ProcessStartInfo info = new ProcessStartInfo(Path.Combine(dir, "GalvoNor"), "\"" + Path.Combine(dir, "GalvoNor.exe") + "\"") { UseShellExecute = false };
+            using (Process first = Process.Start(info))
+            {
+                try
+                {
+                    Thread.Sleep(2000);
+                    using (Process second = Process.Start(info))
+                    {
+                        Assert.True(second.WaitForExit(5000));
+                        Assert.Equal(0, second.ExitCode);
+                    }
+                    Assert.False(first.HasExited);
+                }
+                finally
+                {
+                    first.Kill();
+                }
             }
         }
     }
