@@ -198,6 +198,23 @@ namespace GalvoNor.Tests
             Assert.True(Communication.DSPtoPC(group, command, buffer, 0, 4, out errMsg), errMsg);
             return Encoding.ASCII.GetString(buffer);
         }
+        /// <summary>
+        /// 按下列印或預覽列印: 列印對話框按確定, 預覽視窗顯示一會兒後關閉
+        /// </summary>
+        private static void Print(ParameterListForm form, string handler)
+        {
+            int ticks = 0;
+            Answering(f => f is PrintPreviewDialog ? ++ticks < 20 : (f.DialogResult = DialogResult.OK) == DialogResult.OK, () => Click(form, handler));
+        }
+
+        /// <summary>
+        /// CUPS-PDF 寫入列印者的家目錄 (passwd 的, 不是 HOME) 下的 PDF 資料夾
+        /// </summary>
+        private static int PdfCount()
+        {
+            string home = File.ReadAllLines("/etc/passwd").Select(line => line.Split(':')).First(f => f[0] == Environment.UserName)[5];
+            return Directory.Exists(Path.Combine(home, "PDF")) ? Directory.GetFiles(Path.Combine(home, "PDF"), "*.pdf").Length : 0;
+        }
         #endregion
 
         [Fact]
@@ -337,6 +354,43 @@ namespace GalvoNor.Tests
                     GlobalVariable.USB.Close();
                 }
             }
+        }
+
+        [Fact]
+        public void EnglishToolbarShowsImagesWithEnglishTooltips()
+        {
+            using (ParameterListForm form = new ParameterListForm())
+            {
+                form.Show();
+                GlobalVariable.LanguageFilePath = GlobalVariable.GetLanguageFilePath("en-US");
+                form.LanguageChanged(GlobalVariable.LanguageFilePath);
+                ToolStrip toolStrip = Field<ToolStrip>(form, "toolStrip1");
+                Assert.All(toolStrip.Items.OfType<ToolStripButton>(), item => Assert.Equal(ToolStripItemDisplayStyle.Image, item.DisplayStyle));
+                Assert.Equal("New File", toolStrip.Items["tbNewParameterFile"].ToolTipText);
+                Assert.Equal("Preview Changed", toolStrip.Items["tbPreviewPrintDifferentParameter"].ToolTipText);
+                Assert.True(Field<Label>(form, "label1").Right <= Field<ComboBox>(form, "cbGroup").Left);
+            }
+        }
+
+        [Fact]
+        public void PreviewAndPrintOneAfterTheOther()
+        {
+            int before = PdfCount();
+            using (ParameterListForm form = OpenNewParameterList())
+            {
+                Assert.True(Edit(form, 4, "55"));
+                Print(form, "tbPreviewPrintAllParameter_Click");
+                Print(form, "tbPrintAllParameter_Click");
+                Print(form, "tbPreviewPrintDifferentParameter_Click");
+                Print(form, "tbPrintDifferentParameter_Click");
+            }
+            // 兩次列印各一個 PDF, 預覽不產生 PDF (之後的工作也該在 3 秒內出現)
+            for (int i = 0; i < 300 && PdfCount() < before + 2; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            System.Threading.Thread.Sleep(3000);
+            Assert.Equal(before + 2, PdfCount());
         }
     }
 }

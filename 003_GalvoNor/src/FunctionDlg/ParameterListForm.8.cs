@@ -118,6 +118,7 @@ namespace GalvoNor.FunctionDlg {
                 }
 
                 try {
+                    PrintDocument.PrintController = new StandardPrintController();
                     PrintDocument.Print();
                 } catch (Exception exc) {
                     MessageBox.Show(this , exc.Message , GlobalVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Warning);
@@ -145,6 +146,7 @@ namespace GalvoNor.FunctionDlg {
                 }
 
                 try {
+                    PrintDocument.PrintController = new StandardPrintController();
                     PrintDocument.Print();
                 } catch (Exception exc) {
                     MessageBox.Show(this , exc.Message , GlobalVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Warning);
@@ -170,6 +172,7 @@ namespace GalvoNor.FunctionDlg {
                     }
                 }
 
+                PrintDocument.PrintController = new StandardPrintController();
                 printPreviewDialog1.ShowDialog();
             } catch (Exception exc) {
                 MessageBox.Show(this , exc.Message , GlobalVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Warning);
@@ -195,6 +198,7 @@ namespace GalvoNor.FunctionDlg {
                     }
                 }
 
+                PrintDocument.PrintController = new StandardPrintController();
                 printPreviewDialog1.ShowDialog();
             } catch (Exception exc) {
                 MessageBox.Show(this , exc.Message , GlobalVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Warning);

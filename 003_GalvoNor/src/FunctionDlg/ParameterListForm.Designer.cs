@@ -93,21 +93,24 @@ namespace GalvoNor.FunctionDlg
             // 
             // tbNewParameterFile
             // 
-            this.tbNewParameterFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbNewParameterFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbNewParameterFile.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbNewParameterFile.Name = "tbNewParameterFile";
             this.tbNewParameterFile.Text = "新增參數檔";
             this.tbNewParameterFile.Click += new System.EventHandler(this.tbNewParameterFile_Click);
             // 
             // tbOpenParameterFile
             // 
-            this.tbOpenParameterFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbOpenParameterFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbOpenParameterFile.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbOpenParameterFile.Name = "tbOpenParameterFile";
             this.tbOpenParameterFile.Text = "開啟參數檔";
             this.tbOpenParameterFile.Click += new System.EventHandler(this.tbOpenParameterFile_Click);
             // 
             // tbSaveParameterFile
             // 
-            this.tbSaveParameterFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbSaveParameterFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbSaveParameterFile.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbSaveParameterFile.Enabled = false;
             this.tbSaveParameterFile.Name = "tbSaveParameterFile";
             this.tbSaveParameterFile.Text = "儲存參數檔";
@@ -119,7 +122,8 @@ namespace GalvoNor.FunctionDlg
             // 
             // tbReadAllParameter
             // 
-            this.tbReadAllParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbReadAllParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbReadAllParameter.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbReadAllParameter.Enabled = false;
             this.tbReadAllParameter.Name = "tbReadAllParameter";
             this.tbReadAllParameter.Text = "讀取全部參數";
@@ -127,7 +131,8 @@ namespace GalvoNor.FunctionDlg
             // 
             // tbWriteParameters
             // 
-            this.tbWriteParameters.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbWriteParameters.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbWriteParameters.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbWriteParameters.Enabled = false;
             this.tbWriteParameters.Name = "tbWriteParameters";
             this.tbWriteParameters.Text = "寫入參數";
@@ -135,7 +140,8 @@ namespace GalvoNor.FunctionDlg
             // 
             // tbCompareParameter
             // 
-            this.tbCompareParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbCompareParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbCompareParameter.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbCompareParameter.Enabled = false;
             this.tbCompareParameter.Name = "tbCompareParameter";
             this.tbCompareParameter.Text = "比較參數";
@@ -147,7 +153,8 @@ namespace GalvoNor.FunctionDlg
             // 
             // tbPrintAllParameter
             // 
-            this.tbPrintAllParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbPrintAllParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbPrintAllParameter.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbPrintAllParameter.Enabled = false;
             this.tbPrintAllParameter.Name = "tbPrintAllParameter";
             this.tbPrintAllParameter.Text = "列印全部參數";
@@ -155,7 +162,8 @@ namespace GalvoNor.FunctionDlg
             // 
             // tbPreviewPrintAllParameter
             // 
-            this.tbPreviewPrintAllParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbPreviewPrintAllParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbPreviewPrintAllParameter.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbPreviewPrintAllParameter.Enabled = false;
             this.tbPreviewPrintAllParameter.Name = "tbPreviewPrintAllParameter";
             this.tbPreviewPrintAllParameter.Text = "預覽列印全部參數";
@@ -163,7 +171,8 @@ namespace GalvoNor.FunctionDlg
             // 
             // tbPrintDifferentParameter
             // 
-            this.tbPrintDifferentParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbPrintDifferentParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbPrintDifferentParameter.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbPrintDifferentParameter.Enabled = false;
             this.tbPrintDifferentParameter.Name = "tbPrintDifferentParameter";
             this.tbPrintDifferentParameter.Text = "列印變更參數";
@@ -171,7 +180,8 @@ namespace GalvoNor.FunctionDlg
             // 
             // tbPreviewPrintDifferentParameter
             // 
-            this.tbPreviewPrintDifferentParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tbPreviewPrintDifferentParameter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbPreviewPrintDifferentParameter.Image = global::GalvoNor.Properties.Resources.Blank;
             this.tbPreviewPrintDifferentParameter.Enabled = false;
             this.tbPreviewPrintDifferentParameter.Name = "tbPreviewPrintDifferentParameter";
             this.tbPreviewPrintDifferentParameter.Text = "預覽列印變更參數";
@@ -248,7 +258,7 @@ namespace GalvoNor.FunctionDlg
             // cbGroup
             // 
             this.cbGroup.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbGroup.Location = new System.Drawing.Point(90, 34);
+            this.cbGroup.Location = new System.Drawing.Point(112, 34);
             this.cbGroup.MaxDropDownItems = 17;
             this.cbGroup.Name = "cbGroup";
             this.cbGroup.Size = new System.Drawing.Size(260, 22);
@@ -260,7 +270,7 @@ namespace GalvoNor.FunctionDlg
             this.ckSmallHelper.AutoSize = true;
             this.ckSmallHelper.Checked = true;
             this.ckSmallHelper.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.ckSmallHelper.Location = new System.Drawing.Point(364, 36);
+            this.ckSmallHelper.Location = new System.Drawing.Point(386, 36);
             this.ckSmallHelper.Name = "ckSmallHelper";
             this.ckSmallHelper.Text = "小幫手";
             this.ckSmallHelper.CheckedChanged += new System.EventHandler(this.ckSmallHelper_CheckedChanged);

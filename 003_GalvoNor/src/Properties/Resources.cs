@@ -21,5 +21,6 @@ namespace GalvoNor.Properties
         internal static Bitmap graphStopOn { get { return GetBitmap("graphStopOn"); } }
         internal static Bitmap CalculatorHS { get { return GetBitmap("CalculatorHS"); } }
         internal static Bitmap EditTableHS { get { return GetBitmap("EditTableHS"); } }
+        internal static Bitmap Blank { get { return GetBitmap("Blank"); } }
     }
 }
