@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -137,6 +138,59 @@ namespace GalvoNor.Tests
                 Raise(cells[0], "OnMouseMove", Mouse(MouseButtons.Left, cells[1].Left - cells[0].Left + 20, 10));
                 Raise(cells[0], "OnMouseUp", Mouse(MouseButtons.Left, cells[1].Left - cells[0].Left + 20, 10));
                 Assert.Equal(new[] { b, a }, cells.Select(FigureOf));
+            }
+        }
+
+        [Fact]
+        public void SwappedFiguresLayTheirChartsOutWithinTheirNewCells()
+        {
+            Figure a = MakeFigure("A"), b = MakeFigure("B");
+            using (TestPlotForm form = ShowForm(a, b))
+            {
+                Split(form, 1, 2);
+                Control[] cells = Cells(form);
+                int width = cells[0].Width;
+                Raise(cells[0], "OnMouseDown", Mouse(MouseButtons.Left, width - 1, 100));
+                Raise(cells[0], "OnMouseMove", Mouse(MouseButtons.Left, width + 199, 100));
+                Raise(cells[0], "OnMouseUp", Mouse(MouseButtons.Left, width + 199, 100));
+                Raise(cells[0], "OnMouseDown", Mouse(MouseButtons.Left, 20, 10));
+                Raise(cells[0], "OnMouseMove", Mouse(MouseButtons.Left, cells[1].Left - cells[0].Left + 20, 10));
+                Raise(cells[0], "OnMouseUp", Mouse(MouseButtons.Left, cells[1].Left - cells[0].Left + 20, 10));
+                Assert.Equal(new[] { b, a }, cells.Select(FigureOf));
+                foreach (PlotPanel plotPanel in cells.Select(c => (PlotPanel)c.Controls[0]))
+                {
+                    foreach (PlotPanel.DrawPanel drawPanel in (System.Collections.IEnumerable)typeof(PlotPanel).GetField("listDrawPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plotPanel))
+                    {
+                        Assert.True(plotPanel.ClientRectangle.Contains(drawPanel.Bounds), drawPanel.Bounds + " / " + plotPanel.ClientRectangle);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void PrintFitsAFigureWiderThanThePageIntoTheMarginBounds()
+        {
+            using (TestPlotForm form = ShowForm(MakeFigure("A")))
+            using (Bitmap page = new Bitmap(425, 550))
+            {
+                form.Width = 1200;
+                Application.DoEvents();
+                Rectangle margin = new Rectangle(50, 50, 325, 450);
+                using (Graphics grfx = Graphics.FromImage(page))
+                {
+                    grfx.Clear(Color.Magenta);
+                    PrintPageEventArgs e = new PrintPageEventArgs(grfx, margin, new Rectangle(0, 0, 425, 550), null);
+                    typeof(PlotForm).GetMethod("printDocument_PrintPage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, e });
+                }
+                int drawn = 0;
+                for (int y = 0; y < page.Height; y++)
+                    for (int x = 0; x < page.Width; x++)
+                        if (page.GetPixel(x, y).ToArgb() != Color.Magenta.ToArgb())
+                        {
+                            Assert.True(margin.Contains(x, y), x + "," + y);
+                            drawn++;
+                        }
+                Assert.True(drawn > 1000);
             }
         }
 

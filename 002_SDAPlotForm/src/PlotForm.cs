@@ -233,6 +233,10 @@ namespace SDAPlotForm
         /// <param name="e">PrintPageEventArgs類別的實體</param>
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
+            // 保持比例縮放圖表, 放進頁面的邊界內
+            float scale = Math.Min(e.MarginBounds.Width / (float)SelectedPlotPanel.ClientSize.Width, e.MarginBounds.Height / (float)SelectedPlotPanel.ClientSize.Height);
+            e.Graphics.TranslateTransform(e.MarginBounds.Left, e.MarginBounds.Top);
+            e.Graphics.ScaleTransform(scale, scale);
             SelectedPlotPanel.Print(e.Graphics);
         }
 

@@ -151,6 +151,7 @@ namespace SDAPlotForm.Component
                     {
                         dc.Parent = value;
                     }
+                    parent_Resize(parent, EventArgs.Empty);
                 }
             }
 
