@@ -170,5 +170,27 @@ namespace GalvoNor.Tests
                 Write(3, 0x33, pb07);
             }
         }
+
+        [Fact]
+        public void TheModeComboShowsPa02AtOpenAndAfterALanguageChange()
+        {
+            Write(3, 0x01, "0003");
+            try
+            {
+                using (AutoGainTuningForm form = new AutoGainTuningForm())
+                {
+                    form.Show();
+                    ComboBox comboAutoManualSwitch = Field<ComboBox>(form, "comboAutoManualSwitch");
+                    Assert.Equal(2, comboAutoManualSwitch.SelectedIndex);
+                    GlobalVariable.LanguageFilePath = GlobalVariable.GetLanguageFilePath("en-US");
+                    form.LanguageChanged(GlobalVariable.LanguageFilePath);
+                    Assert.Equal(2, comboAutoManualSwitch.SelectedIndex);
+                }
+            }
+            finally
+            {
+                Write(3, 0x01, "0002");
+            }
+        }
     }
 }

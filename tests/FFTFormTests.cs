@@ -173,5 +173,17 @@ namespace GalvoNor.Tests
                 Assert.False((bool)Get(form, "bBtnStartPush"));
             }
         }
+
+        [Fact]
+        public void OpenedFromTheMainFormWhileOfflineStartIsDisabled()
+        {
+            using (MainForm mainForm = new MainForm())
+            {
+                mainForm.Show();
+                Call(mainForm, "miFFT_Click", mainForm, EventArgs.Empty);
+                FFTForm form = mainForm.MdiChildren.OfType<FFTForm>().Single();
+                Assert.False(((Control)Get(form, "btnStart")).Enabled);
+            }
+        }
     }
 }

@@ -111,11 +111,21 @@ namespace GalvoNor
         }
 
         /// <summary>
-        /// 顯示功能視窗 (每種只開一個)
+        /// 顯示功能視窗 (每種只開一個); 新開的視窗得知連線模式與連續通訊旗標
         /// </summary>
-        private void ShowFunctionForm<T>() where T : Form, new()
+        private void ShowFunctionForm<T>() where T : Form, IFunctionForm, new()
         {
-            Form form = MdiChildren.OfType<T>().FirstOrDefault() ?? new T { MdiParent = this };
+            T form = MdiChildren.OfType<T>().FirstOrDefault();
+            if (form == null)
+            {
+                form = new T { MdiParent = this };
+                form.Show();
+                form.OnlineModeChanged(Settings.Default.Online);
+                if (ContinuingCommunicationFlag)
+                {
+                    form.ContinuingCommunicationFlagIsSet();
+                }
+            }
             form.Show();
             form.Activate();
         }

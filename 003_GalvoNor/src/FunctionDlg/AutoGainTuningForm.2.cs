@@ -408,6 +408,7 @@ namespace GalvoNor.FunctionDlg
         {
           return;
         } // end if
+        this.initializeComboAutoManaulSwitch(pa02);
         this.updateWorkArea(pa02);
       } // end if
     }

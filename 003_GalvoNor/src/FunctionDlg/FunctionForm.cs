@@ -34,11 +34,6 @@ namespace GalvoNor.FunctionDlg
             base.OnLoad(e);
             Location = Point.Empty;
             LanguageChanged(GlobalVariable.LanguageFilePath);
-            OnlineModeChanged(Properties.Settings.Default.Online);
-            if (GlobalVariable.MainForm != null && GlobalVariable.MainForm.ContinuingCommunicationFlag)
-            {
-                ContinuingCommunicationFlagIsSet();
-            }
         }
 
         protected override void OnHelpRequested(HelpEventArgs hevent)
