@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using Oscilloscope;
 using Xunit;
 
@@ -255,6 +258,41 @@ namespace GalvoNor.Tests
                 }
                 Assert.Equal("Y軸刻度", TypeDescriptor.GetProperties(screen, Browsable)["YScale"].DisplayName);
             }
+        }
+
+        [Fact]
+        public void ValuesFromAWorkerThreadUpdateTheVerticalCursorReadout()
+        {
+            // 0: 由其他執行緒加入, 1: 由畫面執行緒加入
+            string[] readouts = new string[2];
+            for (int run = 0; run < 2; run++)
+            {
+                using (Form form = new Form())
+                {
+                    OscilloscopeScreen screen = ShowScreen(form, 1);
+                    screen.CursorMode = OscilloscopeScreen.CursorType.Vertical;
+                    screen.ShowCursor = true;
+                    screen.Stop = false;
+                    Thread worker = new Thread(() => Feed(screen, 0, Enumerable.Range(0, 300).Select(i => (double)i).ToArray()));
+                    if (run == 0)
+                    {
+                        worker.Start();
+                        while (worker.IsAlive)
+                        {
+                            Application.DoEvents();
+                        }
+                    }
+                    else
+                    {
+                        Feed(screen, 0, Enumerable.Range(0, 300).Select(i => (double)i).ToArray());
+                    }
+                    Application.DoEvents();
+                    object chartCursor = typeof(OscilloscopeScreen).GetField("chartCursor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+                    readouts[run] = string.Join(" | ", (string[])chartCursor.GetType().GetField("contexts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chartCursor));
+                }
+            }
+            Assert.DoesNotContain("--", readouts[0]);
+            Assert.Equal(readouts[1], readouts[0]);
         }
     }
 }

@@ -25,8 +25,8 @@ namespace Oscilloscope
             }
             if (this.InvokeRequired)
             {
-                // 由其他執行緒加入資料時不等待畫面執行緒 (此時仍鎖定通道集合, 而繪圖也要鎖定它)
-                this.BeginInvoke(new InvokeCall(RequireInvalidate), new Object[] { null });
+                // 由其他執行緒加入資料時不等待畫面執行緒 (此時仍鎖定通道集合, 而繪圖也要鎖定它), 在畫面執行緒更新游標讀數並重繪
+                this.BeginInvoke(new EventHandler<EUClass.ListWithEvents<Channel>.ListModifiedEventArgs>(channelCollection_ListModified), sender, e);
                 return;
             }
             if (chartCursor.Visible && cursorType == CursorType.Vertical)
