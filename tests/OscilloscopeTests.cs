@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
-using Timer = System.Windows.Forms.Timer;
 using Oscilloscope;
 using Xunit;
 
@@ -264,6 +262,7 @@ namespace GalvoNor.Tests
         public void ValuesFromAWorkerThreadUpdateTheVerticalCursorReadout()
         {
             // 0: 由其他執行緒加入, 1: 由畫面執行緒加入
+            double[] values = Enumerable.Range(0, 300).Select(i => (double)i).ToArray();
             string[] readouts = new string[2];
             for (int run = 0; run < 2; run++)
             {
@@ -273,9 +272,9 @@ namespace GalvoNor.Tests
                     screen.CursorMode = OscilloscopeScreen.CursorType.Vertical;
                     screen.ShowCursor = true;
                     screen.Stop = false;
-                    Thread worker = new Thread(() => Feed(screen, 0, Enumerable.Range(0, 300).Select(i => (double)i).ToArray()));
                     if (run == 0)
                     {
+                        System.Threading.Thread worker = new System.Threading.Thread(() => Feed(screen, 0, values));
                         worker.Start();
                         while (worker.IsAlive)
                         {
@@ -284,7 +283,7 @@ namespace GalvoNor.Tests
                     }
                     else
                     {
-                        Feed(screen, 0, Enumerable.Range(0, 300).Select(i => (double)i).ToArray());
+                        Feed(screen, 0, values);
                     }
                     Application.DoEvents();
                     object chartCursor = typeof(OscilloscopeScreen).GetField("chartCursor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);

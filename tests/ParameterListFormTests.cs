@@ -198,13 +198,22 @@ namespace GalvoNor.Tests
             Assert.True(Communication.DSPtoPC(group, command, buffer, 0, 4, out errMsg), errMsg);
             return Encoding.ASCII.GetString(buffer);
         }
+
         /// <summary>
-        /// 按下列印或預覽列印: 列印對話框按確定, 預覽視窗顯示一會兒後關閉
+        /// 按下列印或預覽列印: 列印對話框按確定, 預覽視窗顯示約 2 秒 (20 次計時) 後關閉
         /// </summary>
         private static void Print(ParameterListForm form, string handler)
         {
             int ticks = 0;
-            Answering(f => f is PrintPreviewDialog ? ++ticks < 20 : (f.DialogResult = DialogResult.OK) == DialogResult.OK, () => Click(form, handler));
+            Answering(f =>
+            {
+                if (f is PrintPreviewDialog)
+                {
+                    return ++ticks < 20;
+                }
+                f.DialogResult = DialogResult.OK;
+                return true;
+            }, () => Click(form, handler));
         }
 
         /// <summary>
@@ -213,7 +222,8 @@ namespace GalvoNor.Tests
         private static int PdfCount()
         {
             string home = File.ReadAllLines("/etc/passwd").Select(line => line.Split(':')).First(f => f[0] == Environment.UserName)[5];
-            return Directory.Exists(Path.Combine(home, "PDF")) ? Directory.GetFiles(Path.Combine(home, "PDF"), "*.pdf").Length : 0;
+            string pdfDir = Path.Combine(home, "PDF");
+            return Directory.Exists(pdfDir) ? Directory.GetFiles(pdfDir, "*.pdf").Length : 0;
         }
         #endregion
 

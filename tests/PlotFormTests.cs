@@ -134,21 +134,7 @@ namespace GalvoNor.Tests
                 Split(form, 1, 2);
                 Control[] cells = Cells(form);
                 Assert.Equal(new[] { a, b }, cells.Select(FigureOf));
-                Raise(cells[0], "OnMouseDown", Mouse(MouseButtons.Left, 20, 10));
-                Raise(cells[0], "OnMouseMove", Mouse(MouseButtons.Left, cells[1].Left - cells[0].Left + 20, 10));
-                Raise(cells[0], "OnMouseUp", Mouse(MouseButtons.Left, cells[1].Left - cells[0].Left + 20, 10));
-                Assert.Equal(new[] { b, a }, cells.Select(FigureOf));
-            }
-        }
-
-        [Fact]
-        public void SwappedFiguresLayTheirChartsOutWithinTheirNewCells()
-        {
-            Figure a = MakeFigure("A"), b = MakeFigure("B");
-            using (TestPlotForm form = ShowForm(a, b))
-            {
-                Split(form, 1, 2);
-                Control[] cells = Cells(form);
+                // 先拖曳邊界使兩格寬度不同: 交換後每個圖表要依新的格子排列
                 int width = cells[0].Width;
                 Raise(cells[0], "OnMouseDown", Mouse(MouseButtons.Left, width - 1, 100));
                 Raise(cells[0], "OnMouseMove", Mouse(MouseButtons.Left, width + 199, 100));

@@ -14,6 +14,12 @@ namespace Oscilloscope
             {
                 return;
             }
+            if (this.InvokeRequired)
+            {
+                // 由其他執行緒加入資料時不等待畫面執行緒 (此時仍鎖定通道集合, 而繪圖也要鎖定它), 改在畫面執行緒處理
+                this.BeginInvoke(new EventHandler<EUClass.ListWithEvents<Channel>.ListModifiedEventArgs>(channelCollection_ListModified), sender, e);
+                return;
+            }
             Int32 length = CalculateLongestSeriesLength();
             if (length <= 1)
             {
@@ -22,12 +28,6 @@ namespace Oscilloscope
             else
             {
                 scrollOffset = (Int32)(Math.Round(length * dataSpacing) % GridSpacing);
-            }
-            if (this.InvokeRequired)
-            {
-                // 由其他執行緒加入資料時不等待畫面執行緒 (此時仍鎖定通道集合, 而繪圖也要鎖定它), 在畫面執行緒更新游標讀數並重繪
-                this.BeginInvoke(new EventHandler<EUClass.ListWithEvents<Channel>.ListModifiedEventArgs>(channelCollection_ListModified), sender, e);
-                return;
             }
             if (chartCursor.Visible && cursorType == CursorType.Vertical)
             {
