@@ -61,7 +61,7 @@ namespace GalvoNor.Tests
         }
 
         /// <summary>
-        /// 執行action, 並以計時器代替使用者: 檔案對話框選擇檔案類型filterIndex、輸入path後按確定; 訊息框按確定.
+        /// 執行action, 並以計時器代替使用者: 檔案對話框選擇檔案類型filterIndex、輸入path後按確定 (path為null時按取消); 訊息框按確定.
         /// 傳回按過的訊息框數目.
         /// </summary>
         private static int AnswerDialogs(Form host, string path, int filterIndex, Action action)
@@ -80,6 +80,11 @@ namespace GalvoNor.Tests
                         }
                         ComboBox[] combos = AllControls(form).OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ToArray();
                         ComboBox fileName = combos.FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                        if (fileName != null && path == null)
+                        {
+                            form.CancelButton.PerformClick();
+                            continue;
+                        }
                         if (fileName != null)
                         {
                             ComboBox fileType = combos.First(c => c.DropDownStyle == ComboBoxStyle.DropDownList);
@@ -153,6 +158,23 @@ namespace GalvoNor.Tests
                 Channel second = screen.ChannelCollection[1];
                 Assert.Equal(new double[] { 5, 4 }, Enumerable.Range(0, second.Count).Select(d => second[d]));
                 Assert.Equal("CH-2", second.Description);
+            }
+        }
+
+        [Fact]
+        public void OpenCancelledInTheFileDialog_KeepsTheRecordedValues()
+        {
+            using (Form form = new Form())
+            {
+                OscilloscopeScreen screen = ShowScreen(form, 1);
+                screen.Stop = false;
+                Feed(screen, 0, 1, 2);
+                screen.Stop = true;
+
+                // 確認清除的提示後, 在檔案對話框按取消
+                AnswerDialogs(form, null, 1, screen.Open);
+
+                Assert.Equal(2, screen.ChannelCollection[0].Count);
             }
         }
 

@@ -240,6 +240,14 @@ namespace GalvoNor.Tests
                 Assert.Equal(45, table.Items.Count);
                 Assert.Equal("PA-05", table.Items[4].Text);
                 Assert.Equal("內部轉矩限制值1", table.Items[4].SubItems[1].Text);
+                // 移除項目時捲軸隨剩下的列數更新
+                VScrollBar scrollBar = table.Controls.OfType<VScrollBar>().Single();
+                Assert.True(scrollBar.Visible);
+                while (table.Items.Count > 1)
+                {
+                    table.Items.RemoveAt(0);
+                }
+                Assert.False(scrollBar.Visible);
             }
         }
 

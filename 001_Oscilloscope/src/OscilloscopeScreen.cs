@@ -944,7 +944,6 @@ namespace Oscilloscope
 					return;
 				}
 			}
-			ClearScreen();
             using (OpenFileDialog ofdlg = new OpenFileDialog())
             {
                 ofdlg.Filter = "Oscilloscope File (*.osc)|*.osc|Text File (*.txt)|*.txt";
@@ -956,6 +955,7 @@ namespace Oscilloscope
                 ofdlg.FilterIndex = openTypeIndex;
                 if (ofdlg.ShowDialog() == DialogResult.OK)
                 {
+                    ClearScreen();
                     openDirectory = Path.GetDirectoryName(ofdlg.FileName);
                     openTypeIndex = ofdlg.FilterIndex;
                     String extension = Path.GetExtension(ofdlg.FileName);
@@ -976,6 +976,8 @@ namespace Oscilloscope
                                     br = new BinaryReader(fs);
                                     Int32 readValue;
                                     readValue = br.ReadInt32();
+                                    if (readValue <= 0)
+                                        throw new ApplicationException(strOpenFailedForSamplingError);
                                     sampling = readValue;
                                     readValue = br.ReadInt32();
                                     Int32 channelReadCount = readValue;

@@ -20,6 +20,7 @@ namespace EUControl
 
         public ColorComboBox()
         {
+            DrawMode = DrawMode.OwnerDrawFixed;
             foreach (Color color in colors)
             {
                 Items.Add(color);

@@ -45,7 +45,7 @@ namespace EUControl
             {
                 return;
             }
-            if (e.KeyChar == '-' && minValue < 0)
+            if (e.KeyChar == '-' && minValue < 0 && SelectionStart == 0 && Text.IndexOf('-') < 0)
             {
                 return;
             }

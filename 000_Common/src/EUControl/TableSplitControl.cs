@@ -303,6 +303,7 @@ namespace EUControl
             else if (e.KeyCode == Keys.Escape)
             {
                 selection = Size.Empty;
+                Invalidate();
                 if (SelectionCancelled != null) SelectionCancelled(this, EventArgs.Empty);
             }
         }

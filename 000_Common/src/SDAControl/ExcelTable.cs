@@ -302,6 +302,21 @@ namespace SDAControl
                 owner.UpdateScrollBar();
             }
 
+            protected override void RemoveItem(int index)
+            {
+                this[index].Owner = null;
+                base.RemoveItem(index);
+                owner.UpdateScrollBar();
+            }
+
+            protected override void SetItem(int index, ExcelTableItem item)
+            {
+                this[index].Owner = null;
+                item.Owner = owner;
+                base.SetItem(index, item);
+                owner.UpdateScrollBar();
+            }
+
             protected override void ClearItems()
             {
                 foreach (ExcelTableItem item in this)
@@ -606,6 +621,7 @@ namespace SDAControl
                     textRect.X += image.Width + 2;
                     textRect.Width -= image.Width + 2;
                 }
+                image.Dispose();
             }
             if (text != "")
             {
