@@ -407,7 +407,7 @@ namespace GalvoNor
                 {
                     try
                     {
-                        GlobalVariable.USB.Transaction(sendBuf, saveBuf, true);// 送出檢視、操作指令，並接收Slave回應指令
+                        GlobalVariable.USB.Transaction(sendBuf, saveBuf, false);// 送出檢視、操作指令，並接收Slave回應指令
 
                         unequal = false;
 
@@ -422,7 +422,7 @@ namespace GalvoNor
 
                         if (unequal)
                         {
-                            i = 0;
+                            // 回應不符: 計入三次重試
                         }
                         else
                         {
@@ -879,7 +879,7 @@ namespace GalvoNor
                 {
                     try
                     {
-                        GlobalVariable.USB.Transaction(sendBuf, saveTemp, true);// 送出檢視、操作指令，並接收Slave回應指令
+                        GlobalVariable.USB.Transaction(sendBuf, saveTemp, false);// 送出檢視、操作指令，並接收Slave回應指令
 
                         // Slave的LRC檢查碼
                         lrc_h = saveTemp[saveTemp.Length - 4];
@@ -899,7 +899,7 @@ namespace GalvoNor
                             || saveTemp[saveTemp.Length - 2] != CR 
                             || saveTemp[saveTemp.Length - 1] != LF)
                         {
-                            i = 0;
+                            // 回應不符: 計入三次重試
                         }
                         else
                         {

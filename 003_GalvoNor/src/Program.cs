@@ -23,7 +23,21 @@ namespace GalvoNor
 
             foreach (Process process in Process.GetProcessesByName(current.ProcessName))
             {
-                if ((process.Id != current.Id) && (process.MainModule.FileName == current.MainModule.FileName))
+                string fileName = null;
+                try
+                {
+                    fileName = process.MainModule.FileName;
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // 其他使用者、權限較高或位元數不同的行程: 無法讀取其主模組, 不是這個程式
+                }
+                catch (InvalidOperationException)
+                {
+                    // 行程已結束
+                }
+
+                if ((process.Id != current.Id) && (fileName == current.MainModule.FileName))
                 {
                     IntPtr mainWindowHandle = process.MainWindowHandle;
                     if (mainWindowHandle != IntPtr.Zero)

@@ -183,6 +183,12 @@ namespace GalvoNor
                     break;
                   }
                 }
+                else
+                {
+                  //應答封包無效: 不再重送, 換下一個 Driver
+                  CloseUsbDevice(handle);
+                  break;
+                }
               }
               catch (TimeoutException ex)
               {
@@ -201,14 +207,14 @@ namespace GalvoNor
           {
             //USB의 physical장애(probably plugged out) 까지 확인한 케이스 -> 예외가 발생했고 이는 USB의 hardware 장애를 의미한다. Open에 실패했다.
             CloseUsbDevice(handle);
-            //디바이스 검색을 처음부터 다시 시작
+            //開啟失敗 (迴圈後丟出例外)
             break;
           }
           catch (System.IO.IOException)
           {
             //USB Write시도중에 장애생김
             CloseUsbDevice(handle);
-            //디바이스 검색을 처음부터 다시 시작
+            //開啟失敗 (迴圈後丟出例外)
             break;
           }
           catch (PowerOffException)
@@ -223,6 +229,8 @@ namespace GalvoNor
             //다음 드라이버로 넘어가기
           }
         }
+        //找不到裝置, 或裝置無法開啟、發生硬體錯誤: 開啟失敗
+        throw (new System.ApplicationException(GlobalVariable.MessageString[66]));
       }
 
     }
@@ -231,14 +239,14 @@ namespace GalvoNor
     /// </summary>
     public void Close()
     {
-      rwLock.AcquireReaderLock(-1);
+      rwLock.AcquireWriterLock(-1);
       if (hUsb != IntPtr.Zero)
       {
         CloseUsbDevice(hUsb);
         hUsb = IntPtr.Zero;
         serialNumber = "";
       }
-      rwLock.ReleaseReaderLock();
+      rwLock.ReleaseWriterLock();
 
     }
 
@@ -261,10 +269,10 @@ namespace GalvoNor
     /// <returns>수신에러 여부 반환<br></br> 수신에러가 발생한 경우 True</returns>
     public bool Transaction(byte[] writeData, byte[] readData, bool autoReTransaction)
     {
-      //USB가 Open되어있지 않으면 false 반환
+      //USB가 Open되어있지 않으면 수신에러(true) 반환
       if (!IsOpen)
       {
-        return false;
+        return true;
       }
       try
       {
@@ -327,6 +335,8 @@ namespace GalvoNor
               }
             }
           }
+          //找不到裝置或無法讀取序號: 視為已移除
+          return true;
         }
       }
       else
@@ -391,7 +401,11 @@ namespace GalvoNor
         CheckReceiveQueue(handle, driverSerialNumber, flag.Length);
         int bytesReceived;
         //Read Response Flag
-        UsbDeviceRead(handle, flag, flag.Length, out bytesReceived, INFINITE);
+        status = UsbDeviceRead(handle, flag, flag.Length, out bytesReceived, INFINITE);
+        if (status != SI_SUCCESS)
+        {
+          throw (new System.InvalidOperationException(GlobalVariable.MessageString[67]));
+        }
         if (flag[0] == (byte)3)
         {
           //보드가 응답하지 않은 경우입니다.
@@ -413,7 +427,11 @@ namespace GalvoNor
         //Read Response Packet
         byte[] responseBuff = new byte[nBytesRead];
         CheckReceiveQueue(handle, driverSerialNumber, nBytesRead);
-        UsbDeviceRead(handle, responseBuff, nBytesRead, out bytesReceived, INFINITE);
+        status = UsbDeviceRead(handle, responseBuff, nBytesRead, out bytesReceived, INFINITE);
+        if (status != SI_SUCCESS)
+        {
+          throw (new System.InvalidOperationException(GlobalVariable.MessageString[67]));
+        }
 
         if (bCheckSumError)
         {
@@ -492,6 +510,11 @@ namespace GalvoNor
                   throw (new System.InvalidOperationException(GlobalVariable.MessageString[67]));
                 }
               }
+            }
+            if (!found)
+            {
+              //找不到裝置或無法讀取序號: 視為已移除
+              throw (new System.InvalidOperationException(GlobalVariable.MessageString[67]));
             }
           } while (!found);
         }

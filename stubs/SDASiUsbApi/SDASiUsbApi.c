@@ -6,6 +6,8 @@
  * 請求為 Modbus-ASCII: 讀 ":SS03GGCCNNNN" LRC CR LF (回 ":SS03" 2N + N 個字 + LRC),
  *   寫 ":SS06GGCC" + 4 個十六進位字元/字 + LRC CR LF (原封回送). GG = 群組, CC = 命令.
  * 一台裝置, 序號 9 bytes "SDA000001"; 站號 = 環境變數 SDA_STATION (預設 1), 站號 00 的封包也回應.
+ * 故障開關 (環境變數, 每次呼叫時讀取, 供測試): SDA_UNPLUGGED 有設定時裝置如同已拔除 (列舉 0 台,
+ *   寫入仍成功但不排入回應); SDA_BAD_LRC 有設定時每個回應的 LRC 最後一個字元被改變 (長度不變).
  * 暫存器記憶體: 每個 (群組, 命令) 一個字, 寫入的值可讀回, 讀 N 個字回傳連續的命令.
  *   2/0x31 站號 (SI_USB.Open 以 ":000302310001C9" 詢問); 2/0x51 驅動器型號 0001 (SDA), 只讀 1 個字
  *   時 4/0x51 也是 (MotorResponseSingleForm 由 TmpDSPtoPC2 = 4 讀型號; 讀 28 個字則是 FFT 電流第 16 塊);
@@ -395,6 +397,14 @@ static void queue_reply(void)
 {
     uint8_t r[4096];
     int n = answer(dev.in, dev.in_len, r);
+    if (getenv("SDA_UNPLUGGED"))
+    {
+        return;
+    }
+    if (n && getenv("SDA_BAD_LRC"))
+    {
+        r[n - 3] ^= 1;
+    }
     if (dev.out_pos == dev.out_len)
     {
         dev.out_pos = dev.out_len = 0;
@@ -417,7 +427,7 @@ static int valid(void *handle)
 
 int GetUsbDevicesNum(int *nDevices)
 {
-    *nDevices = 1;
+    *nDevices = getenv("SDA_UNPLUGGED") ? 0 : 1;
     return SI_SUCCESS;
 }
 
