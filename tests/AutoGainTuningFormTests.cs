@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -58,6 +59,31 @@ namespace GalvoNor.Tests
         {
             string errMsg;
             Assert.True(Communication.PCtoDSP(group, command, Encoding.ASCII.GetBytes(value), 0, 4, out errMsg), errMsg);
+        }
+
+        /// <summary>
+        /// 執行 action, 期間出現的模態視窗 (訊息框) 按否關閉; 傳回關閉的個數
+        /// </summary>
+        private static int Answering(Action action)
+        {
+            int count = 0;
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToArray())
+                    {
+                        count++;
+                        f.DialogResult = DialogResult.No;
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                action();
+                timer.Stop();
+            }
+            return count;
         }
 
         [Fact]
@@ -190,6 +216,71 @@ namespace GalvoNor.Tests
             finally
             {
                 Write(3, 0x01, "0002");
+            }
+        }
+
+        [Fact]
+        public void WritingPbValuesWithAnEmptyInputAsksForANumber()
+        {
+            string pb06 = Read(3, 0x32);
+            string pb07 = Read(3, 0x33);
+            using (AutoGainTuningForm form = new AutoGainTuningForm())
+            {
+                form.Show();
+                // 輸入盒的初始狀態是空的
+                Field<NumericalTextBox>(form, "texPb06Input").Text = "";
+                Assert.Equal(1, Answering(() => Click(form, "comPb06_Click")));
+                Field<NumericalTextBox>(form, "texPb07Input").Text = "30";
+                Field<NumericalTextBox>(form, "texPb08Input").Text = "";
+                Field<NumericalTextBox>(form, "texPb09Input").Text = "20";
+                Assert.Equal(1, Answering(() => Click(form, "comPbs_Click")));
+                Assert.Equal(pb06, Read(3, 0x32));
+                Assert.Equal(pb07, Read(3, 0x33));
+            }
+        }
+
+        [Fact]
+        public void AutoDetectStopsOnAnUnknownTuningState()
+        {
+            // 4/0x11 (自動調整狀態) 讀回 PA42: 0010 不是 0000~0006、0075 或 00E8
+            Write(3, 41, "0010");
+            try
+            {
+                using (AutoGainTuningForm form = new AutoGainTuningForm())
+                {
+                    form.Show();
+                    Field<CheckBox>(form, "chkActivate").Checked = false;
+                    CheckBox ckAutoDetect = Field<CheckBox>(form, "ckAutoDetect");
+                    // 畫面停住時, 10 秒後改用未開啟的 RS232 讓讀取失敗而結束迴圈
+                    bool rescued = false;
+                    int boxes;
+                    using (System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false))
+                    {
+                        System.Threading.Thread rescue = new System.Threading.Thread(() =>
+                        {
+                            if (!done.WaitOne(10000))
+                            {
+                                rescued = true;
+                                Settings.Default.CommunicationDevice = 0;
+                            }
+                        });
+                        rescue.IsBackground = true;
+                        rescue.Start();
+                        boxes = Answering(() => ckAutoDetect.Checked = true);
+                        done.Set();
+                        rescue.Join();
+                    }
+                    Settings.Default.CommunicationDevice = 1;
+                    Assert.False(rescued);
+                    Assert.Equal(1, boxes);
+                    Assert.False(ckAutoDetect.Checked);
+                    Assert.False(Field<bool>(form, "bAutoDectect"));
+                }
+            }
+            finally
+            {
+                Settings.Default.CommunicationDevice = 1;
+                Write(3, 41, "0000");
             }
         }
     }

@@ -402,5 +402,49 @@ namespace GalvoNor.Tests
             System.Threading.Thread.Sleep(3000);
             Assert.Equal(before + 2, PdfCount());
         }
+
+        [Fact]
+        public void AServoOnRefusedWriteLeavesTheShownGroupAlone()
+        {
+            using (MainForm mainForm = new MainForm())
+            {
+                GlobalVariable.USB.Station = 1;
+                GlobalVariable.USB.Open();
+                Settings.Default.Online = true;
+                string errMsg;
+                try
+                {
+                    Assert.True(Communication.PCtoDSP(7, 0x33, Encoding.ASCII.GetBytes("0001"), 0, 4, out errMsg), errMsg);
+                    using (ParameterListForm form = new ParameterListForm())
+                    {
+                        form.Show();
+                        Click(form, "btnReadAllParameter_Click");
+                        WaitCommunication(form);
+                        // PA-02 伺服啟動時不能寫入; 改了它之後切到 PB 群組再寫入變更的參數
+                        Assert.True(Edit(form, 1, "0003"));
+                        ComboBox cbGroup = Field<ComboBox>(form, "cbGroup");
+                        cbGroup.SelectedIndex = 1;
+                        Call(form, "cbGroup_SelectionChangeCommitted", cbGroup, EventArgs.Empty);
+                        SDAControl.ExcelTable table = Field<SDAControl.ExcelTable>(form, "excelTable1");
+                        string pb02 = table.Items[1].SubItems[5].Text;
+                        Answering(ChoiceAnswer("rbChangedParameter"), () =>
+                        {
+                            Click(form, "btnWriteParameters_Click");
+                            WaitCommunication(form);
+                        });
+                        Assert.Equal("PB-02", table.Items[1].Text);
+                        Assert.Equal(pb02, table.Items[1].SubItems[5].Text);
+                        Assert.Equal(Read(3, 1), Value(form, 0, 1));
+                        Assert.NotEqual("0003", Read(3, 1));
+                    }
+                }
+                finally
+                {
+                    Communication.PCtoDSP(7, 0x33, Encoding.ASCII.GetBytes("0000"), 0, 4, out errMsg);
+                    Settings.Default.Online = false;
+                    GlobalVariable.USB.Close();
+                }
+            }
+        }
     }
 }

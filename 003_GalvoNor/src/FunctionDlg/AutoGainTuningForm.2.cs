@@ -193,8 +193,9 @@ namespace GalvoNor.FunctionDlg
     /// 由驅動器讀取指定位址的參數值。
     /// </summary>
     /// <param name="address">參數位址，高位元組為群組，低位元組為編號。</param>
+    /// <param name="retry">讀回的值含非十六進位字元時已重新讀取的次數。</param>
     /// <returns>參數值，讀取失敗時傳回-1。</returns>
-    private short getServoParameter(short address)
+    private short getServoParameter(short address, int retry = 0)
     {
       this.errMsg = string.Empty;
       byte[] buffer = new byte[4];
@@ -209,8 +210,8 @@ namespace GalvoNor.FunctionDlg
             if ((buffer[index] < (byte)'0' || buffer[index] > (byte)'9') &&
                 (buffer[index] < (byte)'A' || buffer[index] > (byte)'F'))
             {
-              this.getServoParameter(address);
-              break;
+              // 重新讀取，最多3次
+              return (retry < 3) ? this.getServoParameter(address, retry + 1) : (short)-1;
             } // end of if
           } // end of for
           return short.Parse(Encoding.ASCII.GetString(buffer), System.Globalization.NumberStyles.HexNumber);
@@ -539,6 +540,7 @@ namespace GalvoNor.FunctionDlg
                 }
         byte[] buffer = new byte[4];
         string strErrMsg;
+        int readCount = 0;
         while (true)
         { // 取得PB_17
           if (!Communication.DSPtoPC(0x04, 0x11, buffer, 0, 4, out strErrMsg))
@@ -566,6 +568,14 @@ namespace GalvoNor.FunctionDlg
               buffer[2] == (byte)'E' && buffer[3] == (byte)'8')
           {
             break;
+          } // end of if
+          if (++readCount >= 3)
+          { // 讀回3次都不是可辨認的狀態
+            GlobalVariable.IsStopTickEvent = true;
+            MessageBox.Show(this, GlobalVariable.MessageString[52], GlobalVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            GlobalVariable.IsStopTickEvent = false;
+            this.ckAutoDetect.Checked = false;
+            return;
           } // end of if
         } // end of while
             #region 設定PA05=5757，開啟自動偵測功能
@@ -600,6 +610,7 @@ namespace GalvoNor.FunctionDlg
           byte[] autoTunningBuffer = new byte[] { 0x35, 0x37, 0x35, 0x37 };
           if (!Communication.PCtoDSP(0x07, 0x36, autoTunningBuffer, 0, 4,out strErrMsg))
           {
+              this.ConnectingFailed(strErrMsg);
               System.Threading.Thread.Sleep(1000);
           } // end of if
           this.CloseAutoDectect();

@@ -199,7 +199,10 @@ namespace GalvoNor.FunctionDlg
             if (this.btnServoOn.Text == this.strServoOff)
             { // 伺服啟動中時，關閉伺服(PB31=00H)
                 byte[] servoBuf = Encoding.ASCII.GetBytes("0000");
-                Communication.PCtoDSP(0x07, 0x33, servoBuf, 0, 4, out strErrMsg);
+                if (!Communication.PCtoDSP(0x07, 0x33, servoBuf, 0, 4, out strErrMsg))
+                {
+                    this.ConnectingFailed(strErrMsg);
+                } // end of if
             } // end of if
             this.bAutoDectect = false;
             this.bJogging = false;
@@ -357,7 +360,14 @@ namespace GalvoNor.FunctionDlg
         /// <param name="e">傳遞e參數的相關資訊。</param>
         private void comPb06_Click(object sender, EventArgs e)
         {
-            this.setServoParameter(AutoGainTuningForm.ADDRESS_PB06, short.Parse(this.texPb06Input.Text));
+            short pb06;
+            if (!short.TryParse(this.texPb06Input.Text, out pb06))
+            { // 尚未輸入或不是數字
+                MessageBox.Show(this, GlobalVariable.MessageString[51], GlobalVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.texPb06Input.Focus();
+                return;
+            } // end of if
+            this.setServoParameter(AutoGainTuningForm.ADDRESS_PB06, pb06);
             this.updateWorkArea(this.getServoParameter(AutoGainTuningForm.ADDRESS_PA02));
         }
 
@@ -368,7 +378,18 @@ namespace GalvoNor.FunctionDlg
         /// <param name="e">傳遞e參數的相關資訊。</param>
         private void comPbs_Click(object sender, EventArgs e)
         {
-            this.writePb07ToPb09(new short[] { short.Parse(this.texPb07Input.Text), short.Parse(this.texPb08Input.Text), short.Parse(this.texPb09Input.Text) });
+            TextBox[] inputs = new TextBox[] { this.texPb07Input, this.texPb08Input, this.texPb09Input };
+            short[] values = new short[inputs.Length];
+            for (int index = 0; index < inputs.Length; index++)
+            {
+                if (!short.TryParse(inputs[index].Text, out values[index]))
+                { // 尚未輸入或不是數字
+                    MessageBox.Show(this, GlobalVariable.MessageString[51], GlobalVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    inputs[index].Focus();
+                    return;
+                } // end of if
+            } // end of for
+            this.writePb07ToPb09(values);
         }
 
         /// <summary>

@@ -178,8 +178,10 @@ namespace GalvoNor.FunctionDlg
                                 listCompareMsgCode.Add((int)CompareMessageCode.CompareFinished);
                                 if (compareFailedCount != 0)
                                 {
+                                    GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFinished", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
                                     char[] szBlank = new char[strB.Length + 1];
-                                    string szOut = new string(szBlank);
+                                    string szOut = new string(' ', szBlank.Length);
+                                    strB.Remove(0, strB.Length);
                                     GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFailedNumber", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
                                     tbCompareMessage.AppendText(szOut + strB.ToString() + " " + compareFailedCount + Environment.NewLine);
                                     strB.Remove(0, strB.Length);
@@ -210,6 +212,12 @@ namespace GalvoNor.FunctionDlg
                             {
                                 //Rem the color changed some item should be write fail.
                                 Parameter[] parArray = GetParameterArray();
+                                if (GlobalVariable.ServoType == ServoTypes.SDB)
+                                {
+                                    // 與表格一樣略過 SDB 沒有的參數, 使索引對應表格的列
+                                    parArray = Array.FindAll(parArray, par => !(par.Group == 0 && (par.Number == 3 || (par.Number >= 7 && par.Number <= 10) || (par.Number >= 14 && par.Number <= 37)))
+                                        && !(par.Group == 2 && (par.Number == 13 || (par.Number >= 27 && par.Number <= 30))));
+                                }
                                 for (int i = 0; i < excelTable1.Items.Count; i++)
                                 {
                                     SDAControl.ExcelTable.ExcelTableItem.ExcelTableSubItem item = excelTable1.Items[i].SubItems[(int)ParameterTableColumn.Value];
@@ -247,6 +255,7 @@ namespace GalvoNor.FunctionDlg
                     #region Read All Parameter or Compare All Parameter
                     {
                     byte[] data = new byte[4];
+                    int reReadCount = 0;
 
                     int index = 0;
                     for (int i = 0; i < 4; i++)
@@ -263,6 +272,12 @@ namespace GalvoNor.FunctionDlg
                                     }
                                     else
                                     {
+                                        if (++reReadCount > 3)
+                                        {
+                                            // 重新讀取3次仍含非十六進位字元
+                                            errMsg = GlobalVariable.MessageString[3];
+                                            return false;
+                                        }
                                         j--;
                                         bReRead = true;
                                         break;
@@ -270,6 +285,7 @@ namespace GalvoNor.FunctionDlg
                                 }
                                 if (!bReRead)
                                 {
+                                    reReadCount = 0;
                                     string range = Ranges[i][j];
                                     if (range == "")
                                     {
@@ -411,9 +427,21 @@ namespace GalvoNor.FunctionDlg
                                             && Check_ServoOnStatus())
                                         {
                                             parameterChangedFlags[i][j] = false;
-                                            SDAControl.ExcelTable.ExcelTableItem.ExcelTableSubItem item = excelTable1.Items[j].SubItems[(int)ParameterTableColumn.Value];
-                                            item.UseVisualStyleForeColor = true;
-                                            item.Text = tempSettingValues[i][j];
+                                            // 表格可能顯示其他群組或略過部分參數: 在畫面的執行緒中更新顯示此參數的列
+                                            string rowText = ParameterGroupSymbols[i] + "-" + (j + 1).ToString("D2");
+                                            string shownValue = tempSettingValues[i][j];
+                                            BeginInvoke((MethodInvoker)delegate
+                                            {
+                                                foreach (SDAControl.ExcelTable.ExcelTableItem tableItem in excelTable1.Items)
+                                                {
+                                                    if (tableItem.Text == rowText)
+                                                    {
+                                                        SDAControl.ExcelTable.ExcelTableItem.ExcelTableSubItem item = tableItem.SubItems[(int)ParameterTableColumn.Value];
+                                                        item.UseVisualStyleForeColor = true;
+                                                        item.Text = shownValue;
+                                                    }
+                                                }
+                                            });
                                             settingValues[i][j] = tempSettingValues[i][j];
                                             switch (i)
                                             {
