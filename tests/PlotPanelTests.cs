@@ -237,6 +237,47 @@ namespace GalvoNor.Tests
         }
 
         [Fact]
+        public void DataCursorMovesOntoAnotherSeriesAndFollowsItsMovedChart()
+        {
+            Chart chart = figure.Charts[0];
+            panel.Tool = PlotPanel.ToolType.DataCursor;
+            Point red = At(chart, 4, 24), blue = At(chart, 4, -24);
+            panel.Click(new Point(red.X + 1, red.Y));
+            panel.Click(new Point(blue.X + 1, blue.Y));
+            IList cursors = DataCursors(chart);
+            Assert.Equal(1, cursors.Count);
+            Assert.Equal(new PointD(4, -24), DataOf(cursors[0]));
+            panel.Key(Keys.Right);
+            Assert.Equal(new PointD(5, -25), DataOf(cursors[0]));
+
+            // 移動圖表後按下資料游標: 重繪的範圍含游標的新位置
+            PlotPanel.DrawPanel dp = DrawPanelOf(chart);
+            Point border = new Point(dp.Location.X, dp.Location.Y + dp.Size.Height / 4);
+            panel.Tool = PlotPanel.ToolType.Select;
+            panel.Down(border);
+            panel.Move(new Point(border.X + 30, border.Y + 20));
+            panel.Up(new Point(border.X + 30, border.Y + 20));
+            var invalid = new System.Collections.Generic.List<Rectangle>();
+            panel.Invalidated += (s, e) => invalid.Add(e.InvalidRect);
+            Point marker = At(chart, 5, -25);
+            panel.Down(marker);
+            Assert.Contains(invalid, r => r.Contains(marker));
+        }
+
+        [Fact]
+        public void ThreeChartsTwoPerRowFillTwoRows()
+        {
+            figure.CellRange = new Size(2, 2);
+            Chart chart = new Chart();
+            chart.Add(new Series(new[] { new PointD(0, 0), new PointD(1, 1) }));
+            figure.Charts.Add(chart);
+            Rectangle[] b = figure.Charts.Cast<Chart>().Select(c => DrawPanelOf(c).Bounds).ToArray();
+            Assert.True(b[0].Right < b[1].Left);
+            Assert.True(b[1].Bottom < b[2].Top);
+            Assert.True(b[2].Left < b[1].Left);
+        }
+
+        [Fact]
         public void LineMenuOfASelectedSeriesSetsStyleAndWidth()
         {
             Chart chart = figure.Charts[1];

@@ -144,8 +144,9 @@ namespace SDAPlotForm.Component
                     remRow++;                                                                                                   
                 }                                                                                                               
                 remColSpan = 0;                                                                                                 
-                for (col = 0; col < colSpan; col++)                                                      
+                for (col = 0; col < colSpan && index < listDrawPanel.Count; col++)                                                      
                 {                                                                                                               
+                    desireSize.Width = size.Width;
                     if (remColSpan < remX)                                                                                      
                     {                                                                                                           
                         desireSize.Width += 1;                                                                                  

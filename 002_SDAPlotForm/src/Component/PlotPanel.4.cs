@@ -310,6 +310,7 @@ namespace SDAPlotForm.Component
                         else
                         {
                             width = 3;
+                            UpdateScaleProperty_X(width, localMinX, localMaxX);
                             // 计算每个小格的宽度
                             nPixelGridX = (width - 1) / nGridX;
                             if (cellSize.Width - width >= standardLocation) locationX = cellLocation.X + standardLocation;
@@ -369,7 +370,7 @@ namespace SDAPlotForm.Component
                     }
                     else
                     {
-                        tmp = (origin.X / nPixelGridX) * unitGridX;
+                        tmp = -(origin.X / nPixelGridX) * unitGridX;
                         if (bReverseX) tmp *= -1;
                         width = (int)Math.Ceiling(graphics.MeasureString(parent.FormatScaleString(tmp), font).Width / 2);
                     }

@@ -396,10 +396,11 @@ namespace SDAPlotForm.Component {
                                     if (i != listDataCursor.Count - 1) {
                                         //移动DataCursor至列表的末尾
                                         //重绘坐标
-                                        Rectangle rect = dCursor.Bounds;
+                                        Rectangle rect = Rectangle.Empty;
                                         for (int j = listDataCursor.Count - 1; j >= 0; j--) {
-                                            if (j != i) {
-                                                rect.Intersect(((DataCursor)listDataCursor[j]).Bounds);
+                                            if (j != i && dCursor.Bounds.IntersectsWith(((DataCursor)listDataCursor[j]).Bounds)) {
+                                                Rectangle overlap = Rectangle.Intersect(dCursor.Bounds, ((DataCursor)listDataCursor[j]).Bounds);
+                                                rect = rect.IsEmpty ? overlap : Rectangle.Union(rect, overlap);
                                             }
                                         }
                                         listDataCursor.RemoveAt(i);
@@ -447,10 +448,11 @@ namespace SDAPlotForm.Component {
                                     this.captureControl = bLabel;
                                     if (i != listLabel.Count - 1) {
                                         //移动BasedLabel至列表的末尾
-                                        Rectangle rect = bLabel.Bounds;
+                                        Rectangle rect = Rectangle.Empty;
                                         for (int j = listLabel.Count - 1; j >= 0; j--) {
-                                            if (j != i) {
-                                                rect.Intersect(((BasedLabel)listLabel[j]).Bounds);
+                                            if (j != i && bLabel.Bounds.IntersectsWith(((BasedLabel)listLabel[j]).Bounds)) {
+                                                Rectangle overlap = Rectangle.Intersect(bLabel.Bounds, ((BasedLabel)listLabel[j]).Bounds);
+                                                rect = rect.IsEmpty ? overlap : Rectangle.Union(rect, overlap);
                                             }
                                         }
                                         listLabel.RemoveAt(i);

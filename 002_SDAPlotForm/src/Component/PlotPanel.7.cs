@@ -594,7 +594,10 @@ namespace SDAPlotForm.Component
                 private void CalculateLocation()
                 {
                     if (this.list.Count == 0)
+                    {
                         this.Location = Point.Empty;
+                        return;
+                    }
 
                     switch (this.locationType)
                     {

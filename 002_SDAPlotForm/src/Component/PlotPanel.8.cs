@@ -331,6 +331,7 @@ namespace SDAPlotForm.Component
                         rectTemp = Rectangle.Empty;
                     }
 
+                    series = _series;
                     SDAClass.PointD ptNewData = Owner.ClientCoordinatesConvertToRealCoordinates(ptHit);
 
                     Data = ptNewData;
@@ -427,7 +428,7 @@ namespace SDAPlotForm.Component
 
                     if (data.X != 0.0)
                     {
-                        d = Math.Log10(data.X);
+                        d = Math.Log10(Math.Abs(data.X));
                     }
 
                     if (d >= 4.0 || d <= -4.0)
@@ -444,7 +445,7 @@ namespace SDAPlotForm.Component
 
                     if (data.Y != 0.0)
                     {
-                        d = Math.Log10(data.Y);
+                        d = Math.Log10(Math.Abs(data.Y));
                     }
 
                     if (d >= 4.0 || d <= -4.0)
@@ -798,12 +799,7 @@ namespace SDAPlotForm.Component
                     int iDistanceX = e.NewLocation.X - e.OldLocation.X;
                     int iDistanceY = e.NewLocation.Y - e.OldLocation.Y;
 
-                    ptData.X += iDistanceX;
-                    ptData.Y += iDistanceY;
-                    rectContext.X += iDistanceX;
-                    rectContext.Y += iDistanceY;
-                    rectLocation.X += iDistanceX;
-                    rectLocation.Y += iDistanceY;
+                    Location = new Point(Location.X + iDistanceX, Location.Y + iDistanceY);
 
                     rectTemp = Rectangle.Union(rectTemp, Bounds);
 

@@ -763,6 +763,9 @@ namespace SDAPlotForm.Component
                         }
                     }
                     break;
+                default:
+                    MessageBox.Show(this, strSaveFailedForExtensionError, strMessageTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    break;
             }
 
             if (suc)
