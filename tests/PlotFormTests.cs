@@ -154,6 +154,24 @@ namespace GalvoNor.Tests
         }
 
         [Fact]
+        public void DraggingATitleOntoAnEmptyCellMovesTheFigureThatCanThenBeClosed()
+        {
+            Figure a = MakeFigure("A");
+            using (TestPlotForm form = ShowForm(a))
+            {
+                Split(form, 1, 2);
+                Control[] cells = Cells(form);
+                Assert.Equal(new[] { a, null }, cells.Select(FigureOf));
+                Raise(cells[0], "OnMouseDown", Mouse(MouseButtons.Left, 20, 10));
+                Raise(cells[0], "OnMouseMove", Mouse(MouseButtons.Left, cells[1].Left - cells[0].Left + 20, 10));
+                Raise(cells[0], "OnMouseUp", Mouse(MouseButtons.Left, cells[1].Left - cells[0].Left + 20, 10));
+                Assert.Equal(new[] { null, a }, cells.Select(FigureOf));
+                form.TabStrip.CloseAssignTab(0);
+                Assert.Equal(new Figure[] { null, null }, cells.Select(FigureOf));
+            }
+        }
+
+        [Fact]
         public void PrintFitsAFigureWiderThanThePageIntoTheMarginBounds()
         {
             using (TestPlotForm form = ShowForm(MakeFigure("A")))

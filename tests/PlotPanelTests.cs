@@ -363,6 +363,65 @@ namespace GalvoNor.Tests
             Assert.True(Range(chart)[1] >= 30);
         }
 
+        /// <summary>在 150 到 500 點寬的視窗中各配置一個新圖表 (一條 X 由 fromX 到 toX 的曲線), 再交給 check</summary>
+        private void ForEachWidth(double fromX, double toX, Action<Chart> check)
+        {
+            for (int width = 150; width <= 500; width += 10)
+            {
+                form.ClientSize = new Size(width, 300);
+                Chart chart = new Chart();
+                chart.Add(new Series(new[] { new PointD(fromX, 0), new PointD(toX, 1) }));
+                Figure f = new Figure();
+                f.Charts.Add(chart);
+                panel.Figure = f;
+                check(chart);
+            }
+        }
+
+        /// <summary>X 軸相鄰的刻度文字不重疊: 兩者寬度的一半相加再加 2 點, 不超過每格的像素</summary>
+        private void AssertScaleLabelsXApart(Chart chart)
+        {
+            PlotPanel.DrawPanel dp = DrawPanelOf(chart);
+            int pixelGrid = (int)typeof(PlotPanel.DrawPanel).GetField("nPixelGridX", Any).GetValue(dp);
+            double unitGrid = (double)typeof(PlotPanel.DrawPanel).GetField("unitGridX", Any).GetValue(dp);
+            int originX = ((Point)typeof(PlotPanel.DrawPanel).GetField("origin", Any).GetValue(dp)).X;
+            using (Graphics grfx = panel.CreateGraphics())
+            using (Font font = chart.ScaleFontProperty.GetFont())
+            {
+                for (int k = -(originX / pixelGrid); originX + (k + 1) * pixelGrid < dp.Size.Width; k++)
+                {
+                    string a = Math.Round(k * unitGrid, 4).ToString(), b = Math.Round((k + 1) * unitGrid, 4).ToString();
+                    double halves = Math.Ceiling(grfx.MeasureString(a, font).Width) / 2 + Math.Ceiling(grfx.MeasureString(b, font).Width) / 2;
+                    Assert.True(halves + 2 <= pixelGrid, a + " / " + b + ": " + pixelGrid + " px, width " + dp.Size.Width);
+                }
+            }
+        }
+
+        [Fact]
+        public void XScaleLabelsDoNotOverlap()
+        {
+            // X 資料全為負值 (最大值 0): 配置時的刻度由最小值計算
+            ForEachWidth(-9999, 0, AssertScaleLabelsXApart);
+            // 0 到 1000: 加入曲線後重新初始化, 遠處較寬的刻度文字 (1000) 也要量
+            ForEachWidth(0, 1000, chart =>
+            {
+                chart.Add(new Series(new[] { new PointD(0, 1), new PointD(1000, 0) }));
+                AssertScaleLabelsXApart(chart);
+            });
+        }
+
+        [Fact]
+        public void XDataSymmetricAboutZeroKeepsZeroInTheMiddle()
+        {
+            // -10 到 10: 格數為奇數時減一, 0 兩側的格數相同
+            ForEachWidth(-10, 10, chart =>
+            {
+                chart.Add(new Series(new[] { new PointD(-10, 1), new PointD(10, 0) }));
+                double[] range = Range(chart);
+                Assert.Equal(-range[0], range[1], 6);
+            });
+        }
+
         [Fact]
         public void ListWithEventsReportsAddAndRemoveAndChartsRefuseDuplicates()
         {

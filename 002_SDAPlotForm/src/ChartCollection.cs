@@ -115,12 +115,14 @@ namespace SDAPlotForm
         {
             lock (SyncRoot)
             {
+                List<Chart> added = new List<Chart>();
                 foreach (Chart item in collection)
                 {
-                    if (Contains(item))
+                    if (Contains(item) || added.Contains(item))
                     {
                         throw new ApplicationException("圖表不可重複加入!");
                     }
+                    added.Add(item);
                 }
                 base.InsertRange(index, collection);
             }

@@ -491,7 +491,7 @@ namespace SDAPlotForm
                             int restDist = totalDist3 - totalDist2;
                             while (restDist > 0)
                             {
-                                for (int i = 0; i < values.Count; i++)
+                                for (int i = 0; i < values.Count && restDist > 0; i++)
                                 {
                                     windowLattices[index + i, 0].Height += 1;
                                     restDist--;
@@ -503,7 +503,7 @@ namespace SDAPlotForm
                             int restDist = totalDist2 - totalDist3;
                             while (restDist > 0)
                             {
-                                for (int i = 0; i < values.Count; i++)
+                                for (int i = 0; i < values.Count && restDist > 0; i++)
                                 {
                                     WindowLattice windowLattice = windowLattices[index + i, 0];
                                     if (windowLattice.Height > minCellSize.Height)
@@ -568,7 +568,7 @@ namespace SDAPlotForm
                             int restDist = totalDist3 - totalDist2;
                             while (restDist > 0)
                             {
-                                for (int i = 0; i < values.Count; i++)
+                                for (int i = 0; i < values.Count && restDist > 0; i++)
                                 {
                                     windowLattices[0, index + i].Width += 1;
                                     restDist--;
@@ -580,7 +580,7 @@ namespace SDAPlotForm
                             int restDist = totalDist2 - totalDist3;
                             while (restDist > 0)
                             {
-                                for (int i = 0; i < values.Count; i++)
+                                for (int i = 0; i < values.Count && restDist > 0; i++)
                                 {
                                     WindowLattice windowLattice = windowLattices[0, index + i];
                                     if (windowLattice.Width > minCellSize.Width)
@@ -1359,12 +1359,12 @@ namespace SDAPlotForm
                         List<int> list;
                         if (dictionary.TryGetValue(target, out list))
                         {
-                            list.Add(source.FigureID);
+                            list.Add(windowID);
                         }
                         else
                         {
                             list = new List<int>();
-                            list.Add(source.FigureID);
+                            list.Add(windowID);
                             dictionary.Add(target, list);
                         }
                         list = dictionary[source];

@@ -107,7 +107,7 @@ namespace SDAPlotForm.Component
                         while (true)
                         {
                             if (bZero == true && nGrid % 2 == 1
-                                && rate < 1 / (nGrid - 1))
+                                && rate < 1.0 / (nGrid - 1))
                             {
                                 nGrid--;
                             }
@@ -137,7 +137,7 @@ namespace SDAPlotForm.Component
                                     rightData = HarfPixel;
                                     leftData = rightData;
                                     {
-                                        double unitGrid = OptimizeUnitGrid(maxValue, nGrid);
+                                        double unitGrid = OptimizeUnitGrid(minValue, nGrid);
                                         for (j = 1; j <= nGrid; j++)
                                         {
                                             double tmpData = -j * unitGrid;
@@ -350,8 +350,8 @@ namespace SDAPlotForm.Component
                 }
                 while (true)
                 {
-                    if (bZero == true && nGrid % 2 == 1
-                        && rate < 1 / (nGrid - 1))
+                    if (bZero == true && nGrid % 2 == 1 && nGrid > 1
+                        && rate < 1.0 / (nGrid - 1))
                     {
                         nGrid--;
                     }
@@ -600,7 +600,7 @@ namespace SDAPlotForm.Component
                         int posFlag = startPoint + nPixelGrid;
                         while (posFlag < width)
                         {
-                            size = gri.MeasureString(parent.FormatScaleString(startValue + unitGrid * reverseFlag), font);
+                            size = gri.MeasureString(parent.FormatScaleString(startValue + (posFlag - startPoint) / nPixelGrid * unitGrid * reverseFlag), font);
                             double p1 = Math.Ceiling(size.Width) / 2;
                             if (p1 + p + 2 > nPixelGrid)
                             {
@@ -616,7 +616,7 @@ namespace SDAPlotForm.Component
                             double i2 = Math.Ceiling(
                                 gri.MeasureString(
                                 parent.FormatScaleString(
-                                startValue - unitGrid * reverseFlag), font).Width) / 2;
+                                startValue - (startPoint - posFlag) / nPixelGrid * unitGrid * reverseFlag), font).Width) / 2;
                             if (i2 + p + 2 > nPixelGrid)
                             {
                                 return false;
