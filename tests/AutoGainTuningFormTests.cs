@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -67,22 +66,7 @@ namespace GalvoNor.Tests
         private static int Answering(Action action)
         {
             int count = 0;
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 100;
-                timer.Tick += (sender, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToArray())
-                    {
-                        count++;
-                        f.DialogResult = DialogResult.No;
-                        f.Close();
-                    }
-                };
-                timer.Start();
-                action();
-                timer.Stop();
-            }
+            ParameterListFormTests.Answering(f => { count++; return false; }, action);
             return count;
         }
 

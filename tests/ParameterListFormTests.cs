@@ -78,7 +78,7 @@ namespace GalvoNor.Tests
         /// <summary>
         /// 執行 action; 期間出現的模態視窗交給 answer 回答 (回傳 false 時關閉它並傳回 No)
         /// </summary>
-        private static void Answering(Func<Form, bool> answer, Action action)
+        internal static void Answering(Func<Form, bool> answer, Action action)
         {
             using (Timer timer = new Timer())
             {

@@ -361,10 +361,8 @@ namespace GalvoNor.FunctionDlg
         private void comPb06_Click(object sender, EventArgs e)
         {
             short pb06;
-            if (!short.TryParse(this.texPb06Input.Text, out pb06))
-            { // 尚未輸入或不是數字
-                MessageBox.Show(this, GlobalVariable.MessageString[51], GlobalVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                this.texPb06Input.Focus();
+            if (!this.readInput(this.texPb06Input, out pb06))
+            {
                 return;
             } // end of if
             this.setServoParameter(AutoGainTuningForm.ADDRESS_PB06, pb06);
@@ -382,14 +380,29 @@ namespace GalvoNor.FunctionDlg
             short[] values = new short[inputs.Length];
             for (int index = 0; index < inputs.Length; index++)
             {
-                if (!short.TryParse(inputs[index].Text, out values[index]))
-                { // 尚未輸入或不是數字
-                    MessageBox.Show(this, GlobalVariable.MessageString[51], GlobalVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    inputs[index].Focus();
+                if (!this.readInput(inputs[index], out values[index]))
+                {
                     return;
                 } // end of if
             } // end of for
             this.writePb07ToPb09(values);
+        }
+
+        /// <summary>
+        /// 讀取輸入盒的數值。尚未輸入或不是數字時提示使用者，並移到該輸入盒。
+        /// </summary>
+        /// <param name="input">輸入盒。</param>
+        /// <param name="value">輸入的數值。</param>
+        /// <returns>是否為數字。</returns>
+        private bool readInput(TextBox input, out short value)
+        {
+            if (short.TryParse(input.Text, out value))
+            {
+                return true;
+            } // end of if
+            MessageBox.Show(this, GlobalVariable.MessageString[51], GlobalVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            input.Focus();
+            return false;
         }
 
         /// <summary>
