@@ -94,7 +94,7 @@ namespace GalvoNor.Tests
         [Fact]
         public void SecondStartThroughTheLauncherReturnsAtOnce()
         {
-            string dir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../003_GalvoNor/bin/Debug/net48"));
+            string dir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../GalvoNor/bin/Debug/net48"));
             ProcessStartInfo info = new ProcessStartInfo(Path.Combine(dir, "GalvoNor"), "\"" + Path.Combine(dir, "GalvoNor.exe") + "\"") { UseShellExecute = false };
             using (Process first = Process.Start(info))
             {
