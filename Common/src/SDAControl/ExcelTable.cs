@@ -502,7 +502,7 @@ namespace SDAControl
                 return;
             }
             int oldValue = vScrollBar.Value;
-            int newValue = Math.Max(0, Math.Min(MaxScrollValue, oldValue - e.Delta / 120 * 3 * RowStyles.Height));
+            int newValue = Math.Max(0, Math.Min(MaxScrollValue, oldValue - e.Delta / SystemInformation.MouseWheelScrollDelta * 3 * RowStyles.Height));
             if (newValue != oldValue)
             {
                 vScrollBar.Value = newValue;
