@@ -172,7 +172,7 @@ namespace Oscilloscope
 				{
 					yScale = value;
 					CalculateYSacleProperty();
-					if (((Control)chartCursor).Visible && cursorType == CursorType.Horizontal)
+					if (chartCursor.Visible && cursorType == CursorType.Horizontal)
 					{
 						SetCursorContext();
 					}
@@ -200,7 +200,7 @@ namespace Oscilloscope
 				{
 					timeScale = value;
 					dataSpacing = (Double)GridSpacing * sampling / timeScale;
-					if (((Control)chartCursor).Visible && cursorType == CursorType.Vertical)
+					if (chartCursor.Visible && cursorType == CursorType.Vertical)
 					{
 						SetCursorContext();
 					}
@@ -224,7 +224,7 @@ namespace Oscilloscope
 				{
 					sampling = value;
 					dataSpacing = (Double)GridSpacing * sampling / timeScale;
-					if (((Control)chartCursor).Visible && cursorType == CursorType.Vertical)
+					if (chartCursor.Visible && cursorType == CursorType.Vertical)
 					{
 						SetCursorContext();
 					}
@@ -249,7 +249,7 @@ namespace Oscilloscope
 					if (screenScrollValue != 0)
 					{
 						screenScrollValue = 0;
-						if (((Control)chartCursor).Visible && cursorType == CursorType.Vertical)
+						if (chartCursor.Visible && cursorType == CursorType.Vertical)
 						{
 							SetCursorContext();
 						}
@@ -1890,8 +1890,8 @@ namespace Oscilloscope
                     {
                         grfx.DrawLine(penOther, pos, 0, pos, this.Height);
                     }
-                    Int32 posy1 = (Int32)this.ClientSize.Height - SmallGridLineLength;
-                    Int32 posy2 = (Int32)this.ClientSize.Height - 1;
+                    Int32 posy1 = this.ClientSize.Height - SmallGridLineLength;
+                    Int32 posy2 = this.ClientSize.Height - 1;
                     for (pos = this.ClientSize.Width - scrollOffset; pos >= screenStyle.ScaleSpacing; pos -= SmallGridSpacing)
                     {
                         grfx.DrawLine(penOther, pos, posy1, pos, posy2);
@@ -1905,13 +1905,13 @@ namespace Oscilloscope
             if (pos < 0)
             {
                 roll = (Int32)(Math.Ceiling((Double)(-pos) / GridSpacing));
-                pos += (Int32)(roll * GridSpacing);
+                pos += roll * GridSpacing;
                 grade = -roll * yScale;
             }
             else if (pos >= this.ClientSize.Height)
             {
                 roll = (Int32)(Math.Ceiling((Double)(pos - this.ClientSize.Height + 1) / GridSpacing));
-                pos -= (Int32)(roll * GridSpacing);
+                pos -= roll * GridSpacing;
                 grade = roll * yScale;
             }
             #region 繪製小格線
@@ -1993,7 +1993,7 @@ namespace Oscilloscope
                                 #region 繪製Average Line及Average Value
                                 if (channel.SeriesStyle.IsDrawAverageLine)
                                 {
-                                    move = (Int32)Math.Round((Double)zeroPosition - (Double)channel.AverageValue * GridSpacing / yScale);
+                                    move = (Int32)Math.Round((Double)zeroPosition - channel.AverageValue * GridSpacing / yScale);
                                     grfx.TranslateTransform(0, move);
                                     using (Pen pen = channel.SeriesStyle.AverageLinePenProperty.GetPen())
                                     {
@@ -2014,7 +2014,7 @@ namespace Oscilloscope
                                 using (Pen pen = channel.SeriesStyle.SeriesLinePenProperty.GetPen())
                                 {
                                     Point begin = new Point(this.Width + 100, 0);
-                                    Int32 count = Math.Min((Int32)(zero), channel.Count);
+                                    Int32 count = Math.Min(zero, channel.Count);
                                     GraphicsState gs;
                                     gs = grfx.Save();
                                     grfx.TranslateTransform(0, zeroPosition);
@@ -2046,8 +2046,8 @@ namespace Oscilloscope
                                 {
                                     using (Brush brushText = new SolidBrush(channel.SeriesStyle.SeriesLinePenProperty.PenColor))
                                     {
-                                        Int32 topMarginPosition = (Int32)Math.Round((Double)zeroPosition - (Double)channel.MaximumValue * GridSpacing / yScale);
-                                        Int32 bottomMarginPosition = (Int32)Math.Round((Double)zeroPosition - (Double)channel.MinimumValue * GridSpacing / yScale);
+                                        Int32 topMarginPosition = (Int32)Math.Round((Double)zeroPosition - channel.MaximumValue * GridSpacing / yScale);
+                                        Int32 bottomMarginPosition = (Int32)Math.Round((Double)zeroPosition - channel.MinimumValue * GridSpacing / yScale);
                                         if (topMarginPosition - Font.Height / 2 < 0)
                                         {
                                             topMarginPosition = Font.Height / 2;
