@@ -442,8 +442,7 @@ namespace Oscilloscope
 		#region 事件處理常式
 		private void OscilloscopeScreen_Paint(Object sender, PaintEventArgs e)
 		{
-			Graphics grfx = e.Graphics;
-            Draw(grfx);
+            Draw(e.Graphics);
 		}
 		private void OscilloscopeScreen_MouseCaptureChanged(Object sender, EventArgs e)
 		{
