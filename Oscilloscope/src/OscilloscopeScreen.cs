@@ -432,10 +432,10 @@ namespace Oscilloscope
 		#region 引發事件的方法
 		protected virtual void OnPropertyChanged(String propertyName)
 		{
-			PropertyChangedEventHandler ezePropertyChanged = propertyChangedHandler;
-			if (ezePropertyChanged != null)
+			PropertyChangedEventHandler handler = propertyChangedHandler;
+			if (handler != null)
 			{
-				ezePropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+				handler(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 		#endregion 引發事件的方法
@@ -494,8 +494,8 @@ namespace Oscilloscope
 			}
 			else
 			{
-				Boolean _test;
-				if (HitTestOnCursor(e.Location, out _test))
+				Boolean IsCursor_a;
+				if (HitTestOnCursor(e.Location, out IsCursor_a))
 				{
 					if (cursorType == CursorType.Horizontal)
 					{
@@ -1272,7 +1272,7 @@ namespace Oscilloscope
                                     sampling = subSampling;
                                     Int32 lineIndex = 0;
                                     Boolean isFirstValid = false;
-                                    Int32 tempCount = channelCount + 1;
+                                    Int32 columnCount = channelCount + 1;
                                     Boolean[] hasEmptyString = new Boolean[channelReadCount];
                                     for (Int32 i = 0; i < hasEmptyString.Length; i++)
                                     {
@@ -1287,7 +1287,7 @@ namespace Oscilloscope
                                         }
                                         s = s.Trim();
                                         String[] target = s.Split(',');
-                                        if (target.Length != tempCount)
+                                        if (target.Length != columnCount)
                                         {
                                             if (isFirstValid)
                                             {
