@@ -172,7 +172,7 @@ namespace Oscilloscope
 				{
 					yScale = value;
 					CalculateYSacleProperty();
-					if (((Control)chartCursor).Visible && cursorType == CursorType.Horizontal)
+					if (chartCursor.Visible && cursorType == CursorType.Horizontal)
 					{
 						SetCursorContext();
 					}
@@ -200,7 +200,7 @@ namespace Oscilloscope
 				{
 					timeScale = value;
 					dataSpacing = (Double)GridSpacing * sampling / timeScale;
-					if (((Control)chartCursor).Visible && cursorType == CursorType.Vertical)
+					if (chartCursor.Visible && cursorType == CursorType.Vertical)
 					{
 						SetCursorContext();
 					}
@@ -224,7 +224,7 @@ namespace Oscilloscope
 				{
 					sampling = value;
 					dataSpacing = (Double)GridSpacing * sampling / timeScale;
-					if (((Control)chartCursor).Visible && cursorType == CursorType.Vertical)
+					if (chartCursor.Visible && cursorType == CursorType.Vertical)
 					{
 						SetCursorContext();
 					}
@@ -249,7 +249,7 @@ namespace Oscilloscope
 					if (screenScrollValue != 0)
 					{
 						screenScrollValue = 0;
-						if (((Control)chartCursor).Visible && cursorType == CursorType.Vertical)
+						if (chartCursor.Visible && cursorType == CursorType.Vertical)
 						{
 							SetCursorContext();
 						}
@@ -432,18 +432,17 @@ namespace Oscilloscope
 		#region 引發事件的方法
 		protected virtual void OnPropertyChanged(String propertyName)
 		{
-			PropertyChangedEventHandler ezePropertyChanged = propertyChangedHandler;
-			if (ezePropertyChanged != null)
+			PropertyChangedEventHandler handler = propertyChangedHandler;
+			if (handler != null)
 			{
-				ezePropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+				handler(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 		#endregion 引發事件的方法
 		#region 事件處理常式
 		private void OscilloscopeScreen_Paint(Object sender, PaintEventArgs e)
 		{
-			Graphics grfx = e.Graphics;
-            Draw(grfx);
+            Draw(e.Graphics);
 		}
 		private void OscilloscopeScreen_MouseCaptureChanged(Object sender, EventArgs e)
 		{
@@ -495,8 +494,8 @@ namespace Oscilloscope
 			}
 			else
 			{
-				Boolean _test;
-				if (HitTestOnCursor(e.Location, out _test))
+				Boolean IsCursor_a;
+				if (HitTestOnCursor(e.Location, out IsCursor_a))
 				{
 					if (cursorType == CursorType.Horizontal)
 					{
@@ -1273,7 +1272,7 @@ namespace Oscilloscope
                                     sampling = subSampling;
                                     Int32 lineIndex = 0;
                                     Boolean isFirstValid = false;
-                                    Int32 tempCount = channelCount + 1;
+                                    Int32 columnCount = channelCount + 1;
                                     Boolean[] hasEmptyString = new Boolean[channelReadCount];
                                     for (Int32 i = 0; i < hasEmptyString.Length; i++)
                                     {
@@ -1288,7 +1287,7 @@ namespace Oscilloscope
                                         }
                                         s = s.Trim();
                                         String[] target = s.Split(',');
-                                        if (target.Length != tempCount)
+                                        if (target.Length != columnCount)
                                         {
                                             if (isFirstValid)
                                             {
@@ -1890,8 +1889,8 @@ namespace Oscilloscope
                     {
                         grfx.DrawLine(penOther, pos, 0, pos, this.Height);
                     }
-                    Int32 posy1 = (Int32)this.ClientSize.Height - SmallGridLineLength;
-                    Int32 posy2 = (Int32)this.ClientSize.Height - 1;
+                    Int32 posy1 = this.ClientSize.Height - SmallGridLineLength;
+                    Int32 posy2 = this.ClientSize.Height - 1;
                     for (pos = this.ClientSize.Width - scrollOffset; pos >= screenStyle.ScaleSpacing; pos -= SmallGridSpacing)
                     {
                         grfx.DrawLine(penOther, pos, posy1, pos, posy2);
@@ -1905,13 +1904,13 @@ namespace Oscilloscope
             if (pos < 0)
             {
                 roll = (Int32)(Math.Ceiling((Double)(-pos) / GridSpacing));
-                pos += (Int32)(roll * GridSpacing);
+                pos += roll * GridSpacing;
                 grade = -roll * yScale;
             }
             else if (pos >= this.ClientSize.Height)
             {
                 roll = (Int32)(Math.Ceiling((Double)(pos - this.ClientSize.Height + 1) / GridSpacing));
-                pos -= (Int32)(roll * GridSpacing);
+                pos -= roll * GridSpacing;
                 grade = roll * yScale;
             }
             #region 繪製小格線
@@ -1993,7 +1992,7 @@ namespace Oscilloscope
                                 #region 繪製Average Line及Average Value
                                 if (channel.SeriesStyle.IsDrawAverageLine)
                                 {
-                                    move = (Int32)Math.Round((Double)zeroPosition - (Double)channel.AverageValue * GridSpacing / yScale);
+                                    move = (Int32)Math.Round((Double)zeroPosition - channel.AverageValue * GridSpacing / yScale);
                                     grfx.TranslateTransform(0, move);
                                     using (Pen pen = channel.SeriesStyle.AverageLinePenProperty.GetPen())
                                     {
@@ -2014,7 +2013,7 @@ namespace Oscilloscope
                                 using (Pen pen = channel.SeriesStyle.SeriesLinePenProperty.GetPen())
                                 {
                                     Point begin = new Point(this.Width + 100, 0);
-                                    Int32 count = Math.Min((Int32)(zero), channel.Count);
+                                    Int32 count = Math.Min(zero, channel.Count);
                                     GraphicsState gs;
                                     gs = grfx.Save();
                                     grfx.TranslateTransform(0, zeroPosition);
@@ -2046,8 +2045,8 @@ namespace Oscilloscope
                                 {
                                     using (Brush brushText = new SolidBrush(channel.SeriesStyle.SeriesLinePenProperty.PenColor))
                                     {
-                                        Int32 topMarginPosition = (Int32)Math.Round((Double)zeroPosition - (Double)channel.MaximumValue * GridSpacing / yScale);
-                                        Int32 bottomMarginPosition = (Int32)Math.Round((Double)zeroPosition - (Double)channel.MinimumValue * GridSpacing / yScale);
+                                        Int32 topMarginPosition = (Int32)Math.Round((Double)zeroPosition - channel.MaximumValue * GridSpacing / yScale);
+                                        Int32 bottomMarginPosition = (Int32)Math.Round((Double)zeroPosition - channel.MinimumValue * GridSpacing / yScale);
                                         if (topMarginPosition - Font.Height / 2 < 0)
                                         {
                                             topMarginPosition = Font.Height / 2;
