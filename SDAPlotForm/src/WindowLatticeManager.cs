@@ -1351,20 +1351,20 @@ namespace SDAPlotForm
                         }
                         figureInfo1.WindowLattice = target;
                         sortedList[source.FigureID] = figureInfo1;
-                        int windowID = source.FigureID;
+                        int sourceID = source.FigureID;
                         source.SetFigure(null, -1, 0);
                         source.TranslateState(plotPanelState, target);
-                        target.RestoreFigure(plotPanelState, windowID, figureInfo1.FigureNumber);
+                        target.RestoreFigure(plotPanelState, sourceID, figureInfo1.FigureNumber);
                         //
                         List<int> list;
                         if (dictionary.TryGetValue(target, out list))
                         {
-                            list.Add(windowID);
+                            list.Add(sourceID);
                         }
                         else
                         {
                             list = new List<int>();
-                            list.Add(windowID);
+                            list.Add(sourceID);
                             dictionary.Add(target, list);
                         }
                         list = dictionary[source];

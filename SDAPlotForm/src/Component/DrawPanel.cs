@@ -613,15 +613,15 @@ namespace SDAPlotForm.Component
                         p = p2;
                         while (posFlag >= 0)
                         {
-                            double i2 = Math.Ceiling(
+                            double p1 = Math.Ceiling(
                                 gri.MeasureString(
                                 parent.FormatScaleString(
                                 startValue - (startPoint - posFlag) / nPixelGrid * unitGrid * reverseFlag), font).Width) / 2;
-                            if (i2 + p + 2 > nPixelGrid)
+                            if (p1 + p + 2 > nPixelGrid)
                             {
                                 return false;
                             }
-                            p = i2;
+                            p = p1;
                             posFlag -= nPixelGrid;
                         }
                         return true;
@@ -735,7 +735,7 @@ namespace SDAPlotForm.Component
             }
             private void PlotSelectedLegendSqure(IntPtr hdc)
             {
-                int nLeft, nTop, nXOffset, nYOffset, i, j;
+                int nLeft, nTop, nXOffset, nSquareLeft, i, j;
                 nLeft = this.legend.Location.X - 4;
                 nTop = this.legend.Location.Y - 4;
                 nXOffset = this.legend.Size.Width / 2;
@@ -743,8 +743,8 @@ namespace SDAPlotForm.Component
                 {
                     for (j = 0; j < 3; j++)
                     {
-                        nYOffset = nLeft + j * nXOffset;
-                        PlotPanel.BitBlt(hdc, nYOffset, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        nSquareLeft = nLeft + j * nXOffset;
+                        PlotPanel.BitBlt(hdc, nSquareLeft, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nTop += this.legend.Size.Height;
@@ -752,7 +752,7 @@ namespace SDAPlotForm.Component
             }
             private void PlotSelectedHorizontalLabelSqure(IntPtr hdc, HorizontalLabel label)
             {
-                int nLeft, nTop, nXOffset, nYOffset, i, j;
+                int nLeft, nTop, nXOffset, nSquareLeft, i, j;
                 nLeft = label.Location.X - 4;
                 nTop = label.Location.Y - 4;
                 nXOffset = label.Size.Width / 2;
@@ -760,8 +760,8 @@ namespace SDAPlotForm.Component
                 {
                     for (j = 0; j < 3; j++)
                     {
-                        nYOffset = nLeft + j * nXOffset;
-                        PlotPanel.BitBlt(hdc, nYOffset, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        nSquareLeft = nLeft + j * nXOffset;
+                        PlotPanel.BitBlt(hdc, nSquareLeft, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nTop += label.Size.Height;
@@ -769,7 +769,7 @@ namespace SDAPlotForm.Component
             }
             private void PlotSelectedVerticalLabelSqure(IntPtr hdc, VerticalLabel label)
             {
-                int nLeft, nTop, nXOffset, nYOffset, i, j;
+                int nLeft, nTop, nSquareTop, nYOffset, i, j;
                 nLeft = label.Location.X - 4;
                 nTop = label.Location.Y - 4;
                 nYOffset = label.Size.Height / 2;
@@ -777,8 +777,8 @@ namespace SDAPlotForm.Component
                 {
                     for (j = 0; j < 3; j++)
                     {
-                        nXOffset = nTop + j * nYOffset;
-                        PlotPanel.BitBlt(hdc, nLeft, nXOffset, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        nSquareTop = nTop + j * nYOffset;
+                        PlotPanel.BitBlt(hdc, nLeft, nSquareTop, 8, 8, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nLeft += label.Size.Width;
@@ -913,18 +913,18 @@ namespace SDAPlotForm.Component
                 double endReal = ClientCoordinatesConvertToRealCoordinates(new Point(size.Width - 1, 0)).X;
 
                 localExponentX = 0;
-                double tempDouble = 1;
-                var tempDouble1 = Math.Pow(10, -exponentX);
-                var tempDouble2 = Math.Abs(startReal);
-                var tempDouble3 = Math.Abs(endReal);
+                double pow = 1;
+                var invert = Math.Pow(10, -exponentX);
+                var abs1 = Math.Abs(startReal);
+                var abs2 = Math.Abs(endReal);
                 double getMax;
-                if (tempDouble2 >= tempDouble3)
+                if (abs1 >= abs2)
                 {
-                    getMax = tempDouble2;
+                    getMax = abs1;
                 }
                 else
                 {
-                    getMax = tempDouble3;
+                    getMax = abs2;
                 }
                 double reslogReal;
                 if (getMax == 0) { reslogReal = 0; }
@@ -940,9 +940,9 @@ namespace SDAPlotForm.Component
 
                 if (localExponentX != 0)
                 {
-                    tempDouble = Math.Pow(10, -localExponentX);
-                    startReal = startReal * tempDouble;
-                    endReal = endReal * tempDouble;
+                    pow = Math.Pow(10, -localExponentX);
+                    startReal = startReal * pow;
+                    endReal = endReal * pow;
                 }
                 double dataInterval = (endReal - startReal);
                 if (dataInterval == 0) { return false; }
@@ -952,7 +952,7 @@ namespace SDAPlotForm.Component
 
                 double unitInterval = CalculateUnitGrid_MatlabLocalAlgorithm(dataInterval);
                 if (unitInterval == 0) { return false; }
-                int flag = 0;
+                int seq = 0;
                 int nInterval;
                 double startValue = 0;
                 nInterval = (int)(dataInterval / unitInterval);
@@ -961,20 +961,20 @@ namespace SDAPlotForm.Component
                     if (nInterval <= 10)
                     {
                         // 最小坐标格像素倒推法
-                        int flag4 = (int)Math.Round((unitInterval / tempDouble) * tempDouble1 * (this.scaleX * this.localScaleX));
-                        if (flag4 >= 1)
+                        int nPixelGrid = (int)Math.Round((unitInterval / pow) * invert * (this.scaleX * this.localScaleX));
+                        if (nPixelGrid >= 1)
                         {
-                            int startPoint = SearchStartPointX(this.size.Width, flag4, unitInterval, out startValue);
-                            if (IsOverlapScaleX(this.size.Width, startPoint, startValue, flag4, unitInterval))
+                            int startPoint = SearchStartPointX(this.size.Width, nPixelGrid, unitInterval, out startValue);
+                            if (IsOverlapScaleX(this.size.Width, startPoint, startValue, nPixelGrid, unitInterval))
                             {
                                 this.localUnitGridX = unitInterval;
-                                this.nLocalPixelGridX = flag4;
+                                this.nLocalPixelGridX = nPixelGrid;
                                 break;
                             }
                         }
                     }
                     // Local参数应该也设置为和全局坐标一致的刻度格倍数范围
-                    if (flag == 0 || flag == 2)
+                    if (seq == 0 || seq == 2)
                     {
                         unitInterval = unitInterval * 2;
                     }
@@ -987,10 +987,10 @@ namespace SDAPlotForm.Component
                     {
                         return false;
                     }
-                    flag++;
-                    if (flag == 3)
+                    seq++;
+                    if (seq == 3)
                     {
-                        flag = 0;
+                        seq = 0;
                     }
                 }
                 return true;

@@ -165,7 +165,7 @@ namespace SDAPlotForm.Component
                 double localMinX = minX, localMaxX = maxX;
                 double localMinY = minY, localMaxY = maxY;
 
-                int maxHeight = labelTitle.Size.Height, maxWidth = labelX.Size.Height;
+                int maxHeight = labelTitle.Size.Height, maxBottomHeight = labelX.Size.Height;
 
                 // 展开幂(处理X轴)
                 exponentX = 0;
@@ -188,14 +188,14 @@ namespace SDAPlotForm.Component
                     using (System.Drawing.Font superFont = SDAClass.SuperSubScript.GetSuperScript(font, ref pt))
                     {
                         int i = font.Height - pt.Y;
-                        if (i > maxWidth) maxWidth = i;
+                        if (i > maxBottomHeight) maxBottomHeight = i;
                     }
                 }
 
                 // 展开幂(处理Y轴)
                 exponentY = 0;
-                absMinX = Math.Abs(minY); absMaxX = Math.Abs(maxY);
-                E = absMinX >= absMaxX ? absMinX : absMaxX;
+                double absMinY = Math.Abs(minY), absMaxY = Math.Abs(maxY);
+                E = absMinY >= absMaxY ? absMinY : absMaxY;
                 lg = 0;
                 if (E != 0) lg = Math.Log10(E);
                 if (lg >= 4) exponentY = (int)lg;
@@ -231,7 +231,7 @@ namespace SDAPlotForm.Component
                     if (tickHeight < localTmp) tickHeight = (int)localTmp;
 
                     // 首先，要确定这个绘图画板的高度
-                    height = cellSize.Height - (4 + maxHeight + 6 + tickHeight + font.Height + 8 + maxWidth + 4);
+                    height = cellSize.Height - (4 + maxHeight + 6 + tickHeight + font.Height + 8 + maxBottomHeight + 4);
                     if (height > 100)
                     {
                         // 5%
@@ -248,7 +248,7 @@ namespace SDAPlotForm.Component
                     else
                     {
                         height = 3;
-                        int biggest = tickHeight + font.Height + 8 + maxWidth + 4;
+                        int biggest = tickHeight + font.Height + 8 + maxBottomHeight + 4;
                         if (cellSize.Height - height >= biggest) locationY = cellLocation.Y + cellSize.Height - biggest - height;
                         else locationY = cellLocation.Y;
                     }
@@ -357,7 +357,7 @@ namespace SDAPlotForm.Component
                 int tickHeight = 6; // 坐标轴刻度线长度
                 double tmp = Math.Ceiling(1 + font.GetHeight() / 2);
                 if (tickHeight < tmp) tickHeight = (int)tmp;
-                int tmp2 = 0; // 标度字符串过长向左偏移量
+                int offsetLabelY = 0; // 标度字符串过长向左偏移量
                 // 首先要获取Y轴标签的高度，然后再确定要给他留多高
                 if ((labelY.Size.Height - size.Height) / 2d > tickHeight)
                 {
@@ -374,11 +374,11 @@ namespace SDAPlotForm.Component
                         if (bReverseX) tmp *= -1;
                         width = (int)Math.Ceiling(graphics.MeasureString(parent.FormatScaleString(tmp), font).Width / 2);
                     }
-                    if(width > width2) tmp2 = width - width2;
+                    if(width > width2) offsetLabelY = width - width2;
                 }
 
                 labelX.Location = new System.Drawing.Point(location.X + (size.Width - labelX.Size.Width) / 2, Bounds.Bottom + tickHeight + font.Height + 8);
-                labelY.Location = new System.Drawing.Point(location.X - 6 - maxLenScaleY - 8 - labelY.Size.Width - tmp2, location.Y + (size.Height - labelY.Size.Height) / 2);
+                labelY.Location = new System.Drawing.Point(location.X - 6 - maxLenScaleY - 8 - labelY.Size.Width - offsetLabelY, location.Y + (size.Height - labelY.Size.Height) / 2);
                 labelTitle.Location = new System.Drawing.Point(location.X + (size.Width - labelTitle.Size.Width) / 2, location.Y - 6 - labelTitle.Size.Height);
                 visible = true;
             }
