@@ -338,7 +338,7 @@ namespace SDAPlotForm.Component
                 double dataX = 0.0;
                 if (this.originOffsetX != 0) //有偏移量时，保存偏移前的X值
                 {
-                    dataX = (this.origin.X + this.originOffsetX) / (double)this.scaleX;
+                    dataX = (this.origin.X + this.originOffsetX) / this.scaleX;
                     dataX /= this.localScaleX;
                 }
 

@@ -388,7 +388,7 @@ namespace SDAPlotForm.Component {
                         }
                         else {
                             for (int i = listDataCursor.Count - 1; i >= 0; i--) {
-                                DataCursor dCursor = (DataCursor)listDataCursor[i];
+                                DataCursor dCursor = listDataCursor[i];
                                 if (dCursor.HitTest(e.Location)) {
                                     dCursor.Capture = true;
                                     dCursor.OnMouseDown(new MouseEventArgs(e.Button, e.Clicks, e.X - dCursor.Location.X, e.Y - dCursor.Location.Y, e.Delta));
@@ -398,8 +398,8 @@ namespace SDAPlotForm.Component {
                                         //重绘坐标
                                         Rectangle rect = Rectangle.Empty;
                                         for (int j = listDataCursor.Count - 1; j >= 0; j--) {
-                                            if (j != i && dCursor.Bounds.IntersectsWith(((DataCursor)listDataCursor[j]).Bounds)) {
-                                                Rectangle overlap = Rectangle.Intersect(dCursor.Bounds, ((DataCursor)listDataCursor[j]).Bounds);
+                                            if (j != i && dCursor.Bounds.IntersectsWith(listDataCursor[j].Bounds)) {
+                                                Rectangle overlap = Rectangle.Intersect(dCursor.Bounds, listDataCursor[j].Bounds);
                                                 rect = rect.IsEmpty ? overlap : Rectangle.Union(rect, overlap);
                                             }
                                         }
@@ -411,7 +411,7 @@ namespace SDAPlotForm.Component {
                                 }
                             }
                             for (int i = listLabel.Count - 1; i >= 0; i--) {
-                                BasedLabel bLabel = ( BasedLabel )listLabel[i];
+                                BasedLabel bLabel = listLabel[i];
                                 if (bLabel.HitTest(e.Location)) {
                                     bLabel.Capture = true;
                                     if (this.parent.tool == ToolType.Select) {
@@ -450,8 +450,8 @@ namespace SDAPlotForm.Component {
                                         //移动BasedLabel至列表的末尾
                                         Rectangle rect = Rectangle.Empty;
                                         for (int j = listLabel.Count - 1; j >= 0; j--) {
-                                            if (j != i && bLabel.Bounds.IntersectsWith(((BasedLabel)listLabel[j]).Bounds)) {
-                                                Rectangle overlap = Rectangle.Intersect(bLabel.Bounds, ((BasedLabel)listLabel[j]).Bounds);
+                                            if (j != i && bLabel.Bounds.IntersectsWith(listLabel[j].Bounds)) {
+                                                Rectangle overlap = Rectangle.Intersect(bLabel.Bounds, listLabel[j].Bounds);
                                                 rect = rect.IsEmpty ? overlap : Rectangle.Union(rect, overlap);
                                             }
                                         }
@@ -525,7 +525,7 @@ namespace SDAPlotForm.Component {
                                     this.bCreateNewDataCursor = false;
                                 }
                                 else {
-                                    ((DataCursor)(this.listDataCursor[listDataCursor.Count - 1])).ChangeData(hitSeries, virtualMousePos);
+                                    this.listDataCursor[listDataCursor.Count - 1].ChangeData(hitSeries, virtualMousePos);
                                 }
                             }
                         }
@@ -628,14 +628,14 @@ namespace SDAPlotForm.Component {
                         return;
                     }
                     for (int i = listDataCursor.Count - 1 ; i >= 0 ; i --) {
-                        DataCursor dCursor = ( DataCursor )listDataCursor[i];
+                        DataCursor dCursor = listDataCursor[i];
                         if (dCursor.HitTest( e.Location )) {
                             dCursor.OnMouseMove( new MouseEventArgs( e.Button, e.Clicks, e.X - dCursor.Location.X, e.Y - dCursor.Location.Y, e.Delta ) );
                             return;
                         }
                     }
                     for (int i = listLabel.Count - 1 ; i >= 0 ; i --) {
-                        BasedLabel bLabel = ( BasedLabel )listLabel[i];
+                        BasedLabel bLabel = listLabel[i];
                         if (bLabel.HitTest( e.Location )) {
                             bLabel.OnMouseMove( new MouseEventArgs( e.Button, e.Clicks, e.X - bLabel.Location.X, e.Y - bLabel.Location.Y, e.Delta ) );
                             return;

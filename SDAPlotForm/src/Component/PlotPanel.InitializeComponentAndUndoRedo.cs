@@ -800,7 +800,7 @@ namespace SDAPlotForm.Component
 
 			private void Write(UndoRedoObject undoRedoObj)
 			{
-				binaryWriter.Write((uint)undoRedoObj.Idenetify);
+				binaryWriter.Write(undoRedoObj.Idenetify);
 				binaryWriter.Write((int)undoRedoObj.Reason);
 				binaryWriter.Write(undoRedoObj.Location.X);
 				binaryWriter.Write(undoRedoObj.Location.Y);
