@@ -681,19 +681,19 @@ namespace SDAPlotForm.Component
                 int nYOffset = this.size.Height / 2;
                 for (int i = 0; i < 3; i++)
                 {
-                    PlotPanel.BitBlt(hdc, nLeft + i * nXOffset, nTop, 8, 8,
+                    PlotPanel.BitBlt(hdc, nLeft + i * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen,
                         PlotPanel.HdcMemBmpSqure,
                         0, 0, PlotPanel.RopXOR);
                 }
                 nTop += nYOffset;
-                PlotPanel.BitBlt(hdc, nLeft, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                PlotPanel.BitBlt(hdc, nLeft, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                     0, 0, PlotPanel.RopXOR);
-                PlotPanel.BitBlt(hdc, nLeft + 2 * nXOffset, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                PlotPanel.BitBlt(hdc, nLeft + 2 * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                     0, 0, PlotPanel.RopXOR);
                 nTop += nYOffset;
                 for (int i = 0; i < 3; i++)
                 {
-                    PlotPanel.BitBlt(hdc, nLeft + i * nXOffset, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                    PlotPanel.BitBlt(hdc, nLeft + i * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                         0, 0, PlotPanel.RopXOR);
                 }
             }
@@ -726,7 +726,7 @@ namespace SDAPlotForm.Component
                         if (px >= rect.Left && px < rect.Right && py >= rect.Top && py < rect.Bottom)
                         {
                             PlotPanel.BitBlt(hdc,
-                                (int)Math.Round(px), (int)Math.Round(py), 8, 8,
+                                (int)Math.Round(px), (int)Math.Round(py), PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen,
                                 PlotPanel.HdcMemBmpSqure,
                                 0, 0, PlotPanel.RopXOR);
                         }
@@ -744,7 +744,7 @@ namespace SDAPlotForm.Component
                     for (j = 0; j < 3; j++)
                     {
                         nSquareLeft = nLeft + j * nXOffset;
-                        PlotPanel.BitBlt(hdc, nSquareLeft, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        PlotPanel.BitBlt(hdc, nSquareLeft, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nTop += this.legend.Size.Height;
@@ -761,7 +761,7 @@ namespace SDAPlotForm.Component
                     for (j = 0; j < 3; j++)
                     {
                         nSquareLeft = nLeft + j * nXOffset;
-                        PlotPanel.BitBlt(hdc, nSquareLeft, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        PlotPanel.BitBlt(hdc, nSquareLeft, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nTop += label.Size.Height;
@@ -778,7 +778,7 @@ namespace SDAPlotForm.Component
                     for (j = 0; j < 3; j++)
                     {
                         nSquareTop = nTop + j * nYOffset;
-                        PlotPanel.BitBlt(hdc, nLeft, nSquareTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        PlotPanel.BitBlt(hdc, nLeft, nSquareTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nLeft += label.Size.Width;
@@ -825,18 +825,18 @@ namespace SDAPlotForm.Component
                 int rgnIndex = 0;
                 for (i = 0; i < 3; i++)
                 {
-                    rgnArray[rgnIndex] = new Rectangle(nLeft + i * nXOffset, nTop, 8, 8);
+                    rgnArray[rgnIndex] = new Rectangle(nLeft + i * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen);
                     rgnIndex++;
                 }
                 nTop += nYOffset;
-                rgnArray[rgnIndex] = new Rectangle(nLeft, nTop, 8, 8);
+                rgnArray[rgnIndex] = new Rectangle(nLeft, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen);
                 rgnIndex++;
-                rgnArray[rgnIndex] = new Rectangle(nLeft + 2 * nXOffset, nTop, 8, 8);
+                rgnArray[rgnIndex] = new Rectangle(nLeft + 2 * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen);
                 rgnIndex++;
                 nTop += nYOffset;
                 for (i = 0; i < 3; i++)
                 {
-                    rgnArray[rgnIndex] = new Rectangle(nLeft + i * nXOffset, nTop, 8, 8);
+                    rgnArray[rgnIndex] = new Rectangle(nLeft + i * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen);
                     rgnIndex++;
                 }
                 for (i = 0; i < rgnArray.Length; i++)
