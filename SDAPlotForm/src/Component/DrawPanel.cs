@@ -74,9 +74,9 @@ namespace SDAPlotForm.Component
                     using (Graphics grfx = parent.CreateGraphics())
                     {
                         int spaceL, spaceR;
-                        spaceL = 4 + this.labelY.Size.Width + 8
-                            + maxLenScaleY + 6;
-                        spaceR = 8 + maxLenScaleY + 6;
+                        spaceL = 4 + this.labelY.Size.Width + LabelYToSacleYSpace
+                            + maxLenScaleY + ScaleYToChartSpace;
+                        spaceR = LabelYToSacleYSpace + maxLenScaleY + ScaleYToChartSpace;
 
                         bool bZero = minValue * maxValue < 0;
                         double rate = 1; //position rate

@@ -727,7 +727,7 @@ namespace SDAPlotForm.Component
                             stringFormat.Alignment = StringAlignment.Center;    // 눈금 숫자를 각 눈금의 중앙에 위치시킵니다.
 
                             // 눈금 문자열 세로위치
-                            int offsetYScale = 6;
+                            int offsetYScale = ChartToScaleXSpace;
                             {
                                 double temp = Math.Ceiling(1d + basicFont.GetHeight() / 2d);
                                 if (offsetYScale < temp)
@@ -768,7 +768,7 @@ namespace SDAPlotForm.Component
                                     screenWidth += position.X;
                                     screenWidth += (int)Math.Ceiling(grfx.MeasureString(exponent.ToString(), superScriptFont).Width);
                                     screenDrawX = size.Width - screenWidth;
-                                    screenDrawY = size.Height + offsetYScale + basicFont.Height + 8 - position.Y;
+                                    screenDrawY = size.Height + offsetYScale + basicFont.Height + ScaleXToLabelXSpace - position.Y;
                                     grfx.DrawString("10", basicFont, brush, screenDrawX, screenDrawY);
                                     screenDrawX += width + position.X;
                                     screenDrawY += position.Y;
@@ -822,7 +822,7 @@ namespace SDAPlotForm.Component
                                 {
                                     int width = (int)Math.Floor(grfx.MeasureString("10", basicFont).Width);
                                     offsetXScale = 0;
-                                    screenDrawY = -(6 + basicFont.Height);
+                                    screenDrawY = -(TitleToChartSpace + basicFont.Height);
                                     grfx.DrawString("10", basicFont, brush, offsetXScale, screenDrawY);
                                     offsetXScale += width + position.X;
                                     screenDrawY += position.Y;

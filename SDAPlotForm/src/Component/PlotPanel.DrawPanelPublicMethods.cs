@@ -225,13 +225,13 @@ namespace SDAPlotForm.Component
                     int locationX, locationY;
                     // 获取X轴标签名的最长字符串的长度
                     int maxLenScaleX = 0;
-                    int tickHeight = 6; // 坐标轴刻度线长度
+                    int tickHeight = ChartToScaleXSpace; // 坐标轴刻度线长度
                     // X轴标签高度
                     double localTmp = Math.Ceiling(1 + font.GetHeight() / 2);
                     if (tickHeight < localTmp) tickHeight = (int)localTmp;
 
                     // 首先，要确定这个绘图画板的高度
-                    height = cellSize.Height - (4 + maxHeight + 6 + tickHeight + font.Height + 8 + maxBottomHeight + 4);
+                    height = cellSize.Height - (4 + maxHeight + TitleToChartSpace + tickHeight + font.Height + ScaleXToLabelXSpace + maxBottomHeight + 4);
                     if (height > 100)
                     {
                         // 5%
@@ -239,16 +239,16 @@ namespace SDAPlotForm.Component
                         height -= unimportant;
                         unimportant /= 2;
                         // 还需要考虑Y轴标签的高度
-                        locationY = cellLocation.Y + unimportant + 4 + maxHeight + 6;
+                        locationY = cellLocation.Y + unimportant + 4 + maxHeight + TitleToChartSpace;
                     }
                     else if (height >= 3)
                     {
-                        locationY = cellLocation.Y + 4 + maxHeight + 6;
+                        locationY = cellLocation.Y + 4 + maxHeight + TitleToChartSpace;
                     }
                     else
                     {
                         height = 3;
-                        int biggest = tickHeight + font.Height + 8 + maxBottomHeight + 4;
+                        int biggest = tickHeight + font.Height + ScaleXToLabelXSpace + maxBottomHeight + 4;
                         if (cellSize.Height - height >= biggest) locationY = cellLocation.Y + cellSize.Height - biggest - height;
                         else locationY = cellLocation.Y;
                     }
@@ -265,7 +265,7 @@ namespace SDAPlotForm.Component
                     // 获取Y轴的最长字符串
                     maxLenScaleY = CalculateMaxLenScaleY(height, nPixelGridY, unitGridY, origin.Y, 0, out strMaxLenScaleY);
                     // 计算宽度
-                    int standardWidth = 4 + labelY.Size.Width + 8 + maxLenScaleY + 6;
+                    int standardWidth = 4 + labelY.Size.Width + LabelYToSacleYSpace + maxLenScaleY + ScaleYToChartSpace;
                     width = cellSize.Width - standardWidth;
 
                     // 计算高度确定完毕后，需要对宽度进行计算
@@ -327,9 +327,9 @@ namespace SDAPlotForm.Component
                     UpdateSeriesPath();
 
                     legend.LocationType = SDAPlotForm.Chart.LegendLocationType.NorthEast;
-                    labelX.Location = new System.Drawing.Point(location.X + (size.Width - labelX.Size.Width) / 2, Bounds.Bottom + tickHeight + font.Height + 8);
-                    labelY.Location = new System.Drawing.Point(location.X - 6 - maxLenScaleY - 8 - labelY.Size.Width - maxLenScaleX, location.Y + (size.Height - labelY.Size.Height) / 2);
-                    labelTitle.Location = new System.Drawing.Point(location.X + (size.Width - labelTitle.Size.Width) / 2, location.Y - 6 - labelTitle.Size.Height);
+                    labelX.Location = new System.Drawing.Point(location.X + (size.Width - labelX.Size.Width) / 2, Bounds.Bottom + tickHeight + font.Height + ScaleXToLabelXSpace);
+                    labelY.Location = new System.Drawing.Point(location.X - ScaleYToChartSpace - maxLenScaleY - LabelYToSacleYSpace - labelY.Size.Width - maxLenScaleX, location.Y + (size.Height - labelY.Size.Height) / 2);
+                    labelTitle.Location = new System.Drawing.Point(location.X + (size.Width - labelTitle.Size.Width) / 2, location.Y - TitleToChartSpace - labelTitle.Size.Height);
                 }
                 visible = true;
             }
@@ -354,7 +354,7 @@ namespace SDAPlotForm.Component
                 legend.LocationType = SDAPlotForm.Chart.LegendLocationType.NorthEast;
 
                 // 这里假设x轴宽度等于一格时1，两格时2，三格时3，以此类推
-                int tickHeight = 6; // 坐标轴刻度线长度
+                int tickHeight = ChartToScaleXSpace; // 坐标轴刻度线长度
                 double tmp = Math.Ceiling(1 + font.GetHeight() / 2);
                 if (tickHeight < tmp) tickHeight = (int)tmp;
                 int offsetLabelY = 0; // 标度字符串过长向左偏移量
@@ -363,7 +363,7 @@ namespace SDAPlotForm.Component
                 {
                     using System.Drawing.Graphics graphics = parent.CreateGraphics();
                     // 标度字符串的长度
-                    int width, width2 = 8 + maxLenScaleY + 6;
+                    int width, width2 = LabelYToSacleYSpace + maxLenScaleY + ScaleYToChartSpace;
                     if(origin.X == 0)
                     {
                         width = (int)Math.Ceiling(graphics.MeasureString("0", font).Width / 2);
@@ -377,9 +377,9 @@ namespace SDAPlotForm.Component
                     if(width > width2) offsetLabelY = width - width2;
                 }
 
-                labelX.Location = new System.Drawing.Point(location.X + (size.Width - labelX.Size.Width) / 2, Bounds.Bottom + tickHeight + font.Height + 8);
-                labelY.Location = new System.Drawing.Point(location.X - 6 - maxLenScaleY - 8 - labelY.Size.Width - offsetLabelY, location.Y + (size.Height - labelY.Size.Height) / 2);
-                labelTitle.Location = new System.Drawing.Point(location.X + (size.Width - labelTitle.Size.Width) / 2, location.Y - 6 - labelTitle.Size.Height);
+                labelX.Location = new System.Drawing.Point(location.X + (size.Width - labelX.Size.Width) / 2, Bounds.Bottom + tickHeight + font.Height + ScaleXToLabelXSpace);
+                labelY.Location = new System.Drawing.Point(location.X - ScaleYToChartSpace - maxLenScaleY - LabelYToSacleYSpace - labelY.Size.Width - offsetLabelY, location.Y + (size.Height - labelY.Size.Height) / 2);
+                labelTitle.Location = new System.Drawing.Point(location.X + (size.Width - labelTitle.Size.Width) / 2, location.Y - TitleToChartSpace - labelTitle.Size.Height);
                 visible = true;
             }
             /// <summary>

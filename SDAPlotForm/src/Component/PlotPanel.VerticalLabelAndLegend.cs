@@ -604,24 +604,24 @@ namespace SDAPlotForm.Component
                         case Chart.LegendLocationType.NorthOutside:                                     // 外：上
                             this.Location =
                             new Point(this.Owner.location.X + (this.Owner.size.Width - this.Size.Width) / 2,
-                                      this.Owner.location.Y - 6 - this.Owner.labelTitle.Size.Height - 4 - this.Size.Height);
+                                      this.Owner.location.Y - TitleToChartSpace - this.Owner.labelTitle.Size.Height - 4 - this.Size.Height);
                             break;
 
                         case Chart.LegendLocationType.NorthWestOutside:                                 // 外：左上
                             this.Location =
-                            new Point(this.Owner.location.X - 6 - this.Owner.maxLenScaleY - 8 - this.Owner.labelY.Size.Width - 4 - this.Size.Width,
+                            new Point(this.Owner.location.X - ScaleYToChartSpace - this.Owner.maxLenScaleY - LabelYToSacleYSpace - this.Owner.labelY.Size.Width - 4 - this.Size.Width,
                                       this.Owner.location.Y + 10);
                             break;
 
                         case Chart.LegendLocationType.WestOutside:                                      // 外：左
                             this.Location =
-                            new Point(this.Owner.location.X - 6 - this.Owner.maxLenScaleY - 8 - this.Owner.labelY.Size.Width - 4 - this.Size.Width,
+                            new Point(this.Owner.location.X - ScaleYToChartSpace - this.Owner.maxLenScaleY - LabelYToSacleYSpace - this.Owner.labelY.Size.Width - 4 - this.Size.Width,
                                       this.Owner.location.Y + (this.Owner.size.Height - this.Size.Height) / 2);
                             break;
 
                         case Chart.LegendLocationType.SouthWestOutside:                                 // 外：左下
                             this.Location =
-                            new Point(this.Owner.location.X - 6 - this.Owner.maxLenScaleY - 8 - this.Owner.labelY.Size.Width - 4 - this.Size.Width,
+                            new Point(this.Owner.location.X - ScaleYToChartSpace - this.Owner.maxLenScaleY - LabelYToSacleYSpace - this.Owner.labelY.Size.Width - 4 - this.Size.Width,
                                       this.Owner.Bounds.Bottom - this.Size.Height - 10);
                             break;
 
@@ -646,12 +646,12 @@ namespace SDAPlotForm.Component
                         case Chart.LegendLocationType.SouthOutside:                                     // 外：下
                             using (Font font = this.Owner.chart.ScaleFontProperty.GetFont())
                             {
-                                int nInterval = 6;
+                                int nInterval = ChartToScaleXSpace;
                                 double dblValue = Math.Ceiling(1d + font.GetHeight() / 2d);
                                 if (nInterval < dblValue) nInterval = (int)dblValue;
 
                                 this.Location = new Point(this.Owner.location.X + (this.Owner.size.Width - this.Size.Width) / 2,
-                                                this.Owner.Bounds.Bottom + nInterval + font.Height + 8 +
+                                                this.Owner.Bounds.Bottom + nInterval + font.Height + ScaleXToLabelXSpace +
                                                 this.Owner.labelX.Size.Height + 4);
                             }
                             break;
