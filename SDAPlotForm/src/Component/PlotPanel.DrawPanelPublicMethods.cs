@@ -981,8 +981,7 @@ namespace SDAPlotForm.Component
             /// <remarks> 此方法不考虑反向问题。 </remarks>
             public SDAClass.PointD ClientCoordinatesConvertToLineCoordinates(System.Drawing.Point pt)
             {
-                SDAClass.PointD getPoint = new SDAClass.PointD((pt.X - origin.X - originOffsetX) / localScaleX, (pt.Y - origin.Y - originOffsetY) / localScaleY);
-                return getPoint;
+                return new SDAClass.PointD((pt.X - origin.X - originOffsetX) / localScaleX, (pt.Y - origin.Y - originOffsetY) / localScaleY);
             }
             /// <summary>
             /// 将屏幕坐标系转换为实际坐标系。

@@ -825,7 +825,6 @@ namespace SDAPlotForm.Component
                                     int nLineLeft = rctTmp.Left + 4;
                                     int nLen;
                                     int nNextOfs;
-                                    int nLineTop;
                                     int nLineOfsY;
                                     int nLineRight;
                                     for (int i = 0; i < this.list.Count; i++)
@@ -858,10 +857,9 @@ namespace SDAPlotForm.Component
                                             nLineOfsY = rctTmp.Top + ((realBounds.Height - information.Width) / 2) + (information.Width / 2);
 
                                             nLen = nLineLeft + at_nLength[i] + 2;
-                                            nLineTop = nLen;
                                             nLineRight = nLen + this.lineLength - 1;
 
-                                            grfx.DrawLine(pen, nLineTop, nLineOfsY, nLineRight, nLineOfsY);
+                                            grfx.DrawLine(pen, nLen, nLineOfsY, nLineRight, nLineOfsY);
                                             nLineLeft += nNextOfs;
 
                                             #endregion
