@@ -436,34 +436,34 @@ namespace SDAPlotForm.Component
             private double OptimizeUnitGrid(double maxValue, int nGrid)
             {
                 //优化刻度,使刻度以1,2,5,10,20,50,100...进行变化,加上min刻度将不再这些数
-                double d, d2;
-                d = Math.Abs(maxValue / nGrid);
-                int c, tmp;
-                double tmp1 = Math.Log10(d);
-                if (tmp1 >= 0)
+                double unit, unitGrid;
+                unit = Math.Abs(maxValue / nGrid);
+                int exponent, digits;
+                double lg = Math.Log10(unit);
+                if (lg >= 0)
                 {
-                    c = (int)tmp1;
+                    exponent = (int)lg;
                 }
                 else
                 {
-                    c = (int)Math.Floor(tmp1);
+                    exponent = (int)Math.Floor(lg);
                 }
-                tmp = (int)(d / Math.Pow(10, c - 1));
-                if (d / Math.Pow(10, c - 1) != tmp) { tmp++; }
-                int b = tmp % 10;
-                if (b != 0)
+                digits = (int)(unit / Math.Pow(10, exponent - 1));
+                if (unit / Math.Pow(10, exponent - 1) != digits) { digits++; }
+                int lastDigit = digits % 10;
+                if (lastDigit != 0)
                 {
-                    if (b < 5)
+                    if (lastDigit < 5)
                     {
-                        tmp = tmp + 5 - b;
+                        digits = digits + 5 - lastDigit;
                     }
-                    else if (b > 5)
+                    else if (lastDigit > 5)
                     {
-                        tmp = tmp + 10 - b;
+                        digits = digits + 10 - lastDigit;
                     }
                 }
-                d2 = tmp * Math.Pow(10, c - 1);
-                return d2;
+                unitGrid = digits * Math.Pow(10, exponent - 1);
+                return unitGrid;
             }
             private int CalculateMaxLenScaleY(int nPixel, int nPixelGrid, double unitGrid,
                 int startPoint, double startValue, out string strMaxLenScale)
@@ -521,21 +521,21 @@ namespace SDAPlotForm.Component
                 int startPoint;
                 if (pixelPos < 0 || pixelPos >= width)
                 {
-                    int flag;
+                    int nGrid;
                     long tmpL = pixelPos;
                     if (tmpL < 0) { tmpL = -tmpL; }
-                    flag = (int)(tmpL / nPixelGrid);
+                    nGrid = (int)(tmpL / nPixelGrid);
 
                     if (pixelPos < 0)
                     {
-                        if (tmpL % nPixelGrid != 0) { flag++; }
-                        startPoint = (int)(pixelPos + flag * nPixelGrid);
-                        startValue = flag * unitGrid;
+                        if (tmpL % nPixelGrid != 0) { nGrid++; }
+                        startPoint = (int)(pixelPos + nGrid * nPixelGrid);
+                        startValue = nGrid * unitGrid;
                     }
                     else
                     {
-                        startPoint = (int)(pixelPos - flag * nPixelGrid);
-                        startValue = -flag * unitGrid;
+                        startPoint = (int)(pixelPos - nGrid * nPixelGrid);
+                        startValue = -nGrid * unitGrid;
                     }
                 }
                 else
@@ -555,20 +555,20 @@ namespace SDAPlotForm.Component
                 int startPoint;
                 if (pixelPos < 0 || pixelPos >= height)
                 {
-                    int flag;
+                    int nGrid;
                     long tmpL = pixelPos - (height - 1);
                     if (tmpL < 0) { tmpL = -tmpL; }
-                    flag = (int)(tmpL / nPixelGrid);
+                    nGrid = (int)(tmpL / nPixelGrid);
                     if (pixelPos >= height)
                     {
-                        if (tmpL % nPixelGrid != 0) { flag++; }
-                        startPoint = (int)(pixelPos - flag * nPixelGrid);
-                        startValue = flag * unitGrid;
+                        if (tmpL % nPixelGrid != 0) { nGrid++; }
+                        startPoint = (int)(pixelPos - nGrid * nPixelGrid);
+                        startValue = nGrid * unitGrid;
                     }
                     else
                     {
-                        startPoint = (int)(pixelPos + flag * nPixelGrid);
-                        startValue = -flag * unitGrid;
+                        startPoint = (int)(pixelPos + nGrid * nPixelGrid);
+                        startValue = -nGrid * unitGrid;
                     }
                 }
                 else
