@@ -74,9 +74,9 @@ namespace SDAPlotForm.Component
                     using (Graphics grfx = parent.CreateGraphics())
                     {
                         int spaceL, spaceR;
-                        spaceL = 4 + this.labelY.Size.Width + 8
-                            + maxLenScaleY + 6;
-                        spaceR = 8 + maxLenScaleY + 6;
+                        spaceL = 4 + this.labelY.Size.Width + LabelYToSacleYSpace
+                            + maxLenScaleY + ScaleYToChartSpace;
+                        spaceR = LabelYToSacleYSpace + maxLenScaleY + ScaleYToChartSpace;
 
                         bool bZero = minValue * maxValue < 0;
                         double rate = 1; //position rate
@@ -338,7 +338,7 @@ namespace SDAPlotForm.Component
                 double dataX = 0.0;
                 if (this.originOffsetX != 0) //有偏移量时，保存偏移前的X值
                 {
-                    dataX = (this.origin.X + this.originOffsetX) / (double)this.scaleX;
+                    dataX = (this.origin.X + this.originOffsetX) / this.scaleX;
                     dataX /= this.localScaleX;
                 }
 
@@ -436,34 +436,34 @@ namespace SDAPlotForm.Component
             private double OptimizeUnitGrid(double maxValue, int nGrid)
             {
                 //优化刻度,使刻度以1,2,5,10,20,50,100...进行变化,加上min刻度将不再这些数
-                double d, d2;
-                d = Math.Abs(maxValue / nGrid);
-                int c, tmp;
-                double tmp1 = Math.Log10(d);
-                if (tmp1 >= 0)
+                double unit, unitGrid;
+                unit = Math.Abs(maxValue / nGrid);
+                int exponent, digits;
+                double lg = Math.Log10(unit);
+                if (lg >= 0)
                 {
-                    c = (int)tmp1;
+                    exponent = (int)lg;
                 }
                 else
                 {
-                    c = (int)Math.Floor(tmp1);
+                    exponent = (int)Math.Floor(lg);
                 }
-                tmp = (int)(d / Math.Pow(10, c - 1));
-                if (d / Math.Pow(10, c - 1) != tmp) { tmp++; }
-                int b = tmp % 10;
-                if (b != 0)
+                digits = (int)(unit / Math.Pow(10, exponent - 1));
+                if (unit / Math.Pow(10, exponent - 1) != digits) { digits++; }
+                int lastDigit = digits % 10;
+                if (lastDigit != 0)
                 {
-                    if (b < 5)
+                    if (lastDigit < 5)
                     {
-                        tmp = tmp + 5 - b;
+                        digits = digits + 5 - lastDigit;
                     }
-                    else if (b > 5)
+                    else if (lastDigit > 5)
                     {
-                        tmp = tmp + 10 - b;
+                        digits = digits + 10 - lastDigit;
                     }
                 }
-                d2 = tmp * Math.Pow(10, c - 1);
-                return d2;
+                unitGrid = digits * Math.Pow(10, exponent - 1);
+                return unitGrid;
             }
             private int CalculateMaxLenScaleY(int nPixel, int nPixelGrid, double unitGrid,
                 int startPoint, double startValue, out string strMaxLenScale)
@@ -521,21 +521,21 @@ namespace SDAPlotForm.Component
                 int startPoint;
                 if (pixelPos < 0 || pixelPos >= width)
                 {
-                    int flag;
+                    int nGrid;
                     long tmpL = pixelPos;
                     if (tmpL < 0) { tmpL = -tmpL; }
-                    flag = (int)(tmpL / nPixelGrid);
+                    nGrid = (int)(tmpL / nPixelGrid);
 
                     if (pixelPos < 0)
                     {
-                        if (tmpL % nPixelGrid != 0) { flag++; }
-                        startPoint = (int)(pixelPos + flag * nPixelGrid);
-                        startValue = flag * unitGrid;
+                        if (tmpL % nPixelGrid != 0) { nGrid++; }
+                        startPoint = (int)(pixelPos + nGrid * nPixelGrid);
+                        startValue = nGrid * unitGrid;
                     }
                     else
                     {
-                        startPoint = (int)(pixelPos - flag * nPixelGrid);
-                        startValue = -flag * unitGrid;
+                        startPoint = (int)(pixelPos - nGrid * nPixelGrid);
+                        startValue = -nGrid * unitGrid;
                     }
                 }
                 else
@@ -555,20 +555,20 @@ namespace SDAPlotForm.Component
                 int startPoint;
                 if (pixelPos < 0 || pixelPos >= height)
                 {
-                    int flag;
+                    int nGrid;
                     long tmpL = pixelPos - (height - 1);
                     if (tmpL < 0) { tmpL = -tmpL; }
-                    flag = (int)(tmpL / nPixelGrid);
+                    nGrid = (int)(tmpL / nPixelGrid);
                     if (pixelPos >= height)
                     {
-                        if (tmpL % nPixelGrid != 0) { flag++; }
-                        startPoint = (int)(pixelPos - flag * nPixelGrid);
-                        startValue = flag * unitGrid;
+                        if (tmpL % nPixelGrid != 0) { nGrid++; }
+                        startPoint = (int)(pixelPos - nGrid * nPixelGrid);
+                        startValue = nGrid * unitGrid;
                     }
                     else
                     {
-                        startPoint = (int)(pixelPos + flag * nPixelGrid);
-                        startValue = -flag * unitGrid;
+                        startPoint = (int)(pixelPos + nGrid * nPixelGrid);
+                        startValue = -nGrid * unitGrid;
                     }
                 }
                 else
@@ -613,15 +613,15 @@ namespace SDAPlotForm.Component
                         p = p2;
                         while (posFlag >= 0)
                         {
-                            double i2 = Math.Ceiling(
+                            double p1 = Math.Ceiling(
                                 gri.MeasureString(
                                 parent.FormatScaleString(
                                 startValue - (startPoint - posFlag) / nPixelGrid * unitGrid * reverseFlag), font).Width) / 2;
-                            if (i2 + p + 2 > nPixelGrid)
+                            if (p1 + p + 2 > nPixelGrid)
                             {
                                 return false;
                             }
-                            p = i2;
+                            p = p1;
                             posFlag -= nPixelGrid;
                         }
                         return true;
@@ -681,19 +681,19 @@ namespace SDAPlotForm.Component
                 int nYOffset = this.size.Height / 2;
                 for (int i = 0; i < 3; i++)
                 {
-                    PlotPanel.BitBlt(hdc, nLeft + i * nXOffset, nTop, 8, 8,
+                    PlotPanel.BitBlt(hdc, nLeft + i * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen,
                         PlotPanel.HdcMemBmpSqure,
                         0, 0, PlotPanel.RopXOR);
                 }
                 nTop += nYOffset;
-                PlotPanel.BitBlt(hdc, nLeft, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                PlotPanel.BitBlt(hdc, nLeft, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                     0, 0, PlotPanel.RopXOR);
-                PlotPanel.BitBlt(hdc, nLeft + 2 * nXOffset, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                PlotPanel.BitBlt(hdc, nLeft + 2 * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                     0, 0, PlotPanel.RopXOR);
                 nTop += nYOffset;
                 for (int i = 0; i < 3; i++)
                 {
-                    PlotPanel.BitBlt(hdc, nLeft + i * nXOffset, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                    PlotPanel.BitBlt(hdc, nLeft + i * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                         0, 0, PlotPanel.RopXOR);
                 }
             }
@@ -726,7 +726,7 @@ namespace SDAPlotForm.Component
                         if (px >= rect.Left && px < rect.Right && py >= rect.Top && py < rect.Bottom)
                         {
                             PlotPanel.BitBlt(hdc,
-                                (int)Math.Round(px), (int)Math.Round(py), 8, 8,
+                                (int)Math.Round(px), (int)Math.Round(py), PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen,
                                 PlotPanel.HdcMemBmpSqure,
                                 0, 0, PlotPanel.RopXOR);
                         }
@@ -735,7 +735,7 @@ namespace SDAPlotForm.Component
             }
             private void PlotSelectedLegendSqure(IntPtr hdc)
             {
-                int nLeft, nTop, nXOffset, nYOffset, i, j;
+                int nLeft, nTop, nXOffset, nSquareLeft, i, j;
                 nLeft = this.legend.Location.X - 4;
                 nTop = this.legend.Location.Y - 4;
                 nXOffset = this.legend.Size.Width / 2;
@@ -743,8 +743,8 @@ namespace SDAPlotForm.Component
                 {
                     for (j = 0; j < 3; j++)
                     {
-                        nYOffset = nLeft + j * nXOffset;
-                        PlotPanel.BitBlt(hdc, nYOffset, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        nSquareLeft = nLeft + j * nXOffset;
+                        PlotPanel.BitBlt(hdc, nSquareLeft, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nTop += this.legend.Size.Height;
@@ -752,7 +752,7 @@ namespace SDAPlotForm.Component
             }
             private void PlotSelectedHorizontalLabelSqure(IntPtr hdc, HorizontalLabel label)
             {
-                int nLeft, nTop, nXOffset, nYOffset, i, j;
+                int nLeft, nTop, nXOffset, nSquareLeft, i, j;
                 nLeft = label.Location.X - 4;
                 nTop = label.Location.Y - 4;
                 nXOffset = label.Size.Width / 2;
@@ -760,8 +760,8 @@ namespace SDAPlotForm.Component
                 {
                     for (j = 0; j < 3; j++)
                     {
-                        nYOffset = nLeft + j * nXOffset;
-                        PlotPanel.BitBlt(hdc, nYOffset, nTop, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        nSquareLeft = nLeft + j * nXOffset;
+                        PlotPanel.BitBlt(hdc, nSquareLeft, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nTop += label.Size.Height;
@@ -769,7 +769,7 @@ namespace SDAPlotForm.Component
             }
             private void PlotSelectedVerticalLabelSqure(IntPtr hdc, VerticalLabel label)
             {
-                int nLeft, nTop, nXOffset, nYOffset, i, j;
+                int nLeft, nTop, nSquareTop, nYOffset, i, j;
                 nLeft = label.Location.X - 4;
                 nTop = label.Location.Y - 4;
                 nYOffset = label.Size.Height / 2;
@@ -777,8 +777,8 @@ namespace SDAPlotForm.Component
                 {
                     for (j = 0; j < 3; j++)
                     {
-                        nXOffset = nTop + j * nYOffset;
-                        PlotPanel.BitBlt(hdc, nLeft, nXOffset, 8, 8, PlotPanel.HdcMemBmpSqure,
+                        nSquareTop = nTop + j * nYOffset;
+                        PlotPanel.BitBlt(hdc, nLeft, nSquareTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen, PlotPanel.HdcMemBmpSqure,
                             0, 0, PlotPanel.RopXOR);
                     }
                     nLeft += label.Size.Width;
@@ -825,18 +825,18 @@ namespace SDAPlotForm.Component
                 int rgnIndex = 0;
                 for (i = 0; i < 3; i++)
                 {
-                    rgnArray[rgnIndex] = new Rectangle(nLeft + i * nXOffset, nTop, 8, 8);
+                    rgnArray[rgnIndex] = new Rectangle(nLeft + i * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen);
                     rgnIndex++;
                 }
                 nTop += nYOffset;
-                rgnArray[rgnIndex] = new Rectangle(nLeft, nTop, 8, 8);
+                rgnArray[rgnIndex] = new Rectangle(nLeft, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen);
                 rgnIndex++;
-                rgnArray[rgnIndex] = new Rectangle(nLeft + 2 * nXOffset, nTop, 8, 8);
+                rgnArray[rgnIndex] = new Rectangle(nLeft + 2 * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen);
                 rgnIndex++;
                 nTop += nYOffset;
                 for (i = 0; i < 3; i++)
                 {
-                    rgnArray[rgnIndex] = new Rectangle(nLeft + i * nXOffset, nTop, 8, 8);
+                    rgnArray[rgnIndex] = new Rectangle(nLeft + i * nXOffset, nTop, PlotPanel.SelectedSqureLen, PlotPanel.SelectedSqureLen);
                     rgnIndex++;
                 }
                 for (i = 0; i < rgnArray.Length; i++)
@@ -913,18 +913,18 @@ namespace SDAPlotForm.Component
                 double endReal = ClientCoordinatesConvertToRealCoordinates(new Point(size.Width - 1, 0)).X;
 
                 localExponentX = 0;
-                double tempDouble = 1;
-                var tempDouble1 = Math.Pow(10, -exponentX);
-                var tempDouble2 = Math.Abs(startReal);
-                var tempDouble3 = Math.Abs(endReal);
+                double pow = 1;
+                var invert = Math.Pow(10, -exponentX);
+                var abs1 = Math.Abs(startReal);
+                var abs2 = Math.Abs(endReal);
                 double getMax;
-                if (tempDouble2 >= tempDouble3)
+                if (abs1 >= abs2)
                 {
-                    getMax = tempDouble2;
+                    getMax = abs1;
                 }
                 else
                 {
-                    getMax = tempDouble3;
+                    getMax = abs2;
                 }
                 double reslogReal;
                 if (getMax == 0) { reslogReal = 0; }
@@ -940,9 +940,9 @@ namespace SDAPlotForm.Component
 
                 if (localExponentX != 0)
                 {
-                    tempDouble = Math.Pow(10, -localExponentX);
-                    startReal = startReal * tempDouble;
-                    endReal = endReal * tempDouble;
+                    pow = Math.Pow(10, -localExponentX);
+                    startReal = startReal * pow;
+                    endReal = endReal * pow;
                 }
                 double dataInterval = (endReal - startReal);
                 if (dataInterval == 0) { return false; }
@@ -952,7 +952,7 @@ namespace SDAPlotForm.Component
 
                 double unitInterval = CalculateUnitGrid_MatlabLocalAlgorithm(dataInterval);
                 if (unitInterval == 0) { return false; }
-                int flag = 0;
+                int seq = 0;
                 int nInterval;
                 double startValue = 0;
                 nInterval = (int)(dataInterval / unitInterval);
@@ -961,20 +961,20 @@ namespace SDAPlotForm.Component
                     if (nInterval <= 10)
                     {
                         // 最小坐标格像素倒推法
-                        int flag4 = (int)Math.Round((unitInterval / tempDouble) * tempDouble1 * (this.scaleX * this.localScaleX));
-                        if (flag4 >= 1)
+                        int nPixelGrid = (int)Math.Round((unitInterval / pow) * invert * (this.scaleX * this.localScaleX));
+                        if (nPixelGrid >= 1)
                         {
-                            int startPoint = SearchStartPointX(this.size.Width, flag4, unitInterval, out startValue);
-                            if (IsOverlapScaleX(this.size.Width, startPoint, startValue, flag4, unitInterval))
+                            int startPoint = SearchStartPointX(this.size.Width, nPixelGrid, unitInterval, out startValue);
+                            if (IsOverlapScaleX(this.size.Width, startPoint, startValue, nPixelGrid, unitInterval))
                             {
                                 this.localUnitGridX = unitInterval;
-                                this.nLocalPixelGridX = flag4;
+                                this.nLocalPixelGridX = nPixelGrid;
                                 break;
                             }
                         }
                     }
                     // Local参数应该也设置为和全局坐标一致的刻度格倍数范围
-                    if (flag == 0 || flag == 2)
+                    if (seq == 0 || seq == 2)
                     {
                         unitInterval = unitInterval * 2;
                     }
@@ -987,10 +987,10 @@ namespace SDAPlotForm.Component
                     {
                         return false;
                     }
-                    flag++;
-                    if (flag == 3)
+                    seq++;
+                    if (seq == 3)
                     {
-                        flag = 0;
+                        seq = 0;
                     }
                 }
                 return true;
