@@ -596,8 +596,8 @@ namespace GalvoNor
       int len = 1;//send char len
 
       //LRC비교를 위한 request로부터 읽은 checksum backup
-      byte lrcL = readPacket[readPacket.Length - 4];
-      byte lrcH = readPacket[readPacket.Length - 3];
+      byte lrcH = readPacket[readPacket.Length - 4];
+      byte lrcL = readPacket[readPacket.Length - 3];
 
       //generate new lrc from the read packet from driver
       if (!LRC(readPacket, readPacket.Length - 4))
@@ -618,8 +618,8 @@ namespace GalvoNor
           (readPacket[3] != writePacket[3])            ||
           (readPacket[4] != writePacket[4])            ||
           (dataLenInReadPacket != dataLen)             ||
-          (readPacket[readPacket.Length - 4] != lrcL)  ||
-          (readPacket[readPacket.Length - 3] != lrcH)  ||
+          (readPacket[readPacket.Length - 4] != lrcH)  ||
+          (readPacket[readPacket.Length - 3] != lrcL)  ||
           (readPacket[readPacket.Length - 2] != CR)    ||
           (readPacket[readPacket.Length - 1] != LF))
       {

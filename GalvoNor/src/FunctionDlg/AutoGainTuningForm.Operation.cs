@@ -347,14 +347,14 @@ namespace GalvoNor.FunctionDlg
     {
       base.LanguageChanged(filePath);
       StringBuilder strBuilder = new StringBuilder(256);
-      bool s = (this.btnServoOn.Text == this.strServoOn);
+      bool bShowServoOn = (this.btnServoOn.Text == this.strServoOn);
       GlobalVariable.GetPrivateProfileString("AutoGainTuningForm", "ServoOn", "", strBuilder, strBuilder.Capacity, GlobalVariable.LanguageFilePath);
       this.strServoOn = strBuilder.ToString();
       strBuilder.Remove(0, strBuilder.Length);
       GlobalVariable.GetPrivateProfileString("AutoGainTuningForm", "ServoOff", "", strBuilder, strBuilder.Capacity, GlobalVariable.LanguageFilePath);
       this.strServoOff = strBuilder.ToString();
       strBuilder.Remove(0, strBuilder.Length);
-      if (s)
+      if (bShowServoOn)
       {
         this.btnServoOn.Text = this.strServoOn;
       }

@@ -231,7 +231,7 @@ namespace GalvoNor.FunctionDlg
                                 int tempMaxNum = 0;
                                 bool coverErrDetect = false;
 
-                                int tempNum = 0, tempPGI = 0;
+                                int groupIndex = 0, numberIndex = 0;
                                 while ((lineString = srTXT.ReadLine()) != null)
                                 {
 
@@ -266,20 +266,20 @@ namespace GalvoNor.FunctionDlg
                                                     //--- 群組識別 ---
                                                     string fetchedGroup = tempStrArray[count].Substring(0, splitIndex);
 
-                                                    tempNum = -1;
+                                                    groupIndex = -1;
                                                     for (int gp = 0; gp < 4; ++gp)
                                                     {
 
                                                         if (fetchedGroup == ParameterGroupSymbols[gp])
                                                         {
-                                                            tempNum = gp;
+                                                            groupIndex = gp;
                                                             tempMaxNum = ParameterNumbers[gp];
                                                             break;
                                                         }
 
                                                     }
 
-                                                    if (tempNum == -1)
+                                                    if (groupIndex == -1)
                                                     {
                                                         continue;
                                                     }
@@ -288,24 +288,24 @@ namespace GalvoNor.FunctionDlg
                                                     //--- 編號識別 ---
                                                     string fetchedNumber = tempStrArray[count].Substring(splitIndex + 1, tempStrArray[count].Length - splitIndex - 1);
 
-                                                    if (Int32.TryParse(fetchedNumber, out tempPGI) == false)
+                                                    if (Int32.TryParse(fetchedNumber, out numberIndex) == false)
                                                     {
                                                         continue;
                                                     }
 
-                                                    tempPGI -= 1;
+                                                    numberIndex -= 1;
 
-                                                    if (tempPGI < 0 || tempPGI >= tempMaxNum || Ranges[tempNum][tempPGI] == "")
+                                                    if (numberIndex < 0 || numberIndex >= tempMaxNum || Ranges[groupIndex][numberIndex] == "")
                                                     {
                                                         break;
                                                     }
 
-                                                    if (parameterOpenCounts[tempNum][tempPGI] == true)
+                                                    if (parameterOpenCounts[groupIndex][numberIndex] == true)
                                                     {
 
                                                         //--- 重覆被讀取 ---
                                                         listOpenMsgCode.Add(5);
-                                                        tbOpenFileMessage.AppendText(ParameterGroupSymbols[tempNum] + "-" + (tempPGI + 1).ToString("D2") + ": " + strParameterRepeat + Environment.NewLine);
+                                                        tbOpenFileMessage.AppendText(ParameterGroupSymbols[groupIndex] + "-" + (numberIndex + 1).ToString("D2") + ": " + strParameterRepeat + Environment.NewLine);
                                                         break;
 
                                                     }
@@ -319,12 +319,12 @@ namespace GalvoNor.FunctionDlg
                                             else if (strFetched == 2)
                                             {
 
-                                                if (SettingValueFromOpenParameterFile(tempNum, tempPGI, Ranges[tempNum][tempPGI], tempStrArray[count]) == false)
+                                                if (SettingValueFromOpenParameterFile(groupIndex, numberIndex, Ranges[groupIndex][numberIndex], tempStrArray[count]) == false)
                                                 {
                                                     coverErrDetect = true;
                                                 }
 
-                                                parameterOpenCounts[tempNum][tempPGI] = true;
+                                                parameterOpenCounts[groupIndex][numberIndex] = true;
                                                 break;
 
                                             }

@@ -11,7 +11,7 @@ namespace GalvoNor.FunctionDlg
 	internal partial class ParameterListForm : FunctionForm
 	{
 		/* ----- begin for PC/DSP communication ----- */
-		private delegate bool ParameterCommunicationDelegate(CommunicationType type, out int errIndex); // 取得數值設定的代理人定義
+		private delegate bool ParameterCommunicationDelegate(CommunicationType type, out int _pa42); // 取得數值設定的代理人定義
 		private enum CommunicationType {None, ReadAllParameter, WriteChangedParameter, WriteAllParameter, RefreshInitialValue, CompareParameter}
 		/* ----- end for PC/DSP communication ----- */
 		/* ----- begin for enum using ----- */

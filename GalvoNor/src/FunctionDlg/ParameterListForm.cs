@@ -97,16 +97,16 @@ namespace GalvoNor.FunctionDlg
                     }
                     else
                     {
-                        int i3 = basicParameterGroupNumber + 1;
+                        int hideParameter2Index = basicParameterGroupNumber + 1;
                         // 如果隱藏群組參數被選取，就切換成基本參數。
-                        if (cbGroup.SelectedIndex >= i3)
+                        if (cbGroup.SelectedIndex >= hideParameter2Index)
                         {
                             cbGroup.SelectedIndex = 0;
                             cbGroup_SelectionChangeCommitted(cbGroup, EventArgs.Empty);
                         }
 
                         // 把隱藏群組參數都拿掉。
-                        for (int i = cbGroup.Items.Count - 1; i >= i3; i--)
+                        for (int i = cbGroup.Items.Count - 1; i >= hideParameter2Index; i--)
                         {
                             cbGroup.Items.RemoveAt(i);
                         }
