@@ -66,7 +66,7 @@ namespace GalvoNor.FunctionDlg {
                                 signString.Append(" ").Append(Assembly.GetExecutingAssembly().GetName().Version.ToString(3));
                                 w.Write(signString.ToString());
                                 w.Write("");
-                                for (int group = 0; group < (int)ParameterGroup.GroupNumber; ++group) {
+                                for (int group = 0; group < ParameterGroup.GroupNumber; ++group) {
                                     for (int number = 0; number < ParameterNumbers[group]; ++number) {
                                         w.Write(settingValues[group][number]);
                                     }
@@ -119,7 +119,7 @@ namespace GalvoNor.FunctionDlg {
                                 sw.WriteLine();
 
                                 // 建立參數表
-                                for (int group = 0; group < (int)ParameterGroup.GroupNumber; ++group) {
+                                for (int group = 0; group < ParameterGroup.GroupNumber; ++group) {
                                     sw.WriteLine(strSpace + "  [" + columnTitle[0] + "]  [" + columnTitle[1] + "]  [" + columnTitle[2] + "]  [" + columnTitle[3] + "]  [" + columnTitle[4] + "]  [    " + columnTitle[5] + "    ]  [" + columnTitle[6] + "]");
                                     for (int number = 0; number < ParameterNumbers[group]; ++number) {
                                         Parameter p = new Parameter(group, number);
@@ -228,7 +228,7 @@ namespace GalvoNor.FunctionDlg {
                                 }
 
                                 // 建立參數表
-                                for (int group = 0; group < (int)ParameterGroup.GroupNumber; ++group) {
+                                for (int group = 0; group < ParameterGroup.GroupNumber; ++group) {
                                     oParameter = new object[1] { ParameterGroupSymbols[group] + "-XX" };
                                     oWorksheet[group].GetType().InvokeMember("Name", BindingFlags.SetProperty, null, oWorksheet[group], oParameter); // 設sheet的名稱
                                     oRange = oWorksheet[group].GetType().InvokeMember("Cells", BindingFlags.GetProperty, null, oWorksheet[group], null); // 取得sheet上的Cells
@@ -614,7 +614,7 @@ namespace GalvoNor.FunctionDlg {
 
                                 int sheetRow = 1;
                                 int index = 0;
-                                for (int group = 0; group < (int)ParameterGroup.GroupNumber; ++group) {
+                                for (int group = 0; group < ParameterGroup.GroupNumber; ++group) {
                                     ++index;
                                     for (int col = 1; col <= colRowCount; col++) {
                                         oCells = oTable.GetType().InvokeMember("Cell", BindingFlags.InvokeMethod, null, oTable, new object[] { sheetRow, col });
