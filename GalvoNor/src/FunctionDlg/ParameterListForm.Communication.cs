@@ -179,8 +179,7 @@ namespace GalvoNor.FunctionDlg
                                 if (compareFailedCount != 0)
                                 {
                                     GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFinished", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
-                                    char[] szBlank = new char[strB.Length + 1];
-                                    string szOut = new string(' ', szBlank.Length);
+                                    string szOut = new string(' ', strB.Length + 1);
                                     strB.Remove(0, strB.Length);
                                     GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFailedNumber", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
                                     tbCompareMessage.AppendText(szOut + strB.ToString() + " " + compareFailedCount + Environment.NewLine);

@@ -103,8 +103,7 @@ namespace GalvoNor.FunctionDlg
 
                                             if (tempSettingValues[group][number].Length == 4)
                                             {
-                                                int temp = Int32.Parse(tempSettingValues[group][number], NumberStyles.HexNumber);
-                                                tempSettingValues[group][number] = temp.ToString();
+                                                tempSettingValues[group][number] = Int32.Parse(tempSettingValues[group][number], NumberStyles.HexNumber).ToString();
                                             }
                                         }
 
