@@ -324,7 +324,7 @@ namespace GalvoNor.FunctionDlg
             // 檢查擷取項目
             if (cbRetrieveItem1.SelectedIndex == 0 && cbRetrieveItem2.SelectedIndex == 0)
             {
-                MessageBox.Show(this, GlobalVariable.MessageString[73],
+                MessageBox.Show(this, GlobalVariable.MessageString[(int)GlobalVariable.MessageStringName.NoChSelected],
                     GlobalVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
@@ -747,7 +747,7 @@ namespace GalvoNor.FunctionDlg
                     asyncResult = null;
                     btnStop_Click(btnStop, EventArgs.Empty);
                     Initial();
-                    MessageBox.Show(this, GlobalVariable.MessageString[75] + " ==> " + errMsg,
+                    MessageBox.Show(this, GlobalVariable.MessageString[(int)GlobalVariable.MessageStringName.DownloadFail] + " ==> " + errMsg,
                         GlobalVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     GlobalVariable.MainForm.ContinuingCommunicationFlag = false;
                 }
@@ -807,7 +807,7 @@ namespace GalvoNor.FunctionDlg
                     data[2] = (byte)temp[0];
                     data[3] = 0x30;
                     process = 2;
-                    return Communication.PCtoDSP(5, 64, data, 0, 4, out errMsg);
+                    return Communication.PCtoDSP(Communication.Address.PCtoTmpDSP2, 64, data, 0, 4, out errMsg);
                 case 2:
                     data = new byte[4];
                     temp = triggerValue.ToString("X4");
@@ -817,14 +817,14 @@ namespace GalvoNor.FunctionDlg
                         data[i] = (byte)temp[i];
                     }
                     process = 3;
-                    return Communication.PCtoDSP(5, 65, data, 0, 4, out errMsg);
+                    return Communication.PCtoDSP(Communication.Address.PCtoTmpDSP2, 65, data, 0, 4, out errMsg);
                 case 3:
                     data = new byte[] { 0x35, 0x37, 0x35, 0x37 };   // 開始
                     process = 4;
-                    return Communication.PCtoDSP(5, 0x42, data, 0, 4, out errMsg);
+                    return Communication.PCtoDSP(Communication.Address.PCtoTmpDSP2, 0x42, data, 0, 4, out errMsg);
                 case 4:
                     receiveData = new byte[4];
-                    if (Communication.DSPtoPC(4, 48, receiveData, 0, 4, out errMsg) == false)
+                    if (Communication.DSPtoPC(Communication.Address.TmpDSPtoPC2, 48, receiveData, 0, 4, out errMsg) == false)
                     {
                         // 傳送失敗
                         return false;
@@ -863,7 +863,7 @@ namespace GalvoNor.FunctionDlg
                         int more = N - readDataNum;
                         int readStep = more > 28 ? 28 : more;
                         receiveData = new byte[readStep * 4];
-                        if (Communication.DSPtoPC(4, 0x41 + readDataNum / 28, receiveData, 0, receiveData.Length, out errMsg) == false)
+                        if (Communication.DSPtoPC(Communication.Address.TmpDSPtoPC2, 0x41 + readDataNum / 28, receiveData, 0, receiveData.Length, out errMsg) == false)
                         {
                             // 傳送失敗
                             return false;
@@ -905,7 +905,7 @@ namespace GalvoNor.FunctionDlg
                         int more = N - readDataNum;
                         int readStep = more > 28 ? 28 : more;
                         receiveData = new byte[readStep * 4];
-                        if (Communication.DSPtoPC(4, 0xA1 + readDataNum / 28, receiveData, 0, receiveData.Length, out errMsg) == false)
+                        if (Communication.DSPtoPC(Communication.Address.TmpDSPtoPC2, 0xA1 + readDataNum / 28, receiveData, 0, receiveData.Length, out errMsg) == false)
                         {
                             // 傳送失敗
                             return false;

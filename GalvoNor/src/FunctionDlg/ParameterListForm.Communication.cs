@@ -116,7 +116,7 @@ namespace GalvoNor.FunctionDlg
                                 for (int i = 0; i < basicParameterGroupCount; i++)
                                 {
                                     bool bCompareGroup;
-                                    if (i < 4)
+                                    if (i < NormalParameterGroupNumber)
                                     {
                                         bCompareGroup = true;
                                     }
@@ -257,7 +257,7 @@ namespace GalvoNor.FunctionDlg
                     int reReadCount = 0;
 
                     int index = 0;
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < NormalParameterGroupNumber; i++)
                     {
                         for (int j = 0; j < ParameterNumbers[i]; j++)
                         {
@@ -413,7 +413,7 @@ namespace GalvoNor.FunctionDlg
                         int szSubAttachParameterChangedCount = 0;
                         string szSubAttachParameterChanged = "";
                         int index = 0;
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < NormalParameterGroupNumber; i++)
                         {
                             for (int j = 0; j < ParameterNumbers[i]; j++)
                             {
@@ -575,7 +575,7 @@ namespace GalvoNor.FunctionDlg
                     {
                         byte[] data = new byte[4];
                         int index = 0;
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < NormalParameterGroupNumber; i++)
                         {
                             for (int j = 0; j < ParameterNumbers[i]; j++)
                             {
@@ -692,7 +692,7 @@ namespace GalvoNor.FunctionDlg
                     if (Communication.PCtoDSP(6, 33, tmpArr, 0,
                         4, out errMsg) == true)
                     {
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < NormalParameterGroupNumber; i++)
                         {
                             for (int j = 0; j < ParameterNumbers[i]; j++)
                             {
@@ -894,7 +894,7 @@ namespace GalvoNor.FunctionDlg
         private Parameter[] GetParameterArray()
         {
             Parameter[] parameterArray = null;
-            if (curParGroupIndex < 4)
+            if (curParGroupIndex < NormalParameterGroupNumber)
             {
                 parameterArray = new Parameter[ParameterNumbers[curParGroupIndex]];
                 for (int i = 0; i < parameterArray.Length; i++)

@@ -76,7 +76,7 @@ namespace GalvoNor.FunctionDlg {
                             sb , sb.Capacity , GlobalVariable.LanguageFilePath);
                         tbCompareMessage.AppendText(sb.ToString() + " " + iDiffNum + Environment.NewLine);
                         sb.Remove(0 , sb.Length);
-                        listCompareMsgCode.Add(3);
+                        listCompareMsgCode.Add((int)CompareMessageCode.CompareFinished);
                     } else {
                         GlobalVariable.GetPrivateProfileString("ParameterListForm" , "CompareCurrentValue" , "" ,
                             sb , sb.Capacity , GlobalVariable.LanguageFilePath);
@@ -316,7 +316,7 @@ namespace GalvoNor.FunctionDlg {
                 Parameter newPar = new Parameter(-1 , -1);
                 int i = info.Item.Text.IndexOf('-');
                 string symbol = info.Item.Text.Substring(0 , i);
-                for (int j = 0; j < 8; j++) {
+                for (int j = 0; j < TotalParameterGroupNumber; j++) {
                     if (symbol == ParameterGroupSymbols[j]) {
                         newPar.Group = j;
                         break;

@@ -91,7 +91,7 @@ namespace GalvoNor.FunctionDlg
 
                                 string serial = brPAR.ReadString();
 
-                                for (int group = 0; group < 4; ++group)
+                                for (int group = 0; group < NormalParameterGroupNumber; ++group)
                                 {
                                     for (int number = 0; number < ParameterNumbers[group]; ++number)
                                     {
@@ -220,8 +220,8 @@ namespace GalvoNor.FunctionDlg
                                 }
 
                                 //--- 加總已讀 Parameter 數量 ---
-                                bool[][] parameterOpenCounts = new bool[4][];
-                                for (int group = 0; group < 4; ++group)
+                                bool[][] parameterOpenCounts = new bool[NormalParameterGroupNumber][];
+                                for (int group = 0; group < NormalParameterGroupNumber; ++group)
                                 {
                                     parameterOpenCounts[group] = new bool[ParameterNumbers[group]];
                                 }
@@ -266,7 +266,7 @@ namespace GalvoNor.FunctionDlg
                                                     string fetchedGroup = tempStrArray[count].Substring(0, splitIndex);
 
                                                     groupIndex = -1;
-                                                    for (int gp = 0; gp < 4; ++gp)
+                                                    for (int gp = 0; gp < NormalParameterGroupNumber; ++gp)
                                                     {
 
                                                         if (fetchedGroup == ParameterGroupSymbols[gp])
@@ -335,7 +335,7 @@ namespace GalvoNor.FunctionDlg
                                 }
 
                                 //--- 完備測試 ---
-                                for (int gp = 0; gp < 4; ++gp)
+                                for (int gp = 0; gp < NormalParameterGroupNumber; ++gp)
                                 {
                                     for (int pNum = 0; pNum < ParameterNumbers[gp]; ++pNum)
                                     {
@@ -503,7 +503,7 @@ namespace GalvoNor.FunctionDlg
 
 
                                 bool coverErrDetect = false;
-                                for (int group = 0; group < 4; ++group)
+                                for (int group = 0; group < NormalParameterGroupNumber; ++group)
                                 {
 
                                     paramsExcel = new object[] { group + 1 };
@@ -882,7 +882,7 @@ namespace GalvoNor.FunctionDlg
 
                                 paramsWord = new object[2];
                                 int xOffset2 = 1;
-                                for (int count = 0; count < 4; ++count)
+                                for (int count = 0; count < NormalParameterGroupNumber; ++count)
                                 {
 
                                     for (int count2 = 0; count2 < ParameterNumbers[count]; ++count2)

@@ -65,7 +65,7 @@ namespace GalvoNor.FunctionDlg
             strB.Remove(0, strB.Length);
 
 
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < TotalParameterGroupNumber; i++)
                 for (int j = 0; j < ParameterNumbers[i]; j++)
                 {
                     GlobalVariable.GetPrivateProfileString("ParameterDescription", ParameterGroupSymbols[i] + j, "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
@@ -298,7 +298,7 @@ namespace GalvoNor.FunctionDlg
                             tbCompareMessage.AppendText(strB.ToString() + Environment.NewLine);
                             strB.Remove(0, strB.Length);
                             break;
-                        case 3:
+                        case (int)CompareMessageCode.CompareFinished:
                             GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFinished", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
                             tbCompareMessage.AppendText(strB.ToString() + " ");
                             strB.Remove(0, strB.Length);
@@ -320,13 +320,13 @@ namespace GalvoNor.FunctionDlg
                             tbCompareMessage.AppendText(strB.ToString() + Environment.NewLine);
                             strB.Remove(0, strB.Length);
                             break;
-                        case 5:
+                        case (int)CompareMessageCode.CompareFailedSingleNotRead:
                             String temp1 = txtBoxLines[i];
                             GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFailedNotRead", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
                             tbCompareMessage.AppendText(temp1.Substring(0, temp1.IndexOf(':') + 1) + strB.ToString() + Environment.NewLine);
                             strB.Remove(0, strB.Length);
                             break;
-                        case 6:
+                        case (int)CompareMessageCode.CompareFailedNumber:
                             GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFinished", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
                             String empty = new string(' ', strB.Length + 1);
                             strB.Remove(0, strB.Length);
@@ -343,7 +343,7 @@ namespace GalvoNor.FunctionDlg
                             else
                                 tbCompareMessage.AppendText(Environment.NewLine);
                             break;
-                        case 7:
+                        case (int)CompareMessageCode.CompareCommunicateFailed:
                             GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareCommunicationFailed", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
                             tbCompareMessage.AppendText(strB.ToString() + Environment.NewLine);
                             strB.Remove(0, strB.Length);
@@ -421,7 +421,7 @@ namespace GalvoNor.FunctionDlg
             }
 
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < NormalParameterGroupNumber; i++)
                 for (int j = 0; j < ParameterNumbers[i]; j++)
                     tempSettingValues[i][j] = InitialValues[i][j];
             //初始化隐藏区1数据

@@ -62,34 +62,34 @@ namespace GalvoNor.FunctionDlg
         //宣告欄位的字串陣列
 
         #region //宣告Symbols陣列
-        private String[][] Symbols = new String[8][];
+        private String[][] Symbols = new String[TotalParameterGroupNumber][];
         #endregion
 
         #region //宣告Descriptions陣列
-        private String[][] Descriptions = new String[8][];
+        private String[][] Descriptions = new String[TotalParameterGroupNumber][];
         #endregion
 
         #region //宣告InitialValues陣列
-        private String[][] InitialValues = new String[8][];
+        private String[][] InitialValues = new String[TotalParameterGroupNumber][];
         #endregion
 
         #region //宣告Units陣列
-        private String[][] Units = new String[8][];
+        private String[][] Units = new String[TotalParameterGroupNumber][];
         #endregion
 
         #region //宣告Ranges陣列
-        private String[][] Ranges = new String[8][];
+        private String[][] Ranges = new String[TotalParameterGroupNumber][];
         #endregion
 
-        private BitArray[] parameterAttributeFlags = new BitArray[8];
-        private String[][] settingValues = new String[8][];
-        private String[][] tempSettingValues = new String[8][];
+        private BitArray[] parameterAttributeFlags = new BitArray[TotalParameterGroupNumber];
+        private String[][] settingValues = new String[TotalParameterGroupNumber][];
+        private String[][] tempSettingValues = new String[TotalParameterGroupNumber][];
 
         private String parameterFileName = "";
         private String titleName = "";
 
         //宣告參數變更旗標
-        private BitArray[] parameterChangedFlags = new BitArray[8];
+        private BitArray[] parameterChangedFlags = new BitArray[TotalParameterGroupNumber];
 
         //開啟參數檔時的訊息代碼
         private List<int> listOpenMsgCode = new List<int>();
@@ -118,12 +118,12 @@ namespace GalvoNor.FunctionDlg
             //設定所有普通參數總數
             normalParameterSum = 0;
 
-            for (int ParaGroupIndex = 0; ParaGroupIndex < 4; ParaGroupIndex++)
+            for (int ParaGroupIndex = 0; ParaGroupIndex < NormalParameterGroupNumber; ParaGroupIndex++)
             {
                 normalParameterSum = normalParameterSum + ParameterNumbers[ParaGroupIndex];
             }
 
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < TotalParameterGroupNumber; i++)
             {
                 //指定參數變更旗標陣列的大小
                 this.parameterChangedFlags[i] = new BitArray(ParameterNumbers[i]);
