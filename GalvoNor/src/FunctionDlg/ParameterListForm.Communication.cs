@@ -85,13 +85,13 @@ namespace GalvoNor.FunctionDlg
                                 break;
                             case CommunicationType.CompareParameter:
                                 #region Compare Parameter
-                                int basicParameterGroupCount = 4;
+                                int basicParameterGroupCount = NormalParameterGroupNumber;
                                 if (bShowHideParameter1)
                                 {
-                                    basicParameterGroupCount += 1;
+                                    basicParameterGroupCount += HideParameterGroupNumber_1;
                                     if (bShowHideParameter2)
                                     {
-                                        basicParameterGroupCount += 3;
+                                        basicParameterGroupCount += HideParameterGroupNumber_2;
                                     }
                                 }
                                 int oldpa42 = pa42;
@@ -719,13 +719,13 @@ namespace GalvoNor.FunctionDlg
 
         private void UpdateParameterContent(bool bOpenFile)
         {
-            int basicParameterGroupCount = 4;
+            int basicParameterGroupCount = NormalParameterGroupNumber;
             if (bShowHideParameter1)
             {
-                basicParameterGroupCount += 1;
+                basicParameterGroupCount += HideParameterGroupNumber_1;
                 if (bShowHideParameter2)
                 {
-                    basicParameterGroupCount += 3;
+                    basicParameterGroupCount += HideParameterGroupNumber_2;
                 }
             }
 

@@ -38,11 +38,11 @@ namespace GalvoNor.FunctionDlg {
 
                         int iDiffNum = 0;
                         string szParString , szIndexString;
-                        int iGroupCount = 4;
+                        int iGroupCount = NormalParameterGroupNumber;
                         if (bShowHideParameter1) {
                             iGroupCount++;
                             if (bShowHideParameter2)
-                                iGroupCount += 3;
+                                iGroupCount += HideParameterGroupNumber_2;
                         }
                         for (int iGroup = 0; iGroup < iGroupCount; iGroup++) {
                             for (int iNum = 0; iNum < ParameterNumbers[iGroup]; iNum++) {
@@ -105,11 +105,11 @@ namespace GalvoNor.FunctionDlg {
             if (printDialog1.ShowDialog() == DialogResult.OK) {
                 bPreviewPrint = false;
                 printParameters.Clear();
-                int nGroups = 4;
+                int nGroups = NormalParameterGroupNumber;
                 if (bShowHideParameter1) {
                     nGroups++;
                     if (bShowHideParameter2)
-                        nGroups += 3;
+                        nGroups += HideParameterGroupNumber_2;
                 }
                 for (int i = 0; i < nGroups; i++) {
                     for (int j = 0; j < ParameterNumbers[i]; j++) {
@@ -132,11 +132,11 @@ namespace GalvoNor.FunctionDlg {
             if (printDialog1.ShowDialog() == DialogResult.OK) {
                 bPreviewPrint = false;
                 printParameters.Clear();
-                int nGroups = 4;
+                int nGroups = NormalParameterGroupNumber;
                 if (bShowHideParameter1) {
                     nGroups++;
                     if (bShowHideParameter2)
-                        nGroups += 3;
+                        nGroups += HideParameterGroupNumber_2;
                 }
                 for (int i = 0; i < nGroups; i++) {
                     for (int j = 0; j < ParameterNumbers[i]; j++) {
@@ -160,11 +160,11 @@ namespace GalvoNor.FunctionDlg {
             try {
                 bPreviewPrint = true;
                 printParameters.Clear();
-                int nGroups = 4;
+                int nGroups = NormalParameterGroupNumber;
                 if (bShowHideParameter1) {
                     nGroups++;
                     if (bShowHideParameter2)
-                        nGroups += 3;
+                        nGroups += HideParameterGroupNumber_2;
                 }
                 for (int i = 0; i < nGroups; i++) {
                     for (int j = 0; j < ParameterNumbers[i]; j++) {
@@ -185,11 +185,11 @@ namespace GalvoNor.FunctionDlg {
             try {
                 bPreviewPrint = true;
                 printParameters.Clear();
-                int nGroups = 4;
+                int nGroups = NormalParameterGroupNumber;
                 if (bShowHideParameter1) {
                     nGroups++;
                     if (bShowHideParameter2)
-                        nGroups += 3;
+                        nGroups += HideParameterGroupNumber_2;
                 }
                 for (int i = 0; i < nGroups; i++) {
                     for (int j = 0; j < ParameterNumbers[i]; j++) {

@@ -2030,7 +2030,7 @@ namespace GalvoNor.FunctionDlg
             #endregion
 
             //讀取時，把參數初始化成「未初始化」的狀態
-            for (int ParaGroupAllIndex = 0; ParaGroupAllIndex < 8; ParaGroupAllIndex++)
+            for (int ParaGroupAllIndex = 0; ParaGroupAllIndex < TotalParameterGroupNumber; ParaGroupAllIndex++)
             {
                 settingValues[ParaGroupAllIndex] = new String[ParameterNumbers[ParaGroupAllIndex]];
                 tempSettingValues[ParaGroupAllIndex] = new String[ParameterNumbers[ParaGroupAllIndex]];
