@@ -85,13 +85,13 @@ namespace GalvoNor.FunctionDlg
                                 break;
                             case CommunicationType.CompareParameter:
                                 #region Compare Parameter
-                                int basicParameterGroupCount = 4;
+                                int basicParameterGroupCount = NormalParameterGroupNumber;
                                 if (bShowHideParameter1)
                                 {
-                                    basicParameterGroupCount += 1;
+                                    basicParameterGroupCount += HideParameterGroupNumber_1;
                                     if (bShowHideParameter2)
                                     {
-                                        basicParameterGroupCount += 3;
+                                        basicParameterGroupCount += HideParameterGroupNumber_2;
                                     }
                                 }
                                 int oldpa42 = pa42;
@@ -116,7 +116,7 @@ namespace GalvoNor.FunctionDlg
                                 for (int i = 0; i < basicParameterGroupCount; i++)
                                 {
                                     bool bCompareGroup;
-                                    if (i < 4)
+                                    if (i < NormalParameterGroupNumber)
                                     {
                                         bCompareGroup = true;
                                     }
@@ -179,8 +179,7 @@ namespace GalvoNor.FunctionDlg
                                 if (compareFailedCount != 0)
                                 {
                                     GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFinished", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
-                                    char[] szBlank = new char[strB.Length + 1];
-                                    string szOut = new string(' ', szBlank.Length);
+                                    string szOut = new string(' ', strB.Length + 1);
                                     strB.Remove(0, strB.Length);
                                     GlobalVariable.GetPrivateProfileString("ParameterListForm", "CompareFailedNumber", "", strB, strB.Capacity, GlobalVariable.LanguageFilePath);
                                     tbCompareMessage.AppendText(szOut + strB.ToString() + " " + compareFailedCount + Environment.NewLine);
@@ -258,7 +257,7 @@ namespace GalvoNor.FunctionDlg
                     int reReadCount = 0;
 
                     int index = 0;
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < NormalParameterGroupNumber; i++)
                     {
                         for (int j = 0; j < ParameterNumbers[i]; j++)
                         {
@@ -414,7 +413,7 @@ namespace GalvoNor.FunctionDlg
                         int szSubAttachParameterChangedCount = 0;
                         string szSubAttachParameterChanged = "";
                         int index = 0;
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < NormalParameterGroupNumber; i++)
                         {
                             for (int j = 0; j < ParameterNumbers[i]; j++)
                             {
@@ -576,7 +575,7 @@ namespace GalvoNor.FunctionDlg
                     {
                         byte[] data = new byte[4];
                         int index = 0;
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < NormalParameterGroupNumber; i++)
                         {
                             for (int j = 0; j < ParameterNumbers[i]; j++)
                             {
@@ -693,7 +692,7 @@ namespace GalvoNor.FunctionDlg
                     if (Communication.PCtoDSP(6, 33, tmpArr, 0,
                         4, out errMsg) == true)
                     {
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < NormalParameterGroupNumber; i++)
                         {
                             for (int j = 0; j < ParameterNumbers[i]; j++)
                             {
@@ -720,13 +719,13 @@ namespace GalvoNor.FunctionDlg
 
         private void UpdateParameterContent(bool bOpenFile)
         {
-            int basicParameterGroupCount = 4;
+            int basicParameterGroupCount = NormalParameterGroupNumber;
             if (bShowHideParameter1)
             {
-                basicParameterGroupCount += 1;
+                basicParameterGroupCount += HideParameterGroupNumber_1;
                 if (bShowHideParameter2)
                 {
-                    basicParameterGroupCount += 3;
+                    basicParameterGroupCount += HideParameterGroupNumber_2;
                 }
             }
 
@@ -895,7 +894,7 @@ namespace GalvoNor.FunctionDlg
         private Parameter[] GetParameterArray()
         {
             Parameter[] parameterArray = null;
-            if (curParGroupIndex < 4)
+            if (curParGroupIndex < NormalParameterGroupNumber)
             {
                 parameterArray = new Parameter[ParameterNumbers[curParGroupIndex]];
                 for (int i = 0; i < parameterArray.Length; i++)

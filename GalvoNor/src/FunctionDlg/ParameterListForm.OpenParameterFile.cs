@@ -91,7 +91,7 @@ namespace GalvoNor.FunctionDlg
 
                                 string serial = brPAR.ReadString();
 
-                                for (int group = 0; group < 4; ++group)
+                                for (int group = 0; group < NormalParameterGroupNumber; ++group)
                                 {
                                     for (int number = 0; number < ParameterNumbers[group]; ++number)
                                     {
@@ -103,8 +103,7 @@ namespace GalvoNor.FunctionDlg
 
                                             if (tempSettingValues[group][number].Length == 4)
                                             {
-                                                int temp = Int32.Parse(tempSettingValues[group][number], NumberStyles.HexNumber);
-                                                tempSettingValues[group][number] = temp.ToString();
+                                                tempSettingValues[group][number] = Int32.Parse(tempSettingValues[group][number], NumberStyles.HexNumber).ToString();
                                             }
                                         }
 
@@ -221,8 +220,8 @@ namespace GalvoNor.FunctionDlg
                                 }
 
                                 //--- 加總已讀 Parameter 數量 ---
-                                bool[][] parameterOpenCounts = new bool[4][];
-                                for (int group = 0; group < 4; ++group)
+                                bool[][] parameterOpenCounts = new bool[NormalParameterGroupNumber][];
+                                for (int group = 0; group < NormalParameterGroupNumber; ++group)
                                 {
                                     parameterOpenCounts[group] = new bool[ParameterNumbers[group]];
                                 }
@@ -231,7 +230,7 @@ namespace GalvoNor.FunctionDlg
                                 int tempMaxNum = 0;
                                 bool coverErrDetect = false;
 
-                                int tempNum = 0, tempPGI = 0;
+                                int groupIndex = 0, numberIndex = 0;
                                 while ((lineString = srTXT.ReadLine()) != null)
                                 {
 
@@ -266,20 +265,20 @@ namespace GalvoNor.FunctionDlg
                                                     //--- 群組識別 ---
                                                     string fetchedGroup = tempStrArray[count].Substring(0, splitIndex);
 
-                                                    tempNum = -1;
-                                                    for (int gp = 0; gp < 4; ++gp)
+                                                    groupIndex = -1;
+                                                    for (int gp = 0; gp < NormalParameterGroupNumber; ++gp)
                                                     {
 
                                                         if (fetchedGroup == ParameterGroupSymbols[gp])
                                                         {
-                                                            tempNum = gp;
+                                                            groupIndex = gp;
                                                             tempMaxNum = ParameterNumbers[gp];
                                                             break;
                                                         }
 
                                                     }
 
-                                                    if (tempNum == -1)
+                                                    if (groupIndex == -1)
                                                     {
                                                         continue;
                                                     }
@@ -288,24 +287,24 @@ namespace GalvoNor.FunctionDlg
                                                     //--- 編號識別 ---
                                                     string fetchedNumber = tempStrArray[count].Substring(splitIndex + 1, tempStrArray[count].Length - splitIndex - 1);
 
-                                                    if (Int32.TryParse(fetchedNumber, out tempPGI) == false)
+                                                    if (Int32.TryParse(fetchedNumber, out numberIndex) == false)
                                                     {
                                                         continue;
                                                     }
 
-                                                    tempPGI -= 1;
+                                                    numberIndex -= 1;
 
-                                                    if (tempPGI < 0 || tempPGI >= tempMaxNum || Ranges[tempNum][tempPGI] == "")
+                                                    if (numberIndex < 0 || numberIndex >= tempMaxNum || Ranges[groupIndex][numberIndex] == "")
                                                     {
                                                         break;
                                                     }
 
-                                                    if (parameterOpenCounts[tempNum][tempPGI] == true)
+                                                    if (parameterOpenCounts[groupIndex][numberIndex] == true)
                                                     {
 
                                                         //--- 重覆被讀取 ---
                                                         listOpenMsgCode.Add(5);
-                                                        tbOpenFileMessage.AppendText(ParameterGroupSymbols[tempNum] + "-" + (tempPGI + 1).ToString("D2") + ": " + strParameterRepeat + Environment.NewLine);
+                                                        tbOpenFileMessage.AppendText(ParameterGroupSymbols[groupIndex] + "-" + (numberIndex + 1).ToString("D2") + ": " + strParameterRepeat + Environment.NewLine);
                                                         break;
 
                                                     }
@@ -319,12 +318,12 @@ namespace GalvoNor.FunctionDlg
                                             else if (strFetched == 2)
                                             {
 
-                                                if (SettingValueFromOpenParameterFile(tempNum, tempPGI, Ranges[tempNum][tempPGI], tempStrArray[count]) == false)
+                                                if (SettingValueFromOpenParameterFile(groupIndex, numberIndex, Ranges[groupIndex][numberIndex], tempStrArray[count]) == false)
                                                 {
                                                     coverErrDetect = true;
                                                 }
 
-                                                parameterOpenCounts[tempNum][tempPGI] = true;
+                                                parameterOpenCounts[groupIndex][numberIndex] = true;
                                                 break;
 
                                             }
@@ -336,7 +335,7 @@ namespace GalvoNor.FunctionDlg
                                 }
 
                                 //--- 完備測試 ---
-                                for (int gp = 0; gp < 4; ++gp)
+                                for (int gp = 0; gp < NormalParameterGroupNumber; ++gp)
                                 {
                                     for (int pNum = 0; pNum < ParameterNumbers[gp]; ++pNum)
                                     {
@@ -504,7 +503,7 @@ namespace GalvoNor.FunctionDlg
 
 
                                 bool coverErrDetect = false;
-                                for (int group = 0; group < 4; ++group)
+                                for (int group = 0; group < NormalParameterGroupNumber; ++group)
                                 {
 
                                     paramsExcel = new object[] { group + 1 };
@@ -883,7 +882,7 @@ namespace GalvoNor.FunctionDlg
 
                                 paramsWord = new object[2];
                                 int xOffset2 = 1;
-                                for (int count = 0; count < 4; ++count)
+                                for (int count = 0; count < NormalParameterGroupNumber; ++count)
                                 {
 
                                     for (int count2 = 0; count2 < ParameterNumbers[count]; ++count2)

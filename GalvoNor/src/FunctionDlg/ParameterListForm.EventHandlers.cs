@@ -38,11 +38,11 @@ namespace GalvoNor.FunctionDlg {
 
                         int iDiffNum = 0;
                         string szParString , szIndexString;
-                        int iGroupCount = 4;
+                        int iGroupCount = NormalParameterGroupNumber;
                         if (bShowHideParameter1) {
                             iGroupCount++;
                             if (bShowHideParameter2)
-                                iGroupCount += 3;
+                                iGroupCount += HideParameterGroupNumber_2;
                         }
                         for (int iGroup = 0; iGroup < iGroupCount; iGroup++) {
                             for (int iNum = 0; iNum < ParameterNumbers[iGroup]; iNum++) {
@@ -76,7 +76,7 @@ namespace GalvoNor.FunctionDlg {
                             sb , sb.Capacity , GlobalVariable.LanguageFilePath);
                         tbCompareMessage.AppendText(sb.ToString() + " " + iDiffNum + Environment.NewLine);
                         sb.Remove(0 , sb.Length);
-                        listCompareMsgCode.Add(3);
+                        listCompareMsgCode.Add((int)CompareMessageCode.CompareFinished);
                     } else {
                         GlobalVariable.GetPrivateProfileString("ParameterListForm" , "CompareCurrentValue" , "" ,
                             sb , sb.Capacity , GlobalVariable.LanguageFilePath);
@@ -105,11 +105,11 @@ namespace GalvoNor.FunctionDlg {
             if (printDialog1.ShowDialog() == DialogResult.OK) {
                 bPreviewPrint = false;
                 printParameters.Clear();
-                int nGroups = 4;
+                int nGroups = NormalParameterGroupNumber;
                 if (bShowHideParameter1) {
                     nGroups++;
                     if (bShowHideParameter2)
-                        nGroups += 3;
+                        nGroups += HideParameterGroupNumber_2;
                 }
                 for (int i = 0; i < nGroups; i++) {
                     for (int j = 0; j < ParameterNumbers[i]; j++) {
@@ -132,11 +132,11 @@ namespace GalvoNor.FunctionDlg {
             if (printDialog1.ShowDialog() == DialogResult.OK) {
                 bPreviewPrint = false;
                 printParameters.Clear();
-                int nGroups = 4;
+                int nGroups = NormalParameterGroupNumber;
                 if (bShowHideParameter1) {
                     nGroups++;
                     if (bShowHideParameter2)
-                        nGroups += 3;
+                        nGroups += HideParameterGroupNumber_2;
                 }
                 for (int i = 0; i < nGroups; i++) {
                     for (int j = 0; j < ParameterNumbers[i]; j++) {
@@ -160,11 +160,11 @@ namespace GalvoNor.FunctionDlg {
             try {
                 bPreviewPrint = true;
                 printParameters.Clear();
-                int nGroups = 4;
+                int nGroups = NormalParameterGroupNumber;
                 if (bShowHideParameter1) {
                     nGroups++;
                     if (bShowHideParameter2)
-                        nGroups += 3;
+                        nGroups += HideParameterGroupNumber_2;
                 }
                 for (int i = 0; i < nGroups; i++) {
                     for (int j = 0; j < ParameterNumbers[i]; j++) {
@@ -185,11 +185,11 @@ namespace GalvoNor.FunctionDlg {
             try {
                 bPreviewPrint = true;
                 printParameters.Clear();
-                int nGroups = 4;
+                int nGroups = NormalParameterGroupNumber;
                 if (bShowHideParameter1) {
                     nGroups++;
                     if (bShowHideParameter2)
-                        nGroups += 3;
+                        nGroups += HideParameterGroupNumber_2;
                 }
                 for (int i = 0; i < nGroups; i++) {
                     for (int j = 0; j < ParameterNumbers[i]; j++) {
@@ -316,7 +316,7 @@ namespace GalvoNor.FunctionDlg {
                 Parameter newPar = new Parameter(-1 , -1);
                 int i = info.Item.Text.IndexOf('-');
                 string symbol = info.Item.Text.Substring(0 , i);
-                for (int j = 0; j < 8; j++) {
+                for (int j = 0; j < TotalParameterGroupNumber; j++) {
                     if (symbol == ParameterGroupSymbols[j]) {
                         newPar.Group = j;
                         break;
